@@ -1,0 +1,144 @@
+using UnityEngine;
+using Dranorel;
+
+/// <summary>
+/// Dimmer class to dim the background for better focus on panel.
+/// </summary>
+public class Dimmer {
+    #region members
+	GameObject DimmerObject1;
+	GameObject DimmerObject2;
+    GameObject pausedTextGO;
+    
+    Type _type;
+
+    Color _color;
+    #endregion
+
+    #region constructor
+	/// <summary>
+	/// Builds two cover objects and a Paused label, then leaves them all hidden. Needs
+	/// CameraCollection.Main and the panels to exist already.
+	/// </summary>
+	public Dimmer(){
+
+        if(DimmerObject2 == null){
+            Camera cam = CameraCollection.Main;
+            
+            float width  = cam.pixelWidth;
+            float height = cam.pixelHeight;
+
+            // The colour and alpha are read from config. The defaults are 333333 and 0.5.
+            _color = NGUITools.ParseColor(Configure.GetString("Menu.Dimmer.Color", "333333"), 0);
+            _color.a = Configure.GetFloat("Menu.Dimmer.Alpha", 0.5f); 
+
+            DimmerObject2 = new GameObject("Dimmer");
+            DimmerObject2.transform.position = new Vector3(0f, 0f, 0f);
+            // The width and height are truncated to whole pixels.
+            DimmerObject2.transform.localScale = new Vector3((float)(int)width, (float)(int)height, 0f);
+            DimmerObject2.AddComponent<GUITexture>();
+            DimmerObject2.layer = Dranorel.Apps.Panel.Main.gameObject.layer;
+
+            Texture2D texture = new Texture2D(1, 1);
+            texture.SetPixels(new Color[] {DimmerColor});
+            texture.SetPixel((int)width, (int)height, DimmerColor);
+            texture.Apply();
+            DimmerObject2.guiTexture.texture = texture;
+        }
+
+        if(DimmerObject1 == null){
+            // A fullscreen cover sits on UICenterRight, pushed back to z -5.
+            DimmerObject1 = NGUITools.AddChild(Dranorel.Apps.Panel.UICenterRight.gameObject, global::Dranorel.Resources.Load("Prefabs/Environment/Dimmer"));
+            DimmerObject1.transform.localPosition = new Vector3(0f, 0f, -5f);;
+        }
+
+        pausedTextGO = NGUITools.AddChild(Dranorel.Apps.Panel.UICenter.gameObject, new GameObject("PausedTextLabel"));
+        pausedTextGO.AddComponent<UILabel>();
+        GameObject fontGO = global::Dranorel.Resources.Load("Fonts/AlphaFridgeMagnets");
+        // If the font fails to load, the label is left without text or a position.
+        if(fontGO!=null){
+            UIFont to = fontGO.GetComponent<UIFont>();
+            UILabel pausedTextLabel = pausedTextGO.GetComponent<UILabel>();
+            pausedTextLabel.font = to;
+            pausedTextLabel.text = "Paused";
+            pausedTextGO.transform.localScale = new Vector3(64, 64, 0f);
+            pausedTextGO.transform.position = CameraCollection.Ui.ViewportToWorldPoint(new Vector2(0.5f, 0.5f));
+            Vector3 currenPos = pausedTextGO.transform.position;
+            // Keeps the viewport-centre x and y but pins z to -0.125.
+            pausedTextGO.transform.position = new Vector3(currenPos.x, currenPos.y, -0.125f);
+        }
+		Deactivate ();
+	}
+    #endregion
+
+    #region getters&setters
+
+	public Color DimmerColor{
+		get {
+			return _color;
+		} set {
+            // The setter returns early on an unchanged value, so config is only written when the
+            // colour really changes.
+            if(_color == value){
+                return;
+            }
+
+            Configure.SetFloat("Menu.Dimmer.Alpha", value.a);
+            Configure.SetString("Menu.Dimmer.Color", NGUITools.EncodeColor(value)); 
+			_color = value;
+		}}
+    #endregion
+
+    #region methods
+
+    /// <summary>
+    /// Scale the cover object to a size.
+    /// </summary>
+    /// <param name="dms">Dms.</param>
+    public void SetDimmerSize(Vector3 dms){
+        // Scaling also hides the cover.
+        DimmerObject1.transform.localScale =dms;
+        DimmerObject1.SetActive(false);
+    }
+
+
+
+    /// <summary>
+    /// Deactivate this instance.
+    /// </summary>
+    public void Deactivate()
+    {
+        DimmerObject1.SetActive(false);
+        DimmerObject2.SetActive(false);
+        pausedTextGO.SetActive(false);
+    }
+
+    /// <summary>
+    /// Gets and sets the type.
+    /// </summary>
+    /// <value>The type.</value>
+    public Type Typed{
+        // The setter only turns objects on. Deactivate must be called before switching types, and
+        // NULL shows nothing.
+        get {return _type;}
+        set{
+            _type = value;
+            switch(value){
+            case Type.BACKGROUND:
+                DimmerObject2.SetActive(true);
+                break; 
+            case Type.FULLSCREEN:
+                DimmerObject1.SetActive(true);
+                pausedTextGO.SetActive(true);
+                break;
+            }
+        }
+    }
+
+    public enum Type{
+        NULL = 0,
+        FULLSCREEN = 1,
+        BACKGROUND = 2,
+    }
+    #endregion
+}

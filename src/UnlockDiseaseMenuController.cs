@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+using Dranorel;
+using Dranorel.Event;
+using Dranorel.Utility;
+
+public class UnlockDiseaseMenuController : IUnlockMenu {
+}
