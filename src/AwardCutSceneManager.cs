@@ -62,7 +62,7 @@ public class AwardCutSceneManager : CutSceneManager {
 		BgmManager.PlayBgm(BgmManager.BgmName.bgm_night);
         Debug.Log("Bye bye: " + gameObject.name);
         
-        NamedDispatcher.Broadcast(Name.ResponsiveEnable, Type.RequireListener);
+        NamedDispatcher.Broadcast(Name.ResponsiveEnable, Dranorel.Event.Type.RequireListener);
 
         Dranorel.DranorelBehaviour.Destroy(gameObject);
 

@@ -4,16 +4,10 @@ using System.Collections;
 
 
 using Dranorel.Event;
-using Message;
-using Stage.Entities;
 using System;
 using System.Collections.Generic;
 using Dranorel;
-using Dranorel.Animation;
-using Dranorel.Collision;
-using Dranorel.Collision.Facades;
 using Games;
-using Dranorel.Apps;
 using Object = UnityEngine.Object;
 
 

@@ -1,5 +1,5 @@
 using Dranorel;
-using Dranorel.Apps;
+using static Dranorel.Apps;
 using UnityEngine;
 
 [RequireComponent(typeof(CameraController))]

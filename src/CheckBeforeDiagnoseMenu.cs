@@ -60,6 +60,6 @@ public class CheckBeforeDiagnoseMenu : DranorelBehaviour
 		}
 		
 		FinishMenu = true;
-		NamedDispatcher.Broadcast(Name.ResponsiveDisable, Type.RequireListener);
+		NamedDispatcher.Broadcast(Name.ResponsiveDisable, Dranorel.Event.Type.RequireListener);
 	}
 }

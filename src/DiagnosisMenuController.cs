@@ -393,7 +393,7 @@ public class DiagnosisMenuController : DranorelBehaviour {
 	/// </summary>
 	void SymptomsLabelOnClick(GameObject go) {
 		string lalala = go.name.ToLower();
-		int index = (int)Convertor.GetTypeValue(Type.Integer, lalala.Replace("l",""));
+		int index = (int)Convertor.GetTypeValue(Dranorel.Type.Integer, lalala.Replace("l",""));
 		Apps.Feed.DisplayFeed(symptomsList[index].Feed, Feeder.Type.MISC);
 	}
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 using Dranorel;
-using Dranorel.Apps;
+using static Dranorel.Apps;
 using Dranorel.Event;
-using Rooms;
+using static Rooms;
 
 public class DranorelScreen : DranorelBehaviour
 {
@@ -94,7 +94,7 @@ public class DranorelScreen : DranorelBehaviour
 			return;
 		}
 		MaxFromRoom = new Vector2(mfx,mfy);
-		NamedDispatcher.Broadcast(Name.UpdateMaxRoadLength, Type.Generic);
+		NamedDispatcher.Broadcast(Name.UpdateMaxRoadLength, Dranorel.Event.Type.Generic);
 
 	}
 }

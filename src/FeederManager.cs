@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using Dranorel;
+using Event = Dranorel.Event;
 
 
 /// <summary>

@@ -1,13 +1,7 @@
 using Dranorel;
 using Dranorel.Event;
 using UnityEngine;
-using Rests;
-using Rooms;
-using Stage.Entities;
-using Dranorel.Animation;
-using Dranorel.Collision.Facades;
 using Games;
-using Dranorel.Core;
 
 public class IAPMenuController : DranorelBehaviour 
 {

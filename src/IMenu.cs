@@ -2,9 +2,9 @@ using UnityEngine;
 
 using Dranorel;
 using Dranorel.Event;
+using Type = Dranorel.Event.Type;
 using Dranorel.Utility;
 
-using Com.Ixrifen.Supercharge.IO.Input;
 
 /// <summary>
 /// Base for menus: one current panel at a time, shown with the background dim and hidden with its

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Mono.Data.Sqlite;
 using UnityEngine;
 using Dranorel;
+using Find = Dranorel.Find;
 
 public class Model
 {

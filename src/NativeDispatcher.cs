@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Dranorel;
 using Dranorel.Utility;
-using Dranorel.Core;
 
 public class NativeDispatcher : UnitySingletonPersistent<NativeDispatcher> {
 	public static Dictionary<string, Callback> Events = new Dictionary<string, Callback>();

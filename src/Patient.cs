@@ -17,6 +17,7 @@ public class Patient : IPeople
         RETURN,
         EXIT,
         DIAGNOSE,
+        NONE = SPAWN,
     };
 
     private State _currentState = State.SPAWN;
@@ -205,7 +206,7 @@ public class Patient : IPeople
         {
             // The data object is created once and re-initialised on later resets, so references
             // held elsewhere stay valid.
-            _patientData = new PatientData((int)MyGender, FameManager.charLevelWhenDayStarted);
+            _patientData = new PatientData((int)MyGender, FameManager.charLevelWhenDayStarted, false);
         }
         else
         {

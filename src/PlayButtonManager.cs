@@ -1,5 +1,6 @@
 using UnityEngine;
 using Dranorel;
+using Event = Dranorel.Event;
 
 
 public class PlayButtonManager : DranorelBehaviour

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Dranorel;
 using Dranorel.Event;
+using Type = Dranorel.Event.Type;
 
 /// <summary>
 /// Popup for the current quest: slides in, shows its reward, stamps it if completed, and a click

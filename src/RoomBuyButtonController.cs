@@ -2,6 +2,7 @@ using UnityEngine;
 using Dranorel.Utility;
 using Dranorel.Event;
 using Dranorel;
+using Input = UnityEngine.Input;
 	
 /// <summary>
 /// Disables the room collider while a touch moves, so a drag does not count as a press, and

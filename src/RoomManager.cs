@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Dranorel;
-using Dranorel.Internal;
 using Dranorel.Utility;
 using ApplicationEvent = Dranorel.Event.Name;
 using GameEvent = Dranorel.Event.Type;

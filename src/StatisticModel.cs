@@ -1,44 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Dranorel;
+using Find = Dranorel.Find;
 
-/// <summary>
-/// Each value keys both the model cache and one widget in the statistic views.
-/// </summary>
-public enum StatisticType
-    {
-        DaysPlayed,
-        TotalRooms,
-        MostPatientsVisited,
-        MostReferred,
-        MostDiagnosed,
-        MostTreated,
-        PatientReferred,
-        PatientDiagnosed,
-        PatientMisdiagnosed,
-        PatientTreated,
-        PatientMistreated,
-        VipReferred,
-        VipDiagnosed,
-        VipMisdiagnosed,
-        VipTreated,
-        VipMistreated,
-        HighestBonusEarned,
-        BiggestCombo,
-        HighestPayingTreated,
-        MoneyEarned,
-        HighestMoneyDaily,
-        EffectMoneyBoost,
-        EffectFameBoost,
-        EffectDiscountBoost,
-        EffectOpenDayBoost,
-        EffectPatientTtlBoost,
-        EffectVipSpawnBoost,
-        FavouriteTreatmentBought,
-        FavouriteTreatmentUsed,
-        DiseaseMostTreated
-    }
-    
 /*  For time being, Plugin doesn't support System.Data.DataTable, SQLite.IDataReader
     But Data must be implemented as a Dictionary!
     */

@@ -1,7 +1,7 @@
 using Statistic;
 using UnityEngine;
 using Dranorel;
-using Dranorel.Apps;
+using static Dranorel.Apps;
 using Dranorel.Event;
 using Dranorel.Utility;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using System.Collections.Generic;
-using Com.Ixrifen.Supercharge.IO.Input;
 
 using Dranorel;
 using Dranorel.Event;

@@ -2,7 +2,6 @@ namespace Dranorel {
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Zone;
 
 /// <summary>
 /// Base for scene objects. Awake subscribes to the tick, day and timer events, and OnDestroy

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Dranorel;
 using Dranorel.Event;
-using Dranorel.Storage;
 
 
 namespace Dranorel {

@@ -87,18 +87,18 @@ namespace Dranorel {
 	                _ticked++;                    
 	            }
 				else continue;
-				NamedDispatcher<int>.Broadcast(Name.TickTicked, _ticked, Type.RequireListener);
+				NamedDispatcher<int>.Broadcast(Name.TickTicked, _ticked, Event.Type.RequireListener);
 				if (_ticked == _maxTickPerDay) {
                     while (ShouldNotEndDay) yield return new WaitForFixedUpdate();
                     _daysTicked ++;
-					NamedDispatcher<int>.Broadcast(Name.DayTicked, _daysTicked, Type.RequireListener);
+					NamedDispatcher<int>.Broadcast(Name.DayTicked, _daysTicked, Event.Type.RequireListener);
 					// Cleared before the final broadcasts, so listeners see IsTicked as false and
 					// can call Start again.
 					_isTimerTicked = false;
-					NamedDispatcher<ListeningMode>.Broadcast(Name.UpdateOnTimer, ListeningMode.TICK, Type.RequireListener);
+					NamedDispatcher<ListeningMode>.Broadcast(Name.UpdateOnTimer, ListeningMode.TICK, Event.Type.RequireListener);
 					SaveTimer();
 					break;
-				} else NamedDispatcher<ListeningMode>.Broadcast(Name.UpdateOnTimer, ListeningMode.TICK, Type.RequireListener);
+				} else NamedDispatcher<ListeningMode>.Broadcast(Name.UpdateOnTimer, ListeningMode.TICK, Event.Type.RequireListener);
 			}
 			_ticked = 0;
 		}

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Message;
-using Stage.Entities;
 using UnityEngine;
 using Dranorel;
-using Dranorel.Animation;
-using Dranorel.Collision.Facades;
 using Dranorel.Event;
 using Object = UnityEngine.Object;
 
@@ -35,7 +31,11 @@ namespace Games
             AWARD_COMIC_PHASE = 7,
             ROOM_BUILD_CHECK = 8,
             ENDING_COMIC_PHASE = 9,
-            SPLASHSCREEN = 10
+            SPLASHSCREEN = 10,
+            DAY_START = BUILDING_PHASE,
+            NONE = BUILDING_PHASE,
+            None = BUILDING_PHASE,
+            WAITING = BUILDING_PHASE
         };
 
         private static bool _isStartOfDay;

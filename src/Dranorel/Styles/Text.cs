@@ -3,7 +3,7 @@ using System.Text;
 using UnityEngine;
 
 namespace Dranorel.Styles {	
-	public class Text :Dranorel.Behaviours.DranorelBehaviour {
+	public class Text :Dranorel.DranorelBehaviour {
 		public UIFont 			 Font;
 		public Dictionary<string, string> Fonting = new Dictionary<string, string>();
 		public Dictionary<string, string> Coloring = new Dictionary<string, string>();

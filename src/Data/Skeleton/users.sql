@@ -1,0 +1,2 @@
+-- Player database skeleton: built into StreamingAssets/Skeleton/users.sqlite by src/Game.csproj.
+CREATE TABLE rooms (id INTEGER PRIMARY KEY, name TEXT NOT NULL DEFAULT '', x REAL NOT NULL DEFAULT 0, y REAL NOT NULL DEFAULT 0, ttl INTEGER NOT NULL DEFAULT 0, created INTEGER NOT NULL DEFAULT 0, room_id INTEGER NOT NULL DEFAULT 0, ability_id INTEGER NOT NULL DEFAULT 0, feed TEXT NOT NULL DEFAULT '', color_id INTEGER NOT NULL DEFAULT 0, image TEXT NOT NULL DEFAULT '');

@@ -1,0 +1,111 @@
+using System;
+using UnityEngine;
+
+namespace Dranorel.Event
+{
+	/// <summary>
+	/// Added to an object by Listen. It receives the UI plug-in's OnClick, OnHover and OnPress
+	/// messages on that object and calls the listeners with the object.
+	/// </summary>
+	public class Dispatcher : MonoBehaviour
+	{
+		Callback<GameObject> _onClick;
+		Callback<GameObject, bool> _onHover;
+		Callback<GameObject, bool> _onPress;
+
+		/// <summary>
+		/// Only OnClick carries no state; OnHover and OnPress take a Callback with a bool.
+		/// attachNGUIButton also gives the object the plug-in's button, for its hover and press
+		/// colours.
+		/// </summary>
+		public static void Listen(Input evt, GameObject target, Callback<GameObject> cb, bool attachNGUIButton = false)
+		{
+			if (evt != Input.OnClick)
+			{
+				throw new ArgumentException(evt + " passes a bool, so it needs a Callback<GameObject, bool>");
+			}
+			Get(target, attachNGUIButton)._onClick += cb;
+		}
+
+		public static void Listen(Input evt, GameObject target, Callback<GameObject, bool> cb, bool attachNGUIButton = false)
+		{
+			Dispatcher dispatcher = Get(target, attachNGUIButton);
+			if (evt == Input.OnHover)
+			{
+				dispatcher._onHover += cb;
+			}
+			else if (evt == Input.OnPress)
+			{
+				dispatcher._onPress += cb;
+			}
+			else
+			{
+				throw new ArgumentException(evt + " passes no bool, so it needs a Callback<GameObject>");
+			}
+		}
+
+		public static void Remove(Input evt, GameObject target, Callback<GameObject> cb)
+		{
+			Dispatcher dispatcher = target == null ? null : target.GetComponent<Dispatcher>();
+			if (dispatcher != null && evt == Input.OnClick)
+			{
+				dispatcher._onClick -= cb;
+			}
+		}
+
+		public static void Remove(Input evt, GameObject target, Callback<GameObject, bool> cb)
+		{
+			Dispatcher dispatcher = target == null ? null : target.GetComponent<Dispatcher>();
+			if (dispatcher == null)
+			{
+				return;
+			}
+			if (evt == Input.OnHover)
+			{
+				dispatcher._onHover -= cb;
+			}
+			else if (evt == Input.OnPress)
+			{
+				dispatcher._onPress -= cb;
+			}
+		}
+
+		static Dispatcher Get(GameObject target, bool attachNGUIButton)
+		{
+			if (attachNGUIButton && target.GetComponent<UIButton>() == null)
+			{
+				target.AddComponent<UIButton>();
+			}
+			Dispatcher dispatcher = target.GetComponent<Dispatcher>();
+			if (dispatcher == null)
+			{
+				dispatcher = target.AddComponent<Dispatcher>();
+			}
+			return dispatcher;
+		}
+
+		void OnClick()
+		{
+			if (_onClick != null)
+			{
+				_onClick(gameObject);
+			}
+		}
+
+		void OnHover(bool isOver)
+		{
+			if (_onHover != null)
+			{
+				_onHover(gameObject, isOver);
+			}
+		}
+
+		void OnPress(bool isDown)
+		{
+			if (_onPress != null)
+			{
+				_onPress(gameObject, isDown);
+			}
+		}
+	}
+}

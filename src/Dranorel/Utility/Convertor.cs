@@ -1,0 +1,98 @@
+using System;
+using System.Globalization;
+
+namespace Dranorel.Utility
+{
+	/// <summary>
+	/// Rebuilds typed values from a type and a text, and reads numbers from whatever box they come
+	/// in. Every database value passes through getTypeValue: integers come back as int, reals as
+	/// float.
+	/// </summary>
+	public static class Convertor
+	{
+		/// <summary>
+		/// typeName is a .NET type name, as the database reader's values give it. DBNull gives null;
+		/// an unknown type gives the text back.
+		/// </summary>
+		public static object getTypeValue(string typeName, string value)
+		{
+			switch (typeName)
+			{
+			case "System.Int64":
+			case "System.Int32":
+			case "System.Int16":
+			case "System.Byte":
+				return GetTypeValue(Type.Integer, value);
+			case "System.Double":
+			case "System.Single":
+			case "System.Decimal":
+				return GetTypeValue(Type.Float, value);
+			case "System.Boolean":
+				return GetTypeValue(Type.Boolean, value);
+			case "System.DBNull":
+				return null;
+			default:
+				return value;
+			}
+		}
+
+		public static object GetTypeValue(Type type, string value)
+		{
+			switch (type)
+			{
+			case Type.Integer:
+				return int.Parse(value, NumberStyles.Integer, CultureInfo.InvariantCulture);
+			case Type.Float:
+				// The reader writes reals in the current culture; invariant text is read first.
+				float f;
+				if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out f))
+				{
+					return f;
+				}
+				return float.Parse(value, NumberStyles.Float, CultureInfo.CurrentCulture);
+			case Type.Boolean:
+				value = value.Trim();
+				return value == "1" || (value != "0" && bool.Parse(value));
+			default:
+				return value;
+			}
+		}
+
+		/// <summary>
+		/// Reals are truncated; null gives 0.
+		/// </summary>
+		public static int ToInt(object o)
+		{
+			if (o is float || o is double)
+			{
+				return (int)Convert.ToDouble(o);
+			}
+			return Convert.ToInt32(o, CultureInfo.InvariantCulture);
+		}
+
+		public static float ToFloat(this object o)
+		{
+			return Convert.ToSingle(o, CultureInfo.InvariantCulture);
+		}
+
+		public static object ToObject(string value)
+		{
+			return value;
+		}
+
+		public static object ToObject(int value)
+		{
+			return value;
+		}
+
+		public static object ToObject(float value)
+		{
+			return value;
+		}
+
+		public static object ToObject(bool value)
+		{
+			return value;
+		}
+	}
+}

@@ -1,0 +1,296 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Dranorel;
+using Dranorel.Event;
+using Dranorel.Utility;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+using EventType = Dranorel.Event.Type;
+
+// The engine, the dispatchers and Configure are static, so no two tests may run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	public class DispatcherTests
+	{
+		public DispatcherTests()
+		{
+			Engine.Clear();
+			NamedDispatcher.Clear();
+		}
+
+		class Counter
+		{
+			public List<int> Got = new List<int>();
+			public void OnTick(int n) { Got.Add(n); }
+		}
+
+		class TickListener : MonoBehaviour
+		{
+			public int Calls;
+			public void OnTick() { Calls++; }
+		}
+
+		[Fact]
+		public void BroadcastDeliversAtOnceAndRemovalMatchesByValue()
+		{
+			Counter counter = new Counter();
+			NamedDispatcher<int>.AddListener(Name.TickTicked, new Callback<int>(counter.OnTick));
+			NamedDispatcher<int>.Broadcast(Name.TickTicked, 5);
+			Assert.Equal(new[] { 5 }, counter.Got);
+
+			// A new delegate over the same method and object removes the first.
+			NamedDispatcher<int>.RemoveListener(Name.TickTicked, new Callback<int>(counter.OnTick));
+			NamedDispatcher<int>.Broadcast(Name.TickTicked, 6);
+			Assert.Equal(new[] { 5 }, counter.Got);
+		}
+
+		[Fact]
+		public void ListenerRemovingItselfDoesNotStopTheOthers()
+		{
+			int first = 0, second = 0;
+			Callback self = null;
+			self = delegate { first++; NamedDispatcher.RemoveListener(Name.RoomNew, self); };
+			NamedDispatcher.AddListener(Name.RoomNew, self);
+			NamedDispatcher.AddListener(Name.RoomNew, delegate { second++; });
+			NamedDispatcher.Broadcast(Name.RoomNew);
+			NamedDispatcher.Broadcast(Name.RoomNew);
+			Assert.Equal(1, first);
+			Assert.Equal(2, second);
+		}
+
+		[Fact]
+		public void RequireListenerWarnsOnlyWhenNobodyListens()
+		{
+			List<string> warnings = new List<string>();
+			Action<string, string> logged = delegate(string kind, string message) { if (kind == "warning") warnings.Add(message); };
+			Debug.Logged += logged;
+			try
+			{
+				NamedDispatcher.Broadcast(Name.CheckLevelUp, EventType.Generic);
+				Assert.Empty(warnings);
+				NamedDispatcher.Broadcast(Name.CheckLevelUp, EventType.RequireListener);
+				Assert.Single(warnings);
+				NamedDispatcher.AddListener(Name.CheckLevelUp, delegate { });
+				NamedDispatcher.Broadcast(Name.CheckLevelUp, EventType.RequireListener);
+				Assert.Single(warnings);
+			}
+			finally
+			{
+				Debug.Logged -= logged;
+			}
+		}
+
+		[Fact]
+		public void ListenersOfDestroyedObjectsAreDropped()
+		{
+			TickListener listener = new GameObject("Listener").AddComponent<TickListener>();
+			NamedDispatcher.AddListener(Name.CameraUpdatePosition, listener.OnTick);
+			NamedDispatcher.Broadcast(Name.CameraUpdatePosition);
+			Object.Destroy(listener.gameObject);
+			Engine.Frame(0.1f);
+			NamedDispatcher.Broadcast(Name.CameraUpdatePosition);
+			Assert.Equal(1, listener.Calls);
+		}
+
+		[Fact]
+		public void DispatcherForwardsClicksAndHoversUntilRemoved()
+		{
+			GameObject button = new GameObject("Button");
+			List<GameObject> clicked = new List<GameObject>();
+			List<bool> hovered = new List<bool>();
+			Callback<GameObject> onClick = delegate(GameObject go) { clicked.Add(go); };
+			Dispatcher.Listen(Dranorel.Event.Input.OnClick, button, onClick, true);
+			Dispatcher.Listen(Dranorel.Event.Input.OnHover, button, new Callback<GameObject, bool>(delegate(GameObject go, bool over) { hovered.Add(over); }));
+
+			button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			button.SendMessage("OnHover", true, SendMessageOptions.DontRequireReceiver);
+			Dispatcher.Remove(Dranorel.Event.Input.OnClick, button, onClick);
+			button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+
+			Assert.Equal(new[] { button }, clicked);
+			Assert.Equal(new[] { true }, hovered);
+			Assert.NotNull(button.GetComponent<UIButton>());
+		}
+	}
+
+	public class ConfigureTests : IDisposable
+	{
+		string _root;
+		string _streamingAssets = Application.streamingAssetsPath;
+
+		public ConfigureTests()
+		{
+			_root = Path.Combine(Path.GetTempPath(), "configure-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(_root, "private"));
+			File.WriteAllText(Path.Combine(_root, "private", "Settings.json"),
+				"{ \"Timer.DayPerSeconds\": 60.0, \"Items.DefaultMax\": 99, \"Log.TreatmentItemPurchase.Gauze\": 2 }");
+			Application.streamingAssetsPath = Path.Combine(_root, "private");
+			UseProfile("A");
+		}
+
+		public void Dispose()
+		{
+			Application.streamingAssetsPath = _streamingAssets;
+			Apps.Paths.Public = null;
+			Configure.Reload();
+			Directory.Delete(_root, true);
+		}
+
+		void UseProfile(string name)
+		{
+			Apps.Paths.Public = Path.Combine(_root, name) + "/";
+			Directory.CreateDirectory(Apps.Paths.Public);
+			Configure.Reload();
+		}
+
+		[Fact]
+		public void ValuesKeepTheirTypeAcrossFlushAndReload()
+		{
+			Configure.Bootstrap();
+			Configure.SetInt("Award.Level", 3);
+			Configure.SetFloat("Mania.Chance", 100f);
+			Configure.SetFloat("Bonus.Buying.Money", 0.1f);
+			Configure.SetBool("Mania.Flag", true);
+			Configure.Set("Quest.Observe.Key", "RoomWorking");
+			Configure.SetArray("Folder.Rooms", new List<int> { 4, 7 });
+			Configure.Flush();
+			Configure.Reload();
+
+			Assert.Equal(3, Assert.IsType<int>(Configure.Get("Award.Level")));
+			Assert.Equal(100f, Assert.IsType<float>(Configure.Get("Mania.Chance")));
+			Assert.Equal(0.1f, Assert.IsType<float>(Configure.Get("Bonus.Buying.Money")));
+			Assert.True(Assert.IsType<bool>(Configure.Get("Mania.Flag")));
+			Assert.Equal("RoomWorking", Configure.Get("Quest.Observe.Key"));
+			Assert.Equal(new List<object> { 4, 7 }, Configure.Prefs["Folder.Rooms"] as List<object>);
+			// int and float read either way
+			Assert.Equal(3f, Configure.GetFloat("Award.Level"));
+			Assert.Equal(100, Configure.GetInt("Mania.Chance"));
+		}
+
+		[Fact]
+		public void MissingKeysFallBackToShippedDefaultsThenToTheCallers()
+		{
+			Assert.Equal(60f, Configure.GetFloat("Timer.DayPerSeconds", 1f));
+			Assert.Equal(99, Configure.GetInt("Items.DefaultMax", 1));
+			Assert.Equal(string.Empty, Configure.GetString("DB.Player"));
+			Assert.Equal(7, Configure.GetInt("Vip.DaysPass", 7));
+			Assert.False(Configure.HasKey("Mania.Flag"));
+
+			Configure.SetInt("Items.DefaultMax", 5);
+			Assert.Equal(5, Configure.GetInt("Items.DefaultMax", 1));
+			Configure.DeleteKey("Items.DefaultMax");
+			Assert.Equal(99, Configure.GetInt("Items.DefaultMax", 1));
+		}
+
+		[Fact]
+		public void SetsStayInMemoryUntilFlushAndEachProfileHasItsOwn()
+		{
+			Configure.SetInt("Character.Level", 4);
+			Configure.Reload();
+			Assert.Equal(1, Configure.GetInt("Character.Level", 1));
+
+			Configure.SetInt("Character.Level", 4);
+			Configure.Flush();
+			UseProfile("B");
+			Assert.Equal(1, Configure.GetInt("Character.Level", 1));
+			UseProfile("A");
+			Assert.Equal(4, Configure.GetInt("Character.Level", 1));
+		}
+
+		[Fact]
+		public void CountersAndFindKeysWorkOnFullKeys()
+		{
+			Assert.Equal(1, Configure.Increase("Log.TreatmentItemPurchase.IcePack"));
+			Assert.Equal(3, Configure.Increase("Log.TreatmentItemPurchase.IcePack", 2));
+			Assert.Equal(2, Configure.Decrease("Log.TreatmentItemPurchase.IcePack"));
+			Configure.SetInt("Log.TreatmentItemPurchaseTotal", 9);
+
+			Dictionary<string, object> found = Configure.FindKeys("Log.TreatmentItemPurchase", Dranorel.Find.Condition.Is.EqualTo);
+			Assert.Equal(new[] { "Log.TreatmentItemPurchase.Gauze", "Log.TreatmentItemPurchase.IcePack" }, found.Keys);
+			Assert.Equal(2, (int)found["Log.TreatmentItemPurchase.IcePack"]);
+		}
+	}
+
+	public class ConvertorTests
+	{
+		[Fact]
+		public void DatabaseValuesComeBackAsTheTypesTheirReadersUnbox()
+		{
+			Assert.Equal(42, Assert.IsType<int>(Convertor.getTypeValue(typeof(long).ToString(), "42")));
+			Assert.Equal(2.5f, Assert.IsType<float>(Convertor.getTypeValue(typeof(double).ToString(), 2.5.ToString())));
+			Assert.Equal("Ice Pack", Convertor.getTypeValue(typeof(string).ToString(), "Ice Pack"));
+			Assert.True((bool)Convertor.getTypeValue(typeof(bool).ToString(), true.ToString()));
+			Assert.Equal(7, (int)Convertor.GetTypeValue(Dranorel.Type.Integer, "7"));
+		}
+
+		[Fact]
+		public void NumbersAreReadFromAnyBox()
+		{
+			Assert.Equal(3, Convertor.ToInt(3.9f));
+			Assert.Equal(4, Convertor.ToInt((object)4));
+			Assert.Equal(2f, Convertor.ToFloat((object)2));
+			Assert.Equal(1.5f, ((object)"1.5").ToFloat());
+		}
+	}
+
+	public class WStringTests
+	{
+		[Theory]
+		[InlineData("ice pack", "IcePack")]
+		[InlineData("Ice Pack", "IcePack")]
+		[InlineData("room working", "RoomWorking")]
+		[InlineData("RoomWorking", "RoomWorking")]
+		public void CamelizeBuildsLogKeys(string name, string key)
+		{
+			Assert.Equal(key, name.Camelize());
+		}
+
+		[Fact]
+		public void SpriteNamesAreLowerCase()
+		{
+			Assert.Equal("common_cold", "Common Cold".Slug());
+			Assert.Equal("doctors-room", WString.Slug("Doctor's Room", "-"));
+			Assert.Equal("icepack", "Ice Pack".LowerCaseJoinWord());
+			Assert.Equal("105", "105.db".ReplaceSuffix(".db", string.Empty));
+		}
+	}
+
+	public class PoolTests
+	{
+		public PoolTests()
+		{
+			Engine.Clear();
+		}
+
+		[Fact]
+		public void ReturnedObjectIsReusedAndMarkedDirty()
+		{
+			GameObject bird, cloud;
+			using (Engine.PrefabScope())
+			{
+				bird = new GameObject("Bird");
+				cloud = new GameObject("Cloud");
+			}
+			Pool pool = SpawnManager.Instance.GetPool("Environment");
+			Vector3 pos = new Vector3(1f, 2f, 3f);
+
+			GameObject first = pool.Create(bird, null, pos, Quaternion.identity);
+			Assert.True(first != bird && first.activeSelf);
+			Assert.Equal(pos, first.transform.position);
+			Assert.False(first.GetComponent<PoolObjectConfig>().IsDirty);
+
+			pool.Destroy(first);
+			Assert.False(first.activeSelf);
+			Assert.NotSame(first, pool.Create(cloud, null, pos, Quaternion.identity));
+			GameObject second = pool.Create(bird, null, Vector3.zero, Quaternion.identity);
+			Assert.Same(first, second);
+			Assert.True(second.activeSelf);
+			Assert.True(second.GetComponent<PoolObjectConfig>().IsDirty);
+			Assert.Null(SpawnManager.Instance.GetPool("Nowhere"));
+		}
+	}
+}
