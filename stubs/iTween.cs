@@ -173,16 +173,8 @@ public class iTween : MonoBehaviour
 		lastRealTime = Time.realtimeSinceStartup;
 		duration = Number("time", 1f);
 		delay = Number("delay", 0f);
-		ease = EaseType.easeOutExpo;
-		object value;
-		if (args.TryGetValue("easetype", out value))
-		{
-			ease = value is string ? (EaseType)System.Enum.Parse(typeof(EaseType), (string)value, true) : (EaseType)value;
-		}
-		if (args.TryGetValue("looptype", out value))
-		{
-			loop = value is string ? (LoopType)System.Enum.Parse(typeof(LoopType), (string)value, true) : (LoopType)value;
-		}
+		ease = Choice("easetype", EaseType.easeOutExpo);
+		loop = Choice("looptype", LoopType.none);
 		if (kind == Kind.ScaleFrom)
 		{
 			// Jumps to the given scale at once and tweens back to the current one.
@@ -476,6 +468,22 @@ public class iTween : MonoBehaviour
 	{
 		object value;
 		return args.TryGetValue(key, out value) && value != null ? System.Convert.ToSingle(value) : fallback;
+	}
+
+	// An enum member, given as itself or by name; an unknown name keeps the fallback.
+	T Choice<T>(string key, T fallback) where T : struct
+	{
+		object value;
+		T result;
+		if (!args.TryGetValue(key, out value))
+		{
+			return fallback;
+		}
+		if (value is T)
+		{
+			return (T)value;
+		}
+		return value is string && System.Enum.TryParse((string)value, true, out result) ? result : fallback;
 	}
 
 	bool Flag(string key)

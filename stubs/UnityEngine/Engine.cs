@@ -803,8 +803,8 @@ namespace UnityEngine
 						Call(mb, "OnDestroy");
 					}
 				}
-				c.destroyed = true;
 				c.go.components.Remove(c);
+				c.destroyed = true;
 			}
 			else
 			{

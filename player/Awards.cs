@@ -1,0 +1,123 @@
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// The five awards, as the AwardManager's inspector holds them: each a set of log goals and the comic that
+	/// plays when they are met. After the fifth the ending comic plays.
+	/// </summary>
+	static class Awards
+	{
+		// Log name, type, goal, and the condition the award menu shows.
+		static readonly string[][][] Conditions =
+		{
+			new[] { new[] { "RoomWorking.Count", "INTEGER", "3", "Have 3 rooms working" }, new[] { "PatientsTreated.Treated", "INTEGER", "10", "Treat 10 patients" } },
+			new[] { new[] { "RoomWorking.Count", "INTEGER", "5", "Have 5 rooms working" }, new[] { "PatientsTreated.Treated", "INTEGER", "40", "Treat 40 patients" } },
+			new[] { new[] { "ObtainTitle", "STRING", "Resident", "Become a Resident" }, new[] { "RoomWorking.Count", "INTEGER", "7", "Have 7 rooms working" } },
+			new[] { new[] { "PatientsTreated.Treated", "INTEGER", "150", "Treat 150 patients" }, new[] { "VIPTreated.VIP", "INTEGER", "5", "Treat 5 VIPs" } },
+			new[] { new[] { "ObtainTitle", "STRING", "Consultant", "Become a Consultant" }, new[] { "RoomWorking.Count", "INTEGER", "10", "Have 10 rooms working" } },
+		};
+
+		static AwardGoal[] _goals;
+
+		public static AwardGoal[] Goals()
+		{
+			// The comics are assets, made once per launch.
+			if (_goals != null && _goals[0].AwardCutSceneMgrPrefab != null)
+			{
+				return _goals;
+			}
+			AwardGoal[] goals = new AwardGoal[Conditions.Length];
+			for (int i = 0; i < goals.Length; i++)
+			{
+				AwardGoal goal = new AwardGoal();
+				goal.LogGoalList = new LogGoal[Conditions[i].Length];
+				for (int j = 0; j < goal.LogGoalList.Length; j++)
+				{
+					string[] c = Conditions[i][j];
+					LogGoal log = new LogGoal();
+					log.LogName = c[0];
+					log.Type = (LogGoal.GoalType)System.Enum.Parse(typeof(LogGoal.GoalType), c[1]);
+					log.Goal = c[2];
+					log.AwardConditionPromptPopDown = c[3];
+					goal.LogGoalList[j] = log;
+				}
+				goal.AwardCutSceneMgrPrefab = Comic(i + 1);
+				goals[i] = goal;
+			}
+			_goals = goals;
+			return goals;
+		}
+
+		/// <summary>
+		/// Two comic panels, then the medal flies to its place on the medal bar.
+		/// </summary>
+		static AwardCutSceneManager Comic(int award)
+		{
+			using (Engine.PrefabScope())
+			{
+				AwardCutSceneManager comic = Make.Add<AwardCutSceneManager>("AwardComic" + award, (GameObject)null);
+				comic.MedalSprite = Make.Sprite("AwardMedal", comic, 120f, 120f).gameObject.At(0f, 0f, -5f);
+				comic.RetroLight = Make.Sprite("AwardRetroLight", comic, 400f, 400f).At(0f, 0f, -4f);
+				comic.CutScenePrefab = new CutSceneController[2];
+				for (int i = 0; i < comic.CutScenePrefab.Length; i++)
+				{
+					UISprite panel = Make.Sprite("AwardPanel" + (i + 1), (GameObject)null, 1024f, 768f);
+					Make.Box(panel, 1024f, 768f);
+					Art.Renderer(panel.gameObject);
+					AwardCutSceneController controller = panel.gameObject.AddComponent<AwardCutSceneController>();
+					controller.Type = CutSceneController.TransitionType.Click;
+					controller.FadeIn = i == comic.CutScenePrefab.Length - 1;
+					comic.CutScenePrefab[i] = controller;
+				}
+				return comic;
+			}
+		}
+
+		/// <summary>
+		/// The ending comic, after the last award.
+		/// </summary>
+		public static GameObject Ending()
+		{
+			EndingCutSceneManager ending = Make.Add<EndingCutSceneManager>("EndingCutSceneMgr", (GameObject)null);
+			ending.CutScenePrefab = new CutSceneController[2];
+			for (int i = 0; i < ending.CutScenePrefab.Length; i++)
+			{
+				UISprite panel = Make.Sprite("EndingPanel" + (i + 1), (GameObject)null, 1024f, 768f);
+				Make.Box(panel, 1024f, 768f);
+				Art.Renderer(panel.gameObject);
+				EndingCutSceneController controller = panel.gameObject.AddComponent<EndingCutSceneController>();
+				controller.Type = CutSceneController.TransitionType.Click;
+				controller.EndingLabel1 = Make.Label("EndingLabel1", panel, 600f).gameObject.At(0f, 200f, -1f);
+				Make.Box(controller.EndingLabel1, 600f, 60f);
+				controller.EndingLabel2 = Make.Label("EndingLabel2", panel, 600f).gameObject.At(0f, -200f, -1f);
+				Make.Box(controller.EndingLabel2, 600f, 60f);
+				ending.CutScenePrefab[i] = controller;
+			}
+			return ending.gameObject;
+		}
+
+		/// <summary>
+		/// The award menu that drops below the medal bar: the next award's conditions, ticked when met.
+		/// </summary>
+		public static GameObject Menu()
+		{
+			AwardMenuController menu = Make.Add<AwardMenuController>("AwardMenu", (GameObject)null);
+			Make.Sprite("AwardMenuBackground", menu, 400f, 300f).At(0f, 0f, 1f);
+			menu.LabelDoctorName = Make.Label("AwardDoctorName", menu, 300f).At(0f, 120f);
+			menu.CloseButton = Make.Sprite("AwardClose", menu, 60f, 60f).At(170f, 120f, -1f);
+			Make.Box(menu.CloseButton, 60f, 60f);
+			menu.awardConditionList = new AwardConditionObject[3];
+			for (int i = 0; i < menu.awardConditionList.Length; i++)
+			{
+				AwardConditionObject row = new AwardConditionObject();
+				float y = 50f - 60f * i;
+				row.AwardConditionLabel = Make.Label("AwardCondition" + (i + 1), menu, 300f).At(20f, y);
+				row.Checkbox = Make.Sprite("AwardCheckbox" + (i + 1), menu, 30f, 30f).At(-160f, y);
+				row.Tick = Make.Sprite("AwardTick" + (i + 1), row.Checkbox, 30f, 30f).At(0f, 0f, -1f);
+				menu.awardConditionList[i] = row;
+			}
+			return menu.gameObject;
+		}
+	}
+}

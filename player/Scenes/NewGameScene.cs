@@ -1,0 +1,76 @@
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// The new game: the intro comic with its skip button, the character selection (two characters, the name,
+	/// start, the name-used pop-up, the tutorial prompt) and a SplashScene as the loader of the game scene.
+	/// </summary>
+	static class NewGameScene
+	{
+		public static void Build()
+		{
+			GameObject root = Scene.Root("UI Root");
+			root.AddComponent<UIRoot>();
+			Make.SetLayer(root, Make.Layer("GUI"));
+			Camera cam = Make.Camera("Camera", root, "UICamera", 1f);
+			AudioListener listener = cam.gameObject.AddComponent<AudioListener>();
+
+			IntroCutSceneManager intro = Make.Add<IntroCutSceneManager>("IntroCutSceneManager", root);
+			intro.InstantiateLocation = Make.Obj("CutScenes", root);
+			intro.InitZindex = 0f;
+			intro.CutScenePrefab = new CutSceneController[3];
+			using (Engine.PrefabScope())
+			{
+				for (int i = 0; i < intro.CutScenePrefab.Length; i++)
+				{
+					UISprite panel = Make.Sprite("IntroPanel" + (i + 1), (GameObject)null, 1024f, 768f);
+					Make.Box(panel, 1024f, 768f);
+					IntroCutSceneController comic = panel.gameObject.AddComponent<IntroCutSceneController>();
+					comic.Type = CutSceneController.TransitionType.Click;
+					intro.CutScenePrefab[i] = comic;
+				}
+			}
+			intro.SkipButton = Make.Button("Skip", root, 120f, 60f).gameObject.At(420f, -320f);
+
+			CharacterSelectionMenuController menu = Make.Add<CharacterSelectionMenuController>("CharacterSelectionMenu", root);
+			GameObject go = menu.gameObject;
+			intro.CharacterSelectionMenu = go;
+			menu.DefaultName = "Doctor";
+
+			GameObject bg = Make.Obj("CharSelectionBg", go).At(0f, 0f, 5f);
+			Art.Renderer(bg);
+			menu.CharSelectionBg = bg;
+			menu.MaleCharacter = Character("Male", go).At(-250f, 0f);
+			menu.FemaleCharacter = Character("Female", go).At(250f, 0f);
+			menu.NameInput = Make.Input("NameInput", go).At(0f, -200f);
+			menu.StartButton = Make.Button("Start", go).At(0f, -300f);
+			menu.CharacterSelectionParticle = Make.Obj("CharacterSelectionParticle", go);
+
+			GameObject used = Make.Obj("PopUpNameUsed", go).At(0f, 0f, -3f);
+			Make.Sprite("PopUpNameUsedBackground", used, 500f, 250f);
+			Make.Label("PopUpNameUsedText", used, 400f).At(0f, 40f);
+			Make.Button("NameUsedOk", used).At(0f, -60f);
+			menu.PopUpNameUsed = used;
+
+			TutorialSkipController prompt = Make.Add<TutorialSkipController>("TutorialSkipMenu", go).At(0f, 0f, -3f);
+			Make.Sprite("TutorialSkipBackground", prompt, 600f, 300f);
+			Make.Label("TutorialSkipText", prompt, 500f).At(0f, 60f);
+			prompt.AcceptButton = Make.Button("Accept", prompt).gameObject.At(-120f, -80f);
+			prompt.DeniedButton = Make.Button("Deny", prompt).gameObject.At(120f, -80f);
+			menu.TutorialSkipMenu = prompt.gameObject;
+
+			// Shown only to load the game scene once the profile exists.
+			SplashScene loader = Make.Add<SplashScene>("Loader", root, false);
+			SplashScreen.Wire(loader, listener, false);
+			menu.SScene = loader;
+		}
+
+		static GameObject Character(string name, GameObject parent)
+		{
+			GameObject go = Make.Hit(name, parent, 200f, 400f);
+			Make.Skeleton(name + "Skeleton", go);
+			return go;
+		}
+	}
+}
