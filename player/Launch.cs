@@ -23,6 +23,8 @@ namespace Host
 				((IDictionary)typeof(Dranorel.Resources).GetField(cache, Statics).GetValue(null)).Clear();
 			}
 			Dranorel.Apps.Reset();
+			Dranorel.Apps.DEBUG = false;
+			Dranorel.Apps.ICHEATED = false;
 		}
 	}
 }

@@ -71,7 +71,9 @@ namespace Tests
 		[Fact]
 		public void NewProfileMakesTheFolderSettingsAndDatabase()
 		{
-			Do("click PellaRaSplash", "click Play", "click Skip");
+			// The intro panels go on by click once the last one has faded; the last leads to the character selection.
+			Do("click PellaRaSplash", "click Play", "click IntroPanel1", "wait 1", "click IntroPanel2", "wait 1", "click IntroPanel3");
+			Assert.True(Shown("Male"));
 			Assert.False(Shown("Start"));
 			Do("click Female", "type Alice", "click Start", "click Deny", "wait 2");
 
