@@ -125,7 +125,7 @@ public class RestockMenuIcon : Dranorel.DranorelBehaviour
 			if(_cacheMax == 0)
 			{
 				int defaultMax = Configure.GetInt("Items.DefaultMax", 99);
-				_cacheMax = Configure.GetInt("Items.Max." + ID, defaultMax);
+				_cacheMax = Configure.GetInt("Items.Max." + ItemID, defaultMax);
 			}
 			
 			return _cacheMax;
