@@ -111,6 +111,7 @@ namespace Tests
 			RoomController office = Room("Accounts Office");
 			Assert.Equal(RoomController.State.Constructing, office.Status);
 			Assert.Equal("2 Days\nRemaining", office.ConstructionSign.text);
+			Assert.Single(Apps.Game.TargetPanel.GetComponentsInChildren<ConstructionWorker>());
 
 			for (int day = 1; day <= 2; day++)
 			{
@@ -122,6 +123,7 @@ namespace Tests
 			}
 			// At the second summary the camera flew over and the room opened.
 			Assert.Equal(RoomController.State.Working, office.Status);
+			Assert.Empty(Apps.Game.TargetPanel.GetComponentsInChildren<ConstructionWorker>());
 			Assert.Equal(3, Log.GetInt("RoomWorking.Count"));
 			Assert.Equal(0.1f, Configure.GetFloat("Bonus.Correct.Money"), 4);
 		}
