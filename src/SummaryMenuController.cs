@@ -102,9 +102,8 @@ public class SummaryMenuController : DranorelBehaviour
 		// UpdateLog runs after CheckNewRecord so the comparison uses the stored best from before
 		// today.
 		SummaryData.UpdateLog();
-		// DaysTicked has already moved to the next day, so one is subtracted to show the day being
-		// summarised.
-		LabelSummaryTitle.text = string.Format("Summary : Day {0}", WTimer.DaysTicked - 1);
+		// DaysTicked already counts the day being summarised: 1 after the first day.
+		LabelSummaryTitle.text = string.Format("Summary : Day {0}", WTimer.DaysTicked);
 
 		// Bonus icons have to be created before AnimateMenu, which reads whether the bonus
 		// background ended up active.

@@ -247,6 +247,12 @@ namespace Host
 			city.Road = Marker("Road", city.gameObject, 30f);
 			GameObject road = Make.Obj("RoadFence", panels.Main).At(0f, -600f);
 			Make.Sprite("Fence", road, 4000f, 40f);
+			// A sign by the road that shows its line in the ticker when tapped.
+			FeedDispatcher sign = Make.Add<FeedDispatcher>("RoadSign", road).At(-300f, 60f, -1f);
+			Make.Sprite("RoadSignBoard", sign, 120f, 80f);
+			Make.Box(sign, 120f, 80f);
+			sign.DisplayFeed = "Drive slowly: hospital ahead";
+			sign.Type = global::Feeder.Type.INFORMATION;
 
 			Ambulance ambulance = Make.Add<Ambulance>("Ambulance", panels.Main).At(-800f, -560f, -2f);
 			ambulance.gameObject.AddComponent<Motor>().MaxSpeed = 10f;
