@@ -39,6 +39,10 @@ namespace Tests
 			// A built registry and a triage room two days from done, as bought on day 0 of this profile.
 			WSql.ExecUser("INSERT INTO rooms (name,x,y,ttl,created,room_id,ability_id,feed,color_id,image) VALUES "
 				+ "('Registry',2,0,0,0,1,0,'The registry keeps every patient record.',1,'icn_eff_symptom_2731x1536'), "
+				+ "('Blood Test Room',3,0,0,0,3,0,'Blood samples are tested here.',1,'icn_eff_symptom_2731x1536'), "
+				+ "('Radiology Room',4,0,0,0,4,0,'Scans are taken here.',1,'icn_eff_symptom_2731x1536'), "
+				+ "('Endoscopy Room',5,0,0,0,5,0,'A tiny camera looks inside the stomach.',1,'icn_eff_symptom_2731x1536'), "
+				+ "('Laboratory',6,0,0,0,10,2,'The lab brews fresh treatments.',1,'icn_eff_lab_2731x1536'), "
 				+ "('Triage Room',0,1,2,0,2,0,'Nurses check every patient here first.',2,'icn_eff_symptom_2731x1536')");
 			Configure.SetInt("Character.Money", 1234);
 			Configure.Flush();
@@ -46,16 +50,165 @@ namespace Tests
 			Assert.Equal(Apps.LoadSceneName, Application.loadedLevelName);
 
 			// The working rooms and the one under construction, each where the profile put it.
-			Assert.Equal(new[] { "Doctor's Room", "Reception", "Registry" }, Rooms.WorkingRooms.Select(r => r.RoomName).OrderBy(n => n));
+			Assert.Equal(new[] { "Blood Test Room", "Doctor's Room", "Endoscopy Room", "Laboratory", "Radiology Room", "Reception", "Registry" },
+				Rooms.WorkingRooms.Select(r => r.RoomName).OrderBy(n => n));
 			RoomController triage = Assert.Single(Rooms.ConstructRooms);
 			Assert.Equal("Triage Room", triage.RoomName);
 			Assert.Equal(new Vector2(0f, 1f), triage.Grid);
 			Assert.Equal(RoomController.State.Constructing, triage.Status);
 			// Plots to buy beside the rooms, and the spawner found.
-			Assert.NotNull(GameObject.Find("RoomCollection/(3.0, 0.0)/Buyspace"));
+			Assert.NotNull(GameObject.Find("RoomCollection/(7.0, 0.0)/Buyspace"));
 			Assert.NotNull(Apps.Game._spawner);
 			Assert.Equal("1234", Text("MoneyLabel"));
 			Assert.Equal("1", Text("LevelLabel"));
+
+			// Seven working rooms ask for a nurse, the room under construction for a builder.
+			Assert.Single(Apps.Game.TargetPanel.GetComponentsInChildren<NonPlayablePeople>());
+			Assert.Single(Apps.Game.TargetPanel.GetComponentsInChildren<ConstructionWorker>());
+		}
+
+		[Fact]
+		public void TheDayOpensPausesResumesAndEndsWithTheCountSaved()
+		{
+			Enter(30f);
+			Do("click PlayButton");
+			Assert.Equal(StateType.DIAGNOSE_PHASE, Games.State.Current);
+			Assert.True(WTimer.IsTicked);
+			Do("wait 5");
+			UISprite button = GameObject.Find("PlayButton").GetComponent<UISprite>();
+			Assert.Equal((30f - WTimer.Ticked) / 30f, button.fillAmount);
+			Assert.InRange(WTimer.Ticked, 5, 6);
+
+			// Paused, the clock and the world stand still.
+			Do("click PlayButton");
+			Assert.Equal(StateType.PAUSE, Games.State.Current);
+			Assert.Equal(0f, Time.timeScale);
+			int ticked = WTimer.Ticked;
+			Do("wait 5");
+			Assert.Equal(ticked, WTimer.Ticked);
+
+			Do("click PlayButton");
+			Assert.Equal(StateType.DIAGNOSE_PHASE, Games.State.Current);
+			Assert.Equal(1f, Time.timeScale);
+			Do("wait 26");
+			Assert.Equal(StateType.SUMMARY, Games.State.Current);
+			Assert.Equal("Summary : Day 1", Text("SummaryTitle"));
+			// Everyone has left.
+			Assert.DoesNotContain(Apps.Game.TargetPanel.Cast<Transform>(), t => t.gameObject.activeSelf);
+			// A click on the play button in the summary does nothing.
+			GameObject.Find("PlayButton").SendMessage("OnClick");
+			Assert.Equal(StateType.SUMMARY, Games.State.Current);
+			// The day count was written out.
+			Configure.Reload();
+			Assert.Equal(1, Log.GetInt("DaysOpen.Days"));
+		}
+
+		[Fact]
+		public void PatientsComeWithANameAndADiseaseAndLeaveAngryWhenKeptWaiting()
+		{
+			Enter();
+			Do("click PlayButton", "wait 3");
+			Doctor doctor = Apps.Game.GetDoctor();
+			Assert.True(doctor.gameObject.activeInHierarchy);
+			Do("wait 12");
+			Patient first = Apps.Game.TargetPanel.GetComponentsInChildren<Patient>().First();
+			HashSet<int> diseases = new HashSet<int>(WSql.Exec("SELECT id FROM diseases WHERE level_id <= 1").Select(r => System.Convert.ToInt32(r["id"])));
+			Assert.NotEmpty(first.Name);
+			Assert.Contains(first._patientData.DiseaseId, diseases);
+			// The wait does not run while the patient is still walking in.
+			Assert.Equal(Patient.State.SPAWN, first.CurrentState);
+			for (int i = 0; i < 30; i++)
+			{
+				first.UpdateOnTick(i);
+			}
+			Assert.True(first.collider.enabled);
+
+			// Not seen in time, the patient turns angry, takes no taps and leaves.
+			bool angry = false, gone = false;
+			for (int i = 0; i < 40 && !gone; i++)
+			{
+				Do("wait 1");
+				bool leaving = first.CurrentState == Patient.State.GO_TO_DOOR || first.CurrentState == Patient.State.RETURN || first.CurrentState == Patient.State.EXIT;
+				if (first.gameObject.activeSelf && leaving && !first.collider.enabled)
+				{
+					angry = true;
+				}
+				else if (angry)
+				{
+					// Back in the pool, or out again as a new patient.
+					gone = !first.gameObject.activeSelf || first.CurrentState == Patient.State.SPAWN;
+				}
+			}
+			Assert.True(angry);
+			Assert.True(gone);
+		}
+
+		/// <summary>
+		/// The ticker's lines as they change, by label.
+		/// </summary>
+		static List<string> Record(string label, System.Action run)
+		{
+			List<string> seen = new List<string>();
+			System.Action<UILabel> changed = l => { if (l.gameObject.name == label) seen.Add(l.text); };
+			UILabel.TextChanged += changed;
+			try
+			{
+				run();
+			}
+			finally
+			{
+				UILabel.TextChanged -= changed;
+			}
+			return seen;
+		}
+
+		[Fact]
+		public void TapsShowTheirLinesInTheTicker()
+		{
+			Enter();
+			Do("click Money");
+			Assert.Equal("Current money 500", Text("FeedText"));
+			Do("click Fame");
+			Assert.Matches("^Next level requires [0-9]+ fame$", Text("FeedText"));
+			Do("click RoadSign");
+			Assert.Equal("Drive slowly: hospital ahead", Text("FeedText"));
+			// A room at night tells what it is.
+			List<string> room = Record("FeedLongText", () => Do("click Workingspace#1", "wait 5"));
+			Assert.Contains(room, t => t.EndsWith("patients come in!"));
+
+			Do("click PlayButton", "wait 10", "click Doctor");
+			Assert.Equal("Hi, I am Dr. Alice", Text("FeedText"));
+		}
+
+		[Fact]
+		public void TheTickerShowsShortLinesAWhileScrollsLongOnesAndTipsBetweenDays()
+		{
+			Enter();
+			FeederManager feed = Apps.Feed;
+			// A short line shows whole in its type's label and colour, then goes.
+			Do("click Money");
+			Assert.Equal("Info", Text("FeedType"));
+			Assert.Equal(feed.ColorList[(int)Feeder.Type.INFORMATION], feed.DescriptionTypeLabel.color);
+			Assert.Equal("Current money 500", Text("FeedText"));
+			Do("wait 2");
+			Assert.Equal("Current money 500", Text("FeedText"));
+			Do("wait 3");
+			Assert.Equal(string.Empty, feed.DescriptionLabel.text);
+
+			// A long one scrolls.
+			string line = "The ambulance is on its way with three more patients for you";
+			List<string> shown = Record("FeedLongText", () => { feed.DisplayFeed(line, Feeder.Type.WARNING); Do("wait 0.5"); Assert.Equal("Alert", Text("FeedType")); Do("wait 8"); });
+			Assert.Equal(feed.ColorList[(int)Feeder.Type.WARNING], feed.DescriptionLabelForLong.color);
+			// It comes in from the right and leaves to the left, never shown whole.
+			Assert.DoesNotContain(line, shown);
+			Assert.Contains(shown, t => t.StartsWith(" ") && t.Trim().Length > 10 && line.StartsWith(t.Trim()));
+			Assert.Contains(shown, t => t.Length > 0 && t.Length < 20 && line.EndsWith(t));
+
+			// Idle tips come between days, not during one.
+			List<string> types = Record("FeedType", () => Do("wait 12"));
+			Assert.Contains("Misc", types);
+			types = Record("FeedType", () => Do("click PlayButton", "wait 12"));
+			Assert.DoesNotContain("Misc", types);
 		}
 	}
 }
