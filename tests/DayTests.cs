@@ -211,4 +211,100 @@ namespace Tests
 			Assert.DoesNotContain("Misc", types);
 		}
 	}
+
+	/// <summary>
+	/// The rules the day rests on: the state's flags and broadcasts, the clock.
+	/// </summary>
+	public class DayRuleTests : System.IDisposable
+	{
+		public DayRuleTests()
+		{
+			Engine.Clear();
+			Apps.Reset();
+			Apps.Paths.Public = null;
+			Time.timeScale = 1f;
+		}
+
+		public void Dispose()
+		{
+			Engine.Clear();
+			Apps.Reset();
+			WTimer.ShouldNotEndDay = false;
+			Time.timeScale = 1f;
+		}
+
+		[Fact]
+		public void TheStateMarksTheDayAndTellsItsListenersInOrder()
+		{
+			new GameObject("GameState").AddComponent<Games.State>();
+			List<string> heard = new List<string>();
+			Games.State.AddObserveState(StateType.PAUSE, () => heard.Add("observer"));
+			Games.State.AddChangeState(t => heard.Add("change " + t));
+			NamedDispatcher<StateType, StateType>.AddListener(Name.GameStateChangeBetween, (a, b) => heard.Add(a + ">" + b));
+			NamedDispatcher<StateType>.AddListener(Name.GameStateChanged, t => heard.Add("changed " + t));
+
+			// The night before the first day; a summary with no day opened ends none.
+			Games.State.Current = StateType.BUILDING_PHASE;
+			Games.State.Current = StateType.SUMMARY;
+			Assert.True(Games.State.IsAtNight);
+			Assert.False(Games.State.IsStartOfDay);
+			Assert.False(Games.State.IsEndOfDay);
+
+			// The day opens: the clock starts and the buttons answer.
+			Games.State.Current = StateType.DIAGNOSE_PHASE;
+			Assert.True(Games.State.IsStartOfDay);
+			Assert.False(Games.State.IsAtNight);
+			Assert.True(Games.State.Response);
+			Assert.True(WTimer.IsTicked);
+
+			heard.Clear();
+			Games.State.Current = StateType.PAUSE;
+			Assert.Equal(new[] { "observer", "change PAUSE", "DIAGNOSE_PHASE>PAUSE", "changed PAUSE" }, heard);
+			Assert.False(Games.State.Response);
+			Assert.Equal(0f, Time.timeScale);
+			Games.State.Current = StateType.DIAGNOSE_PHASE;
+			Assert.Equal(1f, Time.timeScale);
+
+			// The summary ends the day; the night after keeps it ended.
+			Games.State.Current = StateType.SUMMARY;
+			Assert.True(Games.State.IsEndOfDay);
+			Assert.False(Games.State.IsStartOfDay);
+			Games.State.Current = StateType.BUILDING_PHASE;
+			Assert.True(Games.State.IsAtNight);
+			Assert.True(Games.State.IsEndOfDay);
+		}
+
+		[Fact]
+		public void TheClockTicksADayStopsWhenPausedAndHoldsTheEndWhileAMenuIsOpen()
+		{
+			Configure.SetFloat("Timer.DayPerSeconds", 10f);
+			Configure.SetFloat("Timer.TickPerSeconds", 0.5f);
+			Configure.SetFloat("Timer.Extra", 3.7f);
+			List<int> days = new List<int>();
+			NamedDispatcher<int>.AddListener(Name.DayTicked, new Callback<int>(days.Add));
+
+			WTimer.Start();
+			// (10 + 3 whole extra seconds) / 0.5 s a tick.
+			Assert.Equal(26, WTimer.MaxTicksPerDay);
+			Engine.Run(2.2f);
+			Assert.Equal(4, WTimer.Ticked);
+
+			WTimer.Pause();
+			Engine.Run(3f);
+			Assert.Equal(4, WTimer.Ticked);
+			WTimer.Resume();
+			Assert.Equal(1f, Time.timeScale);
+
+			WTimer.ShouldNotEndDay = true;
+			Engine.Run(12f);
+			Assert.Equal(26, WTimer.Ticked);
+			Assert.Empty(days);
+			WTimer.ShouldNotEndDay = false;
+			Engine.Run(0.2f);
+			Assert.Equal(new[] { 1 }, days);
+			Assert.False(WTimer.IsTicked);
+			Assert.Equal(0, WTimer.Ticked);
+			Assert.Equal(1, Log.GetInt("DaysOpen.Days"));
+		}
+	}
 }
