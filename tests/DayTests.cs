@@ -36,15 +36,16 @@ namespace Tests
 		public void LoadingBuildsTheHospitalFromTheProfile()
 		{
 			NewGame();
-			// A built registry and a triage room two days from done, as bought on day 0 of this profile.
+			// Two days open: the rooms bought on day 0 are built, the triage room bought on day 1 is not.
 			WSql.ExecUser("INSERT INTO rooms (name,x,y,ttl,created,room_id,ability_id,feed,color_id,image) VALUES "
 				+ "('Registry',2,0,0,0,1,0,'The registry keeps every patient record.',1,'icn_eff_symptom_2731x1536'), "
-				+ "('Blood Test Room',3,0,0,0,3,0,'Blood samples are tested here.',1,'icn_eff_symptom_2731x1536'), "
+				+ "('Blood Test Room',3,0,2,0,3,0,'Blood samples are tested here.',1,'icn_eff_symptom_2731x1536'), "
 				+ "('Radiology Room',4,0,0,0,4,0,'Scans are taken here.',1,'icn_eff_symptom_2731x1536'), "
 				+ "('Endoscopy Room',5,0,0,0,5,0,'A tiny camera looks inside the stomach.',1,'icn_eff_symptom_2731x1536'), "
 				+ "('Laboratory',6,0,0,0,10,2,'The lab brews fresh treatments.',1,'icn_eff_lab_2731x1536'), "
-				+ "('Triage Room',0,1,2,0,2,0,'Nurses check every patient here first.',2,'icn_eff_symptom_2731x1536')");
+				+ "('Triage Room',0,1,2,1,2,0,'Nurses check every patient here first.',2,'icn_eff_symptom_2731x1536')");
 			Configure.SetInt("Character.Money", 1234);
+			Log.SetInt("DaysOpen.Days", 2);
 			Configure.Flush();
 			Do("click QuestMenu", "click Options", "click MainMenu", "wait 1", "click Play", "wait 2");
 			Assert.Equal(Apps.LoadSceneName, Application.loadedLevelName);
@@ -61,6 +62,7 @@ namespace Tests
 			Assert.NotNull(Apps.Game._spawner);
 			Assert.Equal("1234", Text("MoneyLabel"));
 			Assert.Equal("1", Text("LevelLabel"));
+			Assert.Equal("2 Days", Text("DayCounter"));
 
 			// Seven working rooms ask for a nurse, the room under construction for a builder.
 			Assert.Single(Apps.Game.TargetPanel.GetComponentsInChildren<NonPlayablePeople>());
@@ -230,6 +232,8 @@ namespace Tests
 			Engine.Clear();
 			Apps.Reset();
 			WTimer.ShouldNotEndDay = false;
+			// The tick length outlives a launch; the settings have none, so put back its first value.
+			WTimer.TickInSeconds = 1f;
 			Time.timeScale = 1f;
 		}
 

@@ -111,9 +111,13 @@ namespace Dranorel
 			}
 		}
 
+		/// <summary>
+		/// The clock takes the profile's day count before the rooms read it to learn which are built.
+		/// </summary>
 		void Awake()
 		{
 			_instance = this;
+			WTimer.LoadTimer();
 		}
 
 		/// <summary>
