@@ -4,7 +4,6 @@ using Dranorel;
 using Dranorel.Event;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 using StateType = Games.State.Type;
 
 namespace Tests
@@ -67,6 +66,9 @@ namespace Tests
 			// Seven working rooms ask for a nurse, the room under construction for a builder.
 			Assert.Single(Apps.Game.TargetPanel.GetComponentsInChildren<NonPlayablePeople>());
 			Assert.Single(Apps.Game.TargetPanel.GetComponentsInChildren<ConstructionWorker>());
+			// The nurse greets on a tap.
+			Do("click QuestMenu", "wait 3", "click Nurse");
+			Assert.Equal("Hi, I'm a Nurse", Text("FeedText"));
 		}
 
 		[Fact]
