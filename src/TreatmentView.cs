@@ -58,9 +58,7 @@ public class TreatmentView : MonoBehaviour {
 		List<Treatment> newRandomTreatment = new List<Treatment>(3);
 		for(int i = 0; i < 3; ++i)
 		{
-			// Range's upper bound is exclusive, so with _treatListCount as the last index the last
-			// remaining entry is never drawn until it is the only one left in range.
-			int randomIndex = UnityEngine.Random.Range(0, _treatListCount);
+			int randomIndex = UnityEngine.Random.Range(0, _treatListCount + 1);
 			Treatment t = _treatList[randomIndex];
 			
 			if(t == null) {
