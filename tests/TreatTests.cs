@@ -1,0 +1,279 @@
+using System.Collections.Generic;
+using System.Linq;
+using Dranorel;
+using Dranorel.Utility;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+	/// <summary>
+	/// Diagnosing and treating the day's patients (J14, J15), and the earning, level and choice rules they rest on.
+	/// </summary>
+	public class TreatTests : PlayTest
+	{
+		static readonly string[] DiseaseButtons = { "DiseaseLeft", "DiseaseTop", "DiseaseRight" };
+
+		static string Label(string name)
+		{
+			return GameObject.Find(name).GetComponent<UILabel>().text;
+		}
+
+		static string Face(Patient patient)
+		{
+			return patient.GetComponentsInChildren<EmoticonManager>(true)[0].GetComponent<UISprite>().spriteName;
+		}
+
+		/// <summary>
+		/// The open patient's report, or null.
+		/// </summary>
+		static DiagnosisMenuController Report()
+		{
+			return Object.FindObjectOfType(typeof(DiagnosisMenuController)) as DiagnosisMenuController;
+		}
+
+		/// <summary>
+		/// Taps a patient (part "/Emoticon": its bubble) by the name the player gives the n-th patient.
+		/// </summary>
+		static void Tap(Patient patient, string part = "")
+		{
+			int n = 0;
+			foreach (Transform t in patient.transform.parent)
+			{
+				n += t.name == patient.name ? 1 : 0;
+				if (t == patient.transform)
+				{
+					break;
+				}
+			}
+			Do("click Patient" + part + "#" + n);
+		}
+
+		/// <summary>
+		/// Waits for a patient waiting to be seen.
+		/// </summary>
+		static Patient NextPatient()
+		{
+			for (int i = 0; i < 60; i++)
+			{
+				foreach (Patient patient in GameObject.Find("People").GetComponentsInChildren<Patient>())
+				{
+					if (patient.CurrentState == Patient.State.IDLE || patient.CurrentState == Patient.State.WONDER)
+					{
+						return patient;
+					}
+				}
+				Do("wait 1");
+			}
+			throw new Xunit.Sdk.XunitException("no patient came");
+		}
+
+		/// <summary>
+		/// Taps the next patient, which opens its report.
+		/// </summary>
+		static Patient SeeNextPatient(string part = "")
+		{
+			Patient patient = NextPatient();
+			Tap(patient, part);
+			Assert.Equal(patient.Name + "'s Report", Report().NameLabel.text);
+			return patient;
+		}
+
+		static void DiagnoseRight()
+		{
+			Do("click " + DiseaseButtons[Report().DiagnosisCorrectAnswer], "wait 2");
+		}
+
+		[Fact]
+		public void DiagnoseWrongThenReferAPatient()
+		{
+			NewGame();
+			Do("click QuestMenu", "click PlayButton");
+			Patient first = SeeNextPatient("/Emoticon");
+			DiagnosisMenuController menu = Report();
+			// The one disease of level 1; its fall shows only in the Registry, not built yet.
+			Assert.Equal(new[] { "Swelling", "Sharp Pain", "??????" }, new[] { menu.symptoms.First.text, menu.symptoms.Second.text, menu.symptoms.Third.text });
+			Do("click 2");
+			Assert.Equal("Registry not yet built!", Label("FeedText"));
+
+			// A wrong answer shows the right one and sends the patient off angry, earning nothing.
+			Do("click " + DiseaseButtons[(menu.DiagnosisCorrectAnswer + 1) % 3]);
+			UILabel[] names = { menu.LeftLabel, menu.TopLabel, menu.RightLabel };
+			Assert.True(names[menu.DiagnosisCorrectAnswer].alpha < 1f);
+			Do("wait 2");
+			Assert.Null(Report());
+			Assert.Equal(1, Log.GetInt("DiagnoseSymptomsInorrect", 0));
+			Assert.Equal("icon_face_angry", Face(first));
+			Assert.Equal(500f, Apps.Money.Current);
+			Assert.Equal(0f, Apps.Fame.Current);
+			// A tap after the verdict opens nothing, nor one in pause.
+			Tap(first);
+			Assert.Null(Report());
+			Patient second = NextPatient();
+			Do("click PlayButton");
+			Tap(second);
+			Assert.Null(Report());
+			Do("click PlayButton");
+
+			// Referred: the disease's money at the Cost.Refer.Money ratio (0.3 of 20); the patient leaves content.
+			Tap(second);
+			Do("click ReferToDoctor", "wait 2");
+			Assert.Null(Report());
+			Assert.Equal(506f, Apps.Money.Current);
+			Assert.Equal(1, Log.GetInt("ReferToDoctor", 0));
+			Assert.Contains(second.CurrentState, new[] { Patient.State.GO_TO_DOOR, Patient.State.RETURN, Patient.State.EXIT });
+			Assert.StartsWith("icon_disease", Face(second));
+		}
+
+		[Fact]
+		public void TreatPatientsRightAndWrong()
+		{
+			// A saved doctor of level 2, where Ice Pack, Painkillers and Cough Syrup cure or fail both diseases.
+			NewGame();
+			Configure.SetInt("Character.Level", 2);
+			Configure.Flush();
+			Host.Player.Start(Folder);
+			Do("wait 3", "click Play", "wait 2", "click QuestMenu");
+			Do("click Restock", "click RestockBuy#1", "click RestockBuy#2", "click RestockBuy#3", "click RestockMenuClose");
+			Do("click PlayButton");
+
+			Patient first = SeeNextPatient();
+			DiagnoseRight();
+			TreatmentView view = Report().TView;
+			Assert.Equal(3, view.TreatmentItemList.Count);
+			// Painkillers treat either disease.
+			int right = view.TreatmentItemList.FindIndex(t => t.Named == "Painkillers");
+			Assert.True(view.TreatmentItemList[right].Correct);
+			Assert.Equal("1", Label("Treat" + (right + 1) + "Stock"));
+			float money = Apps.Money.Current;
+			float fame = Apps.Fame.Current;
+			Do("click Treat" + (right + 1) + "Button", "wait 2");
+			Assert.Equal(0, Log.GetInt("TreatmentItemPurchase.Painkillers", -1));
+			Assert.Equal(money + 40f, Apps.Money.Current);
+			Assert.Equal(fame + 12f, Apps.Fame.Current);
+			Assert.Equal("Money Combo x1 (+10%)", Label("MoneyComboLabel"));
+			Assert.Equal(1, Log.GetInt("TreatmentItemUseCorrect.Painkillers", 0));
+			Assert.Equal("icon_face_happy", Face(first));
+
+			Patient second = SeeNextPatient();
+			DiagnoseRight();
+			List<Treatment> items = view.TreatmentItemList;
+			// Out of stock only warns.
+			Do("click Treat" + (items.FindIndex(t => t.Named == "Painkillers") + 1) + "Button");
+			Assert.Equal("No Painkillers in stock", Label("FeedText"));
+			int wrong = items.FindIndex(t => !t.Correct);
+			int shown = items.FindIndex(t => t.Correct && t.Named != "Painkillers");
+			string wrongName = items[wrong].Named;
+			money = Apps.Money.Current;
+			Do("click Treat" + (wrong + 1) + "Button");
+			CorrectIconAnim[] marks = { view.TButtons.Correct1, view.TButtons.Correct2, view.TButtons.Correct3 };
+			Assert.True(marks[shown].LinkedLabel.alpha < 1f);
+			Do("wait 2");
+			Assert.Null(Report());
+			Assert.Equal(0, Log.GetInt("TreatmentItemPurchase." + wrongName.Camelize(), -1));
+			Assert.Equal(1, Log.GetInt("TreatmentItemUseIncorrectly." + wrongName.Camelize(), 0));
+			Assert.Equal(money, Apps.Money.Current);
+			Assert.Equal(1f, Apps.Money.MultiplierBonus);
+			Assert.Equal("icon_face_angry", Face(second));
+		}
+
+		[Fact]
+		public void EarningsAddTheVipBoostTheComboAndTheBonus()
+		{
+			NewGame();
+			Configure.SetFloat("Vip.Boost.Money", 0.5f);
+			Configure.SetFloat("Bonus.Correct.Money", 0.1f);
+			Configure.SetFloat("Vip.Boost.Fame", 0.2f);
+			MoneyManager money = Apps.Money;
+			FameManager fame = Apps.Fame;
+
+			// The boost first, then the combo multiplier; a right treatment adds its bonus and raises the combo.
+			Assert.Equal(30f, money.EarnFor(EarnType.CORRECT_DISEASE, 20f), 3);
+			Assert.Equal(49.5f, money.EarnFor(EarnType.CORRECT_TREATMENT, 30f), 3);
+			Assert.Equal(1.1f, money.MultiplierBonus, 3);
+			Assert.Equal(33f, money.EarnFor(EarnType.CORRECT_DISEASE, 20f), 3);
+			Assert.Equal(54.45f, money.EarnFor(EarnType.CORRECT_TREATMENT, 30f), 3);
+			Assert.Equal(1.2f, money.MultiplierBonus, 3);
+
+			// Fame keeps its own boost, combo and (here no) bonus.
+			Assert.Equal(12f, fame.EarnFor(EarnType.CORRECT_TREATMENT, 10f), 3);
+			Assert.Equal(13.2f, fame.EarnFor(EarnType.CORRECT_TREATMENT, 10f), 3);
+			Assert.Equal(25.2f, fame.Current, 3);
+
+			// A referral earns the Cost.Refer ratio of the money plus the boost on that, and ends the combo.
+			Assert.Equal(9f, money.EarnFor(EarnType.REFER_TO_DOCTOR, 20f), 3);
+			Assert.Equal(1f, money.MultiplierBonus);
+			Assert.Equal(500f + 30f + 49.5f + 33f + 54.45f + 9f, money.Current, 2);
+			Assert.Equal("675", money.MoneyLabel.text);
+		}
+
+		[Fact]
+		public void FameRaisesOneLevelAtATimeUpToFifty()
+		{
+			NewGame();
+			FameManager fame = Apps.Fame;
+			fame.EarnFor(EarnType.GENERIC, 29f);
+			Assert.Equal(1, FameManager.Level);
+			fame.EarnFor(EarnType.GENERIC, 1f);
+			Assert.Equal(2, Configure.GetInt("Character.Level"));
+			Assert.Equal("2", fame.LevelLabel.text);
+
+			// 1030 fame is past the thresholds up to level 8 (1080), one level per call.
+			fame.EarnFor(EarnType.GENERIC, 1000f);
+			Assert.Equal(3, FameManager.Level);
+			Assert.Equal("Intern", fame.PlayerTitle.text);
+			for (int i = 0; i < 6; i++)
+			{
+				fame.EarnFor(EarnType.GENERIC, 0f);
+			}
+			Assert.Equal(8, FameManager.Level);
+			Assert.Equal("Junior Doctor", fame.PlayerTitle.text);
+			Assert.Equal("Junior Doctor", Log.GetString("ObtainTitle"));
+
+			fame.EarnFor(EarnType.GENERIC, 100000f);
+			for (int i = 0; i < 60; i++)
+			{
+				fame.EarnFor(EarnType.GENERIC, 0f);
+			}
+			Assert.Equal(50, FameManager.Level);
+			Assert.Equal("Hospital Director", fame.PlayerTitle.text);
+			float top = fame.Current;
+			fame.EarnFor(EarnType.GENERIC, 500f);
+			Assert.Equal(top, fame.Current);
+			Assert.Equal(50, FameManager.Level);
+		}
+
+		[Fact]
+		public void ThreeDiseasesAndThreeTreatmentsWithOneRight()
+		{
+			NewGame();
+			// With no patient the report shows disease 1, Ankle Sprain, at level 1.
+			DiagnosisMenuController menu = (DiagnosisMenuController)Apps.Menu.FetchMenu(MenuType.Diagnosis);
+			HashSet<int> diseaseSlots = new HashSet<int>();
+			HashSet<int> treatmentSlots = new HashSet<int>();
+			for (int i = 0; i < 30; i++)
+			{
+				menu.Activate(true);
+				string[] diseases = { menu.LeftLabel.text, menu.TopLabel.text, menu.RightLabel.text };
+				Assert.Equal(3, diseases.Distinct().Count());
+				Assert.Equal("Ankle Sprain", diseases[menu.DiagnosisCorrectAnswer]);
+				diseaseSlots.Add(menu.DiagnosisCorrectAnswer);
+
+				menu.TView.GenerateTreatments();
+				List<Treatment> items = menu.TView.TreatmentItemList;
+				Assert.Equal(3, items.Select(t => t.Named).Distinct().Count());
+				Treatment right = Assert.Single(items, t => t.Correct);
+				Assert.Equal("Ice Pack", right.Named);
+				// The others are of higher levels, locked.
+				Assert.All(items.Where(t => t != right), t => Assert.True(t.IsLocked));
+				TreatmentButtons buttons = menu.TView.TButtons;
+				Assert.Equal(items.Select(t => t.Named), new[] { buttons.Treat1.Named, buttons.Treat2.Named, buttons.Treat3.Named });
+				treatmentSlots.Add(items.IndexOf(right));
+			}
+			// The right one lands on any of the three.
+			Assert.Equal(3, diseaseSlots.Count);
+			Assert.Equal(3, treatmentSlots.Count);
+		}
+	}
+}
