@@ -86,7 +86,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void DiagnoseWrongThenReferAPatient()
+		public void DiagnoseWrongOrRightThenRefer()
 		{
 			NewGame();
 			Do("click QuestMenu", "click PlayButton");
@@ -116,11 +116,17 @@ namespace Tests
 			Assert.Null(Report());
 			Do("click PlayButton");
 
-			// Referred: the disease's money at the Cost.Refer.Money ratio (0.3 of 20); the patient leaves content.
+			// A right answer earns the disease's fame and money and goes on to the treatments.
 			Tap(second);
-			Do("click ReferToDoctor", "wait 2");
+			DiagnoseRight();
+			Assert.Equal(5f, Apps.Fame.Current);
+			Assert.Equal(520f, Apps.Money.Current);
+			Assert.Equal(1, Log.GetInt("DiagnoseSymptomsCorrect", 0));
+			Assert.Equal("Treatments!", menu.MainTitleLabel.text);
+			// Referred from there: the disease's money at the Cost.Refer.Money ratio (0.3 of 20); the patient leaves content.
+			Do("click Treat4Button", "wait 2");
 			Assert.Null(Report());
-			Assert.Equal(506f, Apps.Money.Current);
+			Assert.Equal(526f, Apps.Money.Current);
 			Assert.Equal(1, Log.GetInt("ReferToDoctor", 0));
 			Assert.Contains(second.CurrentState, new[] { Patient.State.GO_TO_DOOR, Patient.State.RETURN, Patient.State.EXIT });
 			Assert.StartsWith("icon_disease", Face(second));
