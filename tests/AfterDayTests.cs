@@ -1,0 +1,100 @@
+using System.Collections.Generic;
+using Dranorel;
+using Dranorel.Utility;
+using Games;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// After the day: the summary, level-up and unlocks, quests, awards and statistics.
+	/// </summary>
+	public class AfterDayTests : PlayTest
+	{
+		static GameObject Shown(string name)
+		{
+			return GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
+		}
+
+		static string Text(string name)
+		{
+			return Shown(name).GetComponent<UILabel>().text;
+		}
+
+		/// <summary>
+		/// A new game past the first quest card, into the day; what the day earns is set after a few seconds.
+		/// </summary>
+		void OpenDay(bool fresh = true)
+		{
+			if (fresh)
+			{
+				NewGame();
+			}
+			Do("click QuestMenu", "wait 2", "click PlayButton", "wait 5");
+		}
+
+		static void EndDay()
+		{
+			Do("wait 75");
+			Assert.Equal(State.Type.SUMMARY, State.Current);
+		}
+
+		[Fact]
+		public void SummaryShowsTheDayAndItsRecordsAndALabsBonusThenTheNight()
+		{
+			// A Laboratory, bought at level 3 the first night, works from the second summary on.
+			NewGame();
+			Do("click QuestMenu", "wait 2");
+			Apps.Money.EarnFor(EarnType.GENERIC, 1000);
+			Apps.Fame.EarnFor(EarnType.GENERIC, 40);
+			Apps.Fame.EarnFor(EarnType.GENERIC, 100);
+			Apps.Fame.ResetAfterLevelGain();
+			Do("click Buyspace", "wait 2", "click AdminTab", "wait 2", "click BuildingIcon#2", "wait 1", "click Buy", "wait 2");
+
+			Do("click PlayButton", "wait 5");
+			SummaryData.MoneyEarn = 120f;
+			SummaryData.FameEarn = 8f;
+			SummaryData.PatientDiagnosed = 2;
+			SummaryData.PatientTreated = 1;
+			EndDay();
+			Assert.StartsWith("Summary : Day ", Text("SummaryTitle"));
+			Assert.Equal("120", Text("SummaryMoney"));
+			Assert.Equal("8", Text("SummaryFame"));
+			Assert.Equal("2", Text("SummaryDiagnosed"));
+			Assert.Equal("1", Text("SummaryTreated"));
+			Assert.NotNull(Shown("NewRecordMoney"));
+			Assert.NotNull(Shown("NewRecordFame"));
+			Assert.Null(Shown("BonusTreatmentIcon"));
+			Assert.Equal(120, Log.GetInt("HighestMoneyDaily"));
+
+			Do("wait 3", "click SummaryMenu2");
+			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
+			Assert.Null(Shown("SummaryMenu2"));
+
+			// A day below the record in money and above it in fame: only fame is a new record.
+			Do("click PlayButton", "wait 5");
+			SummaryData.MoneyEarn = 50f;
+			SummaryData.FameEarn = 9f;
+			EndDay();
+			Assert.Null(Shown("NewRecordMoney"));
+			Assert.NotNull(Shown("NewRecordFame"));
+			Assert.Equal(120, Log.GetInt("HighestMoneyDaily"));
+			Assert.Equal(9, Log.GetInt("HighestFameDaily"));
+			Do("wait 3", "click SummaryMenu2", "wait 8");
+			Assert.Contains(10, Rooms.WorkingRoomID);
+
+			Dictionary<string, int> stock = new Dictionary<string, int>();
+			foreach (string item in new[] { "Ice Pack", "Painkillers", "Cough Syrup", "Antibiotics", "Rehydration Salts" })
+			{
+				stock[item] = Log.GetInt("TreatmentItemPurchase." + item.Camelize(), 0);
+			}
+			Do("click PlayButton");
+			EndDay();
+			string bonus = Text("BonusTreatmentIconName");
+			int count = int.Parse(Text("BonusTreatmentIconCount"));
+			Assert.InRange(count, 3, 5);
+			Assert.Equal(System.Math.Min(stock[bonus] + count, 10), Log.GetInt("TreatmentItemPurchase." + bonus.Camelize()));
+		}
+	}
+}
