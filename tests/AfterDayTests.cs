@@ -96,5 +96,38 @@ namespace Tests
 			Assert.InRange(count, 3, 5);
 			Assert.Equal(System.Math.Min(stock[bonus] + count, 10), Log.GetInt("TreatmentItemPurchase." + bonus.Camelize()));
 		}
+
+		[Fact]
+		public void LevelUpShowsTheNewTitleThenTheUnlocksOneNoteAtATime()
+		{
+			// Five levels in one day, from Intern to a Junior Doctor at level 6.
+			OpenDay();
+			for (int i = 0; i < 5; i++)
+			{
+				Apps.Fame.EarnFor(EarnType.GENERIC, Apps.Fame.EarnForNextValue + 1);
+			}
+			Assert.Equal(6, FameManager.Level);
+			EndDay();
+			Do("wait 3", "click SummaryMenu2", "wait 2");
+			Assert.Equal(State.Type.LEVELING_POPUP, State.Current);
+			Assert.NotNull(Shown("LevelUpMenu"));
+			Assert.Equal("Junior Doctor", Text("CharacterTitleText"));
+
+			// Only what level 6 itself opens is shown; what the skipped levels opened is saved as new all the same.
+			Do("wait 3", "click LevelUpMenu", "wait 3");
+			Assert.Equal("Endoscopy Room", Text("UnlockRoomIconName"));
+			Assert.Equal("Antacid", Text("UnlockTreatmentIconName"));
+			Do("click UnlockRooms", "wait 2");
+			Assert.Null(Shown("UnlockRooms"));
+			Do("click UnlockItems", "wait 2");
+			Assert.Equal(State.Type.LEVELING_POPUP, State.Current);
+			Do("click UnlockDiseases", "wait 2");
+			Assert.Null(Shown("UnlockMenu"));
+			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
+			Assert.Equal(new object[] { 1, 2, 3, 4, 5, 10, 11, 15, 20 }, ((List<object>)Configure.Get("Menu.New.Rooms")).ToArray());
+			Assert.Equal(new object[] { 1, 2, 3, 4, 5, 6, 7, 8 }, ((List<object>)Configure.Get("Menu.New.Items")).ToArray());
+			Assert.Equal(6, Configure.GetInt("Menu.Level.Rooms"));
+			Assert.Equal(0, Apps.Fame.LevelGained);
+		}
 	}
 }
