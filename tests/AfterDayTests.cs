@@ -129,5 +129,85 @@ namespace Tests
 			Assert.Equal(6, Configure.GetInt("Menu.Level.Rooms"));
 			Assert.Equal(0, Apps.Fame.LevelGained);
 		}
+
+		[Fact]
+		public void QuestCompletedByTheDayPaysWhenOpenedAndTheNextQuestLoads()
+		{
+			// The first quest shows at the start; open, it just closes.
+			NewGame();
+			Assert.Equal("Diagnose 3 patients correctly.", Text("QuestName"));
+			Do("click QuestMenu", "wait 2");
+			Assert.Null(Shown("QuestMenu"));
+			Assert.False(Quests.IsCompleted);
+
+			Do("click PlayButton", "wait 5");
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.False(Quests.IsCompleted);
+				Log.Increase("DiagnoseSymptomsCorrect");
+			}
+			Assert.True(Quests.IsCompleted);
+			EndDay();
+
+			// At night the completed quest opens by itself; a click slides out the cheque, the next pays it.
+			Do("wait 3", "click SummaryMenu2", "wait 2");
+			Assert.NotNull(Shown("QuestMenu"));
+			Assert.Equal("Quest Completed!", Text("FeedText"));
+			float money = Configure.GetFloat("Character.Money");
+			float fame = Configure.GetFloat("Character.Fame");
+			Do("click QuestMenu", "wait 2", "click QuestMenu", "wait 3");
+			Assert.Equal(money + 50f, Configure.GetFloat("Character.Money"));
+			Assert.Equal(fame + 10f, Configure.GetFloat("Character.Fame"));
+			Assert.Equal(2, Configure.GetInt("Quest.Current.Id"));
+			Assert.Equal("Buy 5 Ice Packs.", Text("QuestName"));
+			Assert.False(Quests.IsCompleted);
+		}
+
+		static void SetQuest(string key, object target)
+		{
+			Dictionary<string, object> quest = new Dictionary<string, object>();
+			quest["id"] = 9;
+			quest["name"] = "@";
+			quest["money"] = 0;
+			quest["fame"] = 0;
+			quest["req_key"] = key;
+			quest["req_value"] = target;
+			Quests.Current = quest;
+		}
+
+		[Fact]
+		public void QuestTargetsNumericBooleanAndTitle()
+		{
+			NewGame();
+			Do("click QuestMenu", "wait 2");
+
+			// A number counts on from what is logged when the quest is set.
+			Log.SetInt("ReferToDoctor", 4);
+			SetQuest("ReferToDoctor", 2);
+			Assert.Equal(6, Configure.GetInt("Quest.Observe.Value"));
+			Log.Increase("ReferToDoctor");
+			Assert.False(Quests.IsCompleted);
+			Log.Increase("ReferToDoctor");
+			Assert.True(Quests.IsCompleted);
+
+			// A boolean must be logged as the target.
+			SetQuest("Tutorial.Finished", false);
+			Assert.False(Quests.IsCompleted);
+			Log.SetBool("Tutorial.Finished", true);
+			Assert.False(Quests.IsCompleted);
+			Log.SetBool("Tutorial.Finished", false);
+			Assert.True(Quests.IsCompleted);
+
+			// A title is met at the level that first bears it.
+			SetQuest("ObtainTitle", "Junior Doctor");
+			while (FameManager.Level < 5)
+			{
+				Apps.Fame.EarnFor(EarnType.GENERIC, Apps.Fame.EarnForNextValue + 1);
+			}
+			Log.SetString("ObtainTitle", "Intern");
+			Assert.False(Quests.IsCompleted);
+			Apps.Fame.EarnFor(EarnType.GENERIC, Apps.Fame.EarnForNextValue + 1);
+			Assert.True(Quests.IsCompleted);
+		}
 	}
 }
