@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Dranorel;
 using Dranorel.Utility;
 using Games;
+using Host;
 using UnityEngine;
 using Xunit;
 
@@ -208,6 +209,47 @@ namespace Tests
 			Assert.False(Quests.IsCompleted);
 			Apps.Fame.EarnFor(EarnType.GENERIC, Apps.Fame.EarnForNextValue + 1);
 			Assert.True(Quests.IsCompleted);
+		}
+
+		[Fact]
+		public void AwardEarnedAfterTheSummaryPlaysItsComicAndTheLastTheEnding()
+		{
+			// The medal shows the first award's conditions, ticked when met.
+			NewGame();
+			Log.SetInt("PatientsTreated.Treated", 10);
+			Do("click QuestMenu", "wait 2", "click Medals", "wait 2");
+			Assert.Equal("Have 3 rooms working", Text("AwardCondition1"));
+			Assert.Null(Shown("AwardTick1"));
+			Assert.NotNull(Shown("AwardTick2"));
+			Assert.Null(Shown("AwardCondition3"));
+			Do("click AwardClose", "wait 1");
+
+			Do("click PlayButton", "wait 5");
+			Log.SetInt("RoomWorking.Count", 3);
+			EndDay();
+			Do("wait 3", "click SummaryMenu2", "wait 2");
+			Assert.Equal(State.Type.AWARD_COMIC_PHASE, State.Current);
+			Assert.Equal(1, Log.GetInt("Award.Level"));
+			Do("click AwardPanel1", "wait 2", "click AwardPanel2", "wait 5");
+			Assert.Null(Shown("AwardComic1"));
+			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
+			Assert.Equal("mgui_medal1_001", Shown("Medal1").GetComponent<UISprite>().spriteName);
+
+			// Back after the fourth award as a Consultant, the fifth's goals met: its comic, the ending, the night.
+			Log.SetInt("Award.Level", 4);
+			Configure.SetInt("Character.Level", 31);
+			Configure.Flush();
+			Player.Start(Folder);
+			Do("wait 3", "click Play", "wait 2");
+			OpenDay(false);
+			Log.SetInt("RoomWorking.Count", 10);
+			EndDay();
+			Do("wait 3", "click SummaryMenu2", "wait 2", "click AwardPanel1", "wait 2", "click AwardPanel2", "wait 5");
+			Assert.Equal(State.Type.ENDING_COMIC_PHASE, State.Current);
+			Assert.Equal(5, Log.GetInt("Award.Level"));
+			Do("click EndingPanel1", "wait 2", "click EndingPanel2", "wait 5");
+			Assert.Null(Shown("EndingCutSceneMgr"));
+			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
 		}
 	}
 }
