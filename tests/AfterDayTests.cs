@@ -251,5 +251,34 @@ namespace Tests
 			Assert.Null(Shown("EndingCutSceneMgr"));
 			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
 		}
+
+		[Fact]
+		public void StatisticsOpenOnceTheFilingRoomWorks()
+		{
+			NewGame();
+			Do("click QuestMenu", "wait 2", "click Statistic", "wait 1");
+			Assert.Equal("Filing Room not built.", Text("FeedText"));
+			Assert.Null(Shown("StatisticsMenu"));
+
+			// The Filing Room, bought at level 2, works after a day.
+			Apps.Money.EarnFor(EarnType.GENERIC, 100);
+			Apps.Fame.EarnFor(EarnType.GENERIC, Apps.Fame.EarnForNextValue + 1);
+			Apps.Fame.ResetAfterLevelGain();
+			Do("click Buyspace", "wait 2", "click AdminTab", "wait 2", "click BuildingIcon", "wait 1", "click Buy", "wait 2");
+			Do("click PlayButton", "wait 5");
+			SummaryData.MoneyEarn = 70f;
+			EndDay();
+			Do("wait 3", "click SummaryMenu2", "wait 8");
+			Configure.SetFloat("Bonus.Correct.Money", 0.5f);
+
+			Do("click Statistic", "wait 3");
+			Assert.NotNull(Shown("StatisticsMenu"));
+			Assert.Equal("1", Text("DaysPlayed"));
+			Assert.Equal("3", Text("TotalRooms"));
+			Assert.Equal("70", Text("HighestMoneyDaily"));
+			Assert.Equal(0.5f, Shown("MoneyBoost").GetComponent<UISprite>().fillAmount, 3);
+			Do("click StatisticsClose", "wait 2");
+			Assert.Null(Shown("StatisticsMenu"));
+		}
 	}
 }
