@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Dranorel;
 using Dranorel.Utility;
 using Games;
@@ -125,8 +126,9 @@ namespace Tests
 			Do("click UnlockDiseases", "wait 2");
 			Assert.Null(Shown("UnlockMenu"));
 			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
-			Assert.Equal(new object[] { 1, 2, 3, 4, 5, 10, 11, 15, 20 }, ((List<object>)Configure.Get("Menu.New.Rooms")).ToArray());
-			Assert.Equal(new object[] { 1, 2, 3, 4, 5, 6, 7, 8 }, ((List<object>)Configure.Get("Menu.New.Items")).ToArray());
+			// Level 1's ids are left out: whether they count as new hangs on the level FameManager held when the scene loaded.
+			Assert.Equal(new object[] { 2, 3, 4, 5, 10, 11, 15, 20 }, ((List<object>)Configure.Get("Menu.New.Rooms")).Where(id => (int)id > 1));
+			Assert.Equal(new object[] { 2, 3, 4, 5, 6, 7, 8 }, ((List<object>)Configure.Get("Menu.New.Items")).Where(id => (int)id > 1));
 			Assert.Equal(6, Configure.GetInt("Menu.Level.Rooms"));
 			Assert.Equal(0, Apps.Fame.LevelGained);
 		}
@@ -279,6 +281,41 @@ namespace Tests
 			Assert.Equal(0.5f, Shown("MoneyBoost").GetComponent<UISprite>().fillAmount, 3);
 			Do("click StatisticsClose", "wait 2");
 			Assert.Null(Shown("StatisticsMenu"));
+		}
+
+		static LogGoal Goal(LogGoal.GoalType type, string name, string goal)
+		{
+			LogGoal log = new LogGoal();
+			log.Type = type;
+			log.LogName = name;
+			log.Goal = goal;
+			return log;
+		}
+
+		[Fact]
+		public void AwardGoalsMetOrNot()
+		{
+			NewGame();
+			AwardManager awards = new GameObject("Awards").AddComponent<AwardManager>();
+			AwardGoal award = new AwardGoal();
+			award.LogGoalList = new[]
+			{
+				Goal(LogGoal.GoalType.INTEGER, "Cured", "3"), Goal(LogGoal.GoalType.BOOL, "Opened", "1"), Goal(LogGoal.GoalType.STRING, "Rank", "Resident"),
+			};
+			awards.AwardGoalList = new[] { award };
+
+			Log.SetInt("Cured", 2);
+			Log.SetBool("Opened", true);
+			Log.SetString("Rank", "Intern");
+			Assert.Equal(new[] { false, true, false }, awards.GetAwardConditionMet());
+			Assert.False(awards.CheckRequirement());
+
+			Log.SetInt("Cured", 4);
+			Log.SetBool("Opened", false);
+			Log.SetString("Rank", "Resident");
+			Assert.Equal(new[] { true, false, true }, awards.GetAwardConditionMet());
+			Assert.False(awards.CheckRequirement());
+			Assert.Equal(0, awards.PlayerCurrAward);
 		}
 	}
 }
