@@ -25,7 +25,7 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// A new game past the first quest card, into the day; what the day earns is set after a few seconds.
+		/// A new game (or the one just loaded) past the quest card and five seconds into the day.
 		/// </summary>
 		void OpenDay(bool fresh = true)
 		{
