@@ -264,7 +264,7 @@ namespace Host
 				car.TrafficDelay = 2f + 3f * i;
 			}
 
-			PopDownMenu pop = Make.Add<PopDownMenu>("PopDownMenu", panels.UICenter).At(0f, 300f, -5f);
+			PopDownMenu pop = Make.Add<PopDownMenu>("PopDownMenu", panels.UICenter, false).At(0f, 300f, -5f);
 			UISprite funds = Make.Sprite("InsufficientPopDown", pop, 500f, 120f);
 			Make.Box(funds, 500f, 120f);
 			Make.Label("InsufficientText", funds, 450f);
