@@ -377,7 +377,8 @@ namespace Dranorel
 
             this.VipMultiplierLabel.gameObject.SetActive(true);
             float percentary = boost * 100;
-            this.VipMultiplierLabel.text = "VIP boost +" + percentary + "%";
+            // Seven digits, as the engine's runtime printed a float: 0.3 shows as 30, not 30.000002.
+            this.VipMultiplierLabel.text = "VIP boost +" + percentary.ToString("G7") + "%";
             this.VipMultiplierLabel.GetComponent<WidgetMotor>().Pumping(10, 30);
         }
 
