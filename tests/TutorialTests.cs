@@ -1,0 +1,110 @@
+using Dranorel;
+using Host;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+using StateType = Games.State.Type;
+
+namespace Tests
+{
+	public class TutorialTests : PlayTest
+	{
+		static int Registries()
+		{
+			return WSql.ExecUser("SELECT id FROM rooms WHERE room_id = 1").Count;
+		}
+
+		static bool TutorialShown()
+		{
+			return Object.FindObjectOfType(typeof(Tutorial)) != null || GameObject.Find("TutorialPopUp(Clone)") != null;
+		}
+
+		/// <summary>
+		/// The arrow points at one of these; the others take no clicks or are hidden by then.
+		/// </summary>
+		static void ClickPointed(params string[] names)
+		{
+			foreach (string name in names)
+			{
+				Do("click " + name);
+			}
+		}
+
+		[Fact]
+		public void TutorialLeadsFromTheFirstEntryThroughTwoPatientsToTheSummaryAndLeaves()
+		{
+			NewGame("Alice", true);
+			Assert.Equal(StateType.TUTORIAL_BUILDING, Games.State.Current);
+
+			// The welcome, then money, fame and the medals, whose award menu is closed again.
+			Do("wait 8", "click TutorialPopUp", "click Money", "wait 5", "click Fame", "wait 5", "click Medals", "wait 1", "click AwardClose");
+
+			// A plot, the registry, its Buy: the room stands, but its insert waits for the summary.
+			Do("wait 2", "click Buyspace", "wait 1", "click BuildingIcon", "wait 1.5", "click Buy");
+			Assert.Equal(0, Registries());
+
+			// Ten ice packs, the menu closed, Play.
+			Do("wait 1", "click Restock");
+			for (int i = 0; i < 10; i++)
+			{
+				Do("click RestockBuy");
+			}
+			Do("click RestockMenuClose", "wait 1", "click PlayButton");
+			Assert.Equal(StateType.TUTORIAL_DIAGNOSE, Games.State.Current);
+
+			// The first patient: the disease the arrow points at, then the ice pack.
+			Do("wait 18", "click Emoticon", "wait 1");
+			ClickPointed("DiseaseLeft", "DiseaseTop", "DiseaseRight");
+			Do("wait 2");
+			ClickPointed("Treat1Button", "Treat2Button", "Treat3Button");
+			Assert.True(Apps.Instance.GetTutorial.FirstPatientDiagnosed);
+
+			// The second patient, referred to another doctor.
+			Do("wait 15", "click Emoticon", "wait 1");
+			ClickPointed("DiseaseLeft", "DiseaseTop", "DiseaseRight");
+			Do("wait 2", "click Treat4Button");
+			Assert.True(Apps.Instance.GetTutorial.SecondPatientDianosed);
+			Assert.Equal(0, Registries());
+
+			// The day runs out; at the summary the registry's insert runs and the key is set.
+			Do("wait 60");
+			Assert.Equal(StateType.SUMMARY, Games.State.Current);
+			Assert.Equal(1, Registries());
+			Assert.True(Configure.GetBool("Tutorial.Key"));
+
+			// Its last pop-up tapped, the tutorial leaves and the summary takes the click.
+			Do("wait 8", "click TutorialPopUp");
+			Do("wait 1");
+			Assert.False(TutorialShown());
+
+			// The next day as usual: the quest card, Play, patients come.
+			Do("click SummaryMenu2", "wait 3", "click QuestMenu", "wait 3", "click PlayButton", "wait 15");
+			Assert.Equal(StateType.DIAGNOSE_PHASE, Games.State.Current);
+			Assert.True(SummaryData.MostPatientVisited > 0);
+			Assert.False(TutorialShown());
+
+			// The key was saved: the next launch opens the hospital with the registry, without the tutorial.
+			Player.Start(Folder);
+			Do("wait 3", "click Play", "wait 2");
+			Assert.Equal(Apps.LoadSceneName, Application.loadedLevelName);
+			Assert.NotEqual(StateType.TUTORIAL_BUILDING, Games.State.Current);
+			Assert.False(TutorialShown());
+			Assert.Equal(1, Registries());
+		}
+
+		[Fact]
+		public void SkippedTutorialStaysOff()
+		{
+			NewGame("Bob", false);
+			Assert.NotEqual(StateType.TUTORIAL_BUILDING, Games.State.Current);
+			Assert.False(TutorialShown());
+			Assert.Null(Apps.Instance.GetTutorial);
+
+			Player.Start(Folder);
+			Do("wait 3", "click Play", "wait 2");
+			Assert.Equal(Apps.LoadSceneName, Application.loadedLevelName);
+			Assert.False(TutorialShown());
+			Assert.Null(Apps.Instance.GetTutorial);
+		}
+	}
+}
