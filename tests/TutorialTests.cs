@@ -72,12 +72,11 @@ namespace Tests
 			Assert.Equal(1, Registries());
 			Assert.True(Configure.GetBool("Tutorial.Key"));
 
-			// Its last pop-up tapped, the tutorial leaves and the summary takes the click.
-			Do("wait 8", "click TutorialPopUp");
-			Do("wait 1");
+			// Its last pop-up tapped, the tutorial leaves.
+			Do("wait 8", "click TutorialPopUp", "wait 1");
 			Assert.False(TutorialShown());
 
-			// The next day as usual: the quest card, Play, patients come.
+			// The next day as usual: the summary and the quest card tapped, Play, patients come.
 			Do("click SummaryMenu2", "wait 3", "click QuestMenu", "wait 3", "click PlayButton", "wait 15");
 			Assert.Equal(StateType.DIAGNOSE_PHASE, Games.State.Current);
 			Assert.True(SummaryData.MostPatientVisited > 0);
