@@ -100,6 +100,12 @@ namespace Host
 			case "key":
 				Key(rest);
 				break;
+			case "mouse":
+				Pointer.Move(rest);
+				break;
+			case "scroll":
+				Pointer.Scroll(rest, Step);
+				break;
 			case "wait":
 				float seconds;
 				if (!Number(rest, out seconds))
@@ -113,7 +119,7 @@ namespace Host
 				_quit = true;
 				return false;
 			default:
-				Console.WriteLine("[player] unknown command: " + verb + " (click, type, key, wait, quit)");
+				Console.WriteLine("[player] unknown command: " + verb + " (click, type, key, mouse, scroll, wait, quit)");
 				return true;
 			}
 			Run(Settle);

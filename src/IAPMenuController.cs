@@ -18,5 +18,17 @@ public class IAPMenuController : DranorelBehaviour
    
     private void CloseButtonOnClick(GameObject go)
     {
+        SfxManager.PlaySfx(SfxManager.SfxName.sfx_global_close);
+
+        // As the options menu: back to building, or left paused over the day.
+        if (State.Last == State.Type.BUILDING_PHASE)
+        {
+            Apps.Menu.Deactivate();
+            State.Current = State.Type.BUILDING_PHASE;
+        }
+        else if (State.Last == State.Type.DIAGNOSE_PHASE)
+        {
+            Apps.Menu.Deactivate(true);
+        }
     }
 }

@@ -1,0 +1,226 @@
+using System.Collections.Generic;
+using Dranorel;
+using UnityEngine;
+using Xunit;
+using State = Games.State;
+
+namespace Tests
+{
+	/// <summary>
+	/// The camera, the sky, the street and the music, the shop menu (issue 14).
+	/// </summary>
+	public class WorldTests : PlayTest
+	{
+		/// <summary>
+		/// Into the game with the first quest's card read, in the building phase.
+		/// </summary>
+		static void Hospital()
+		{
+			NewGame();
+			Do("click QuestMenu");
+			Assert.False(Apps.MenuActive);
+		}
+
+		static Vector3 Main
+		{
+			get { return CameraCollection.Main.transform.position; }
+		}
+
+		static bool Shown(string name)
+		{
+			return GameObject.Find(name) != null;
+		}
+
+		// J29
+		[Fact]
+		public void KeysWheelAndScreenEdgeMoveTheCameraUntilAMenuHoldsTheInput()
+		{
+			Hospital();
+			Do("key d 0.2");
+			Assert.Equal(4f, Main.x, 3);
+			Do("key right 5");
+			Assert.Equal(DranorelScreen.MAX_X_LIMIT, Main.x, 3);
+			// The road moves with the view, the buildings behind at half its pace.
+			Assert.Equal(-Main.x, GameObject.Find("RoadFence").transform.position.x, 3);
+			Assert.Equal(-Main.x / 2f, GameObject.Find("BackgroundDynamicImage").transform.position.x, 3);
+
+			float x = Main.x;
+			Do("mouse 0 400", "mouse 960 540");
+			Assert.True(Main.x < x - 5f);
+
+			CameraController controller = Apps.Cam.controller;
+			Do("scroll 1 1");
+			Assert.Equal(controller.MAXSCALE, CameraCollection.Main.orthographicSize);
+			Do("scroll -1 1");
+			Assert.Equal(controller.MINSCALE, CameraCollection.Main.orthographicSize);
+
+			Do("click Shop");
+			x = Main.x;
+			Do("key a 1", "scroll 1 1");
+			Assert.Equal(x, Main.x);
+			Assert.Equal(controller.MINSCALE, CameraCollection.Main.orthographicSize);
+			Do("click ShopClose", "key a 0.2");
+			Assert.Equal(x - 4f, Main.x, 3);
+		}
+
+		// J28
+		[Fact]
+		public void TheShopPausesOpensAndClosesBackToTheStateBeforeIt()
+		{
+			Hospital();
+			Do("click Shop");
+			Assert.Equal(State.Type.PAUSE, State.Current);
+			Assert.True(Apps.MenuActive && Shown("IAPMenu(Clone)"));
+			Do("click ShopClose");
+			Assert.False(Apps.MenuActive || Shown("IAPMenu(Clone)"));
+			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
+
+			// During the day the game stays paused behind it until play is pressed.
+			Do("click PlayButton", "click Shop", "click ShopClose");
+			Assert.False(Apps.MenuActive || Shown("IAPMenu(Clone)"));
+			Assert.Equal(State.Type.PAUSE, State.Current);
+			Do("click PlayButton");
+			Assert.Equal(State.Type.DIAGNOSE_PHASE, State.Current);
+		}
+
+		// J30
+		[Fact]
+		public void TheSkyBirdsDoorsAndMusicFollowTheDay()
+		{
+			Hospital();
+			AudioSource music = SoundManager.Instance.audio;
+			Assert.Equal("bgm_night", music.clip.name);
+			Assert.True(Shown("Night") && Shown("ParticleNightStar") && Shown("DoorClosed") && Shown("RoomName"));
+			Assert.True(Shown("Cloud(Clone)"));
+
+			Do("click PlayButton", "wait 5");
+			Assert.Equal("bgm_day", music.clip.name);
+			Assert.True(music.isPlaying);
+			Assert.True(Shown("Morning") && Shown("BirdObject(Clone)"));
+			Assert.False(Shown("ParticleNightStar") || Shown("DoorClosed") || Shown("RoomName"));
+
+			Do("wait 80");
+			Assert.Equal(State.Type.SUMMARY, State.Current);
+			Assert.Equal("bgm_night", music.clip.name);
+			Assert.True(Shown("Night") && Shown("ParticleNightStar"));
+			Assert.False(Shown("Night2") || Shown("BirdObject(Clone)"));
+			Do("click SummaryMenu2", "wait 3");
+			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
+			Assert.True(Shown("DoorClosed") && Shown("RoomName"));
+
+			// Effects off in the options: none plays until they are on again.
+			Do("click Options", "click Sfx", "click Close", "wait 2");
+			Assert.False(SoundManager.IsEnabledSfx);
+			Do("click Shop", "click ShopClose");
+			Assert.False(Effects().Exists(Playing));
+			Do("click Options", "click Sfx", "click Close");
+			Assert.True(SoundManager.IsEnabledSfx);
+			Assert.True(Effects().Exists(Playing));
+		}
+
+		static bool Playing(GameObject effect)
+		{
+			return effect.activeSelf && effect.GetComponent<AudioSource>().isPlaying;
+		}
+
+		static List<GameObject> Effects()
+		{
+			List<GameObject> all = new List<GameObject>();
+			// Playing under the sound manager, or waiting in the pool.
+			foreach (MonoBehaviour owner in new MonoBehaviour[] { SoundManager.Instance, SpawnManager.Instance })
+			{
+				foreach (SfxController sfx in owner.GetComponentsInChildren<SfxController>(true))
+				{
+					if (sfx.GetComponent<PoolObjectConfig>() != null)
+					{
+						all.Add(sfx.gameObject);
+					}
+				}
+			}
+			return all;
+		}
+
+		[Fact]
+		public void TheCameraIsClampedToLimitsThatGrowWithRoomsAndZoom()
+		{
+			Hospital();
+			CameraController.MoveCamera(DIRECTION.RIGHT, 1000f);
+			CameraController.MoveCamera(DIRECTION.DOWN, 1000f);
+			Assert.Equal(new Vector2(DranorelScreen.MAX_X_LIMIT, 0f), (Vector2)Main);
+			float right = Main.x;
+
+			// A room two floors up and further right widens the view.
+			RoomController room = GameObject.Find("Reception").GetComponentInParent<RoomController>();
+			room.Grid = new Vector2(3f, 2f);
+			DranorelScreen.ReloadNewRoomBuild(room);
+			Vector2 far = Rooms.Grid.PositionFromStart(room.Grid);
+			CameraController.MoveCamera(DIRECTION.RIGHT, 1000f);
+			CameraController.MoveCamera(DIRECTION.DOWN, 1000f);
+			Assert.True(far.x > right);
+			Assert.Equal(far, (Vector2)Main);
+			Assert.Equal(far.y, CameraCollection.Background.transform.position.y, 3);
+
+			CameraController.MoveCamera(DIRECTION.LEFT, 1000f);
+			CameraController.MoveCamera(DIRECTION.UP, 1000f);
+			Assert.Equal(Vector2.zero, (Vector2)Main);
+			// Zoomed out, the view keeps further from the start: two units right and one up per unit of size.
+			CameraController.Zoom(true, 4f);
+			Assert.Equal(new Vector2(8f, 4f), (Vector2)Main);
+			Assert.Equal(5f, DranorelScreen.ZoomFactor);
+		}
+
+		[Fact]
+		public void TheSkyChangesWithTheTicks()
+		{
+			Hospital();
+			BackgroundManager sky = Apps.Background;
+			List<string> seen = new List<string>();
+			string last = null;
+			for (int tick = 1; tick <= 60; tick++)
+			{
+				sky.UpdateOnTick(tick);
+				Engine.Run(Host.Player.Step, Host.Player.Step);
+				if (Current() != last)
+				{
+					last = Current();
+					seen.Add(tick + " " + last);
+				}
+			}
+			Assert.Equal(new[] { "1 Night", "2 Morning", "20 Noon", "40 Evening", "50 Night2" }, seen);
+			Assert.True(Shown("ParticleNightStar"));
+		}
+
+		static string Current()
+		{
+			string current = null;
+			foreach (string name in new[] { "Night", "Morning", "Noon", "Evening", "Night2" })
+			{
+				if (Shown(name))
+				{
+					current = name;
+				}
+			}
+			return current;
+		}
+
+		[Fact]
+		public void AnEffectGoesBackToTheAudioPoolWhenItEndsAndIsReused()
+		{
+			Hospital();
+			AudioClip clip = new AudioClip();
+			clip.length = 0.2f;
+			int before = Effects().Count;
+			SoundManager.Instance.PlaySfx(clip, false);
+			List<GameObject> effects = Effects();
+			GameObject effect = effects.Find(delegate(GameObject go) { return go.activeSelf && go.GetComponent<AudioSource>().clip == clip; });
+			Assert.True(effect != null && effect.GetComponent<AudioSource>().isPlaying);
+			Do("wait 0.5");
+			Assert.False(effect.activeSelf);
+			Assert.Equal("Audio", effect.transform.parent.name);
+
+			SoundManager.Instance.PlaySfx(clip, true);
+			Assert.True(effect.activeSelf && effect.GetComponent<AudioSource>().loop);
+			Assert.Equal(effects.Count, Effects().Count);
+		}
+	}
+}
