@@ -45,6 +45,7 @@ namespace Host
 				Application.RegisterScene("SplashScreen", SplashScreen.Build);
 				Application.RegisterScene("NewGameScene", NewGameScene.Build);
 				Application.RegisterScene(Dranorel.Apps.LoadSceneName, GameScene.Build);
+				Application.RegisterScene(DebugTools.Name, DebugTools.Build);
 				Prefabs.Register();
 				UILabel.TextChanged += label => Console.WriteLine("[label " + label.gameObject.name + "] " + label.text);
 			}
@@ -100,6 +101,9 @@ namespace Host
 			case "key":
 				Key(rest);
 				break;
+			case "load":
+				Application.LoadLevel(rest);
+				break;
 			case "mouse":
 				Pointer.Move(rest);
 				break;
@@ -119,7 +123,7 @@ namespace Host
 				_quit = true;
 				return false;
 			default:
-				Console.WriteLine("[player] unknown command: " + verb + " (click, type, key, mouse, scroll, wait, quit)");
+				Console.WriteLine("[player] unknown command: " + verb + " (click, type, key, mouse, scroll, load, wait, quit)");
 				return true;
 			}
 			Run(Settle);
@@ -150,6 +154,11 @@ namespace Host
 			if (name.Length == 0)
 			{
 				Console.WriteLine("[player] click needs an object name");
+				return;
+			}
+			// A button the scripts draw with the immediate-mode GUI, named by its text.
+			if (GUILayout.Click(name))
+			{
 				return;
 			}
 			GameObject go = Scene.Pick(name);

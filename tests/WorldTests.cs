@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using Dranorel;
 using UnityEngine;
 using Xunit;
@@ -7,7 +9,7 @@ using State = Games.State;
 namespace Tests
 {
 	/// <summary>
-	/// The camera, the sky, the street and the music, the shop menu (issue 14).
+	/// The camera, the sky, the street and the music, the shop menu, the debug tools (issue 14).
 	/// </summary>
 	public class WorldTests : PlayTest
 	{
@@ -138,6 +140,40 @@ namespace Tests
 				}
 			}
 			return all;
+		}
+
+		// J31
+		[Fact]
+		public void TheDebugToolsCheckSpritesStepTheFactorLockTheCursorAndDrawTheSplash()
+		{
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			try
+			{
+				Do("wait 3", "load DebugTools", "click CHECK");
+				Assert.Contains("Missing count:0/8", log.ToString());
+				Assert.Equal("item_antacid_2731x1536", GameObject.Find("SpriteSample").GetComponent<UISprite>().spriteName);
+				GameObject.Find("SpriteChecker").GetComponent<DBSpriteChecker>().PrefixName = "icon_";
+				Do("click CHECK");
+				Assert.Contains("Missing count:8/8", log.ToString());
+				Assert.Contains("\nicon_antacid_2731x1536\n", log.ToString());
+
+				Do("click AddButton", "click AddButton", "click SubtractButton");
+				Assert.Equal(710f, DebugScript.factor);
+
+				GUITexture cursor = GameObject.Find("Cursor").guiTexture;
+				Do("key escape");
+				Assert.True(Screen.lockCursor);
+				Assert.False(cursor.enabled);
+				Do("key escape");
+				Assert.True(cursor.enabled && !Screen.lockCursor);
+				Assert.DoesNotContain("[error]", log.ToString());
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
 		}
 
 		[Fact]

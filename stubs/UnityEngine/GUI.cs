@@ -1,4 +1,4 @@
-// Stand-in for the engine (UnityEngine): the immediate-mode GUI (GUI, GUILayout, Gizmos) and GUIElement/GUITexture; nothing is drawn.
+// Stand-in for the engine (UnityEngine): the immediate-mode GUI (GUI, GUILayout, Gizmos) and GUIElement/GUITexture; nothing is drawn, and a GUILayout button is clicked by its text.
 namespace UnityEngine
 {
 	public class GUIElement : Behaviour
@@ -28,10 +28,27 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		// Never clicked.
+		// The frame each button was last drawn in, and the ones clicked since.
+		static readonly System.Collections.Generic.Dictionary<string, long> drawn = new System.Collections.Generic.Dictionary<string, long>();
+		static readonly System.Collections.Generic.HashSet<string> clicked = new System.Collections.Generic.HashSet<string>();
+
+		// True once after the host clicked it.
 		public static bool Button(string text)
 		{
-			return false;
+			drawn[text] = Engine.frame;
+			return clicked.Remove(text);
+		}
+
+		// The host's click on a button drawn in the last frame; false if none is.
+		public static bool Click(string text)
+		{
+			long frame;
+			if (!drawn.TryGetValue(text, out frame) || frame < Engine.frame)
+			{
+				return false;
+			}
+			clicked.Add(text);
+			return true;
 		}
 	}
 
