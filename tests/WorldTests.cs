@@ -98,14 +98,14 @@ namespace Tests
 			Do("click PlayButton", "wait 5");
 			Assert.Equal("bgm_day", music.clip.name);
 			Assert.True(music.isPlaying);
-			Assert.True(Shown("Morning") && Shown("BirdObject(Clone)"));
+			Assert.True(Shown("Morning") && Shown("BirdObject(Clone)") && Shown("Vehicle1"));
 			Assert.False(Shown("ParticleNightStar") || Shown("DoorClosed") || Shown("RoomName"));
 
 			Do("wait 80");
 			Assert.Equal(State.Type.SUMMARY, State.Current);
 			Assert.Equal("bgm_night", music.clip.name);
 			Assert.True(Shown("Night") && Shown("ParticleNightStar"));
-			Assert.False(Shown("Night2") || Shown("BirdObject(Clone)"));
+			Assert.False(Shown("Night2") || Shown("BirdObject(Clone)") || Shown("Vehicle1"));
 			Do("click SummaryMenu2", "wait 3");
 			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
 			Assert.True(Shown("DoorClosed") && Shown("RoomName"));
