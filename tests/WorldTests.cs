@@ -72,15 +72,16 @@ namespace Tests
 			Hospital();
 			Do("click Shop");
 			Assert.Equal(State.Type.PAUSE, State.Current);
-			Assert.True(Apps.MenuActive && Shown("IAPMenu(Clone)"));
+			Assert.True(Apps.MenuActive && Shown("IAPMenu(Clone)") && Shown("PausedTextLabel(Clone)"));
 			Do("click ShopClose");
-			Assert.False(Apps.MenuActive || Shown("IAPMenu(Clone)"));
+			Assert.False(Apps.MenuActive || Shown("IAPMenu(Clone)") || Shown("PausedTextLabel(Clone)"));
 			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
 
 			// During the day the game stays paused behind it until play is pressed.
 			Do("click PlayButton", "click Shop", "click ShopClose");
 			Assert.False(Apps.MenuActive || Shown("IAPMenu(Clone)"));
 			Assert.Equal(State.Type.PAUSE, State.Current);
+			Assert.True(Shown("PausedTextLabel(Clone)"));
 			Do("click PlayButton");
 			Assert.Equal(State.Type.DIAGNOSE_PHASE, State.Current);
 		}
@@ -92,14 +93,14 @@ namespace Tests
 			Hospital();
 			AudioSource music = SoundManager.Instance.audio;
 			Assert.Equal("bgm_night", music.clip.name);
-			Assert.True(Shown("Night") && Shown("ParticleNightStar") && Shown("DoorClosed") && Shown("RoomName"));
+			Assert.True(Shown("Night") && Shown("ParticleNightStar") && Shown("DoorClosed") && Shown("RoomName") && Shown("SideBarBackground"));
 			Assert.True(Shown("Cloud(Clone)"));
 
 			Do("click PlayButton", "wait 5");
 			Assert.Equal("bgm_day", music.clip.name);
 			Assert.True(music.isPlaying);
 			Assert.True(Shown("Morning") && Shown("BirdObject(Clone)") && Shown("Vehicle1"));
-			Assert.False(Shown("ParticleNightStar") || Shown("DoorClosed") || Shown("RoomName"));
+			Assert.False(Shown("ParticleNightStar") || Shown("DoorClosed") || Shown("RoomName") || Shown("SideBarBackground"));
 
 			Do("wait 80");
 			Assert.Equal(State.Type.SUMMARY, State.Current);
@@ -108,7 +109,8 @@ namespace Tests
 			Assert.False(Shown("Night2") || Shown("BirdObject(Clone)") || Shown("Vehicle1"));
 			Do("click SummaryMenu2", "wait 3");
 			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
-			Assert.True(Shown("DoorClosed") && Shown("RoomName"));
+			Assert.True(Shown("DoorClosed") && Shown("RoomName") && Shown("SideBarBackground"));
+			Assert.Equal("1 Days", GameObject.Find("DayCounter").GetComponent<UILabel>().text);
 
 			// Effects off in the options: none plays until they are on again.
 			Do("click Options", "click Sfx", "click Close", "wait 2");
