@@ -1,4 +1,6 @@
 // Stand-in for the engine (UnityEngine): the immediate-mode GUI (GUI, GUILayout, Gizmos) and GUIElement/GUITexture; nothing is drawn, and a GUILayout button is clicked by its text.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public class GUIElement : Behaviour
@@ -29,8 +31,8 @@ namespace UnityEngine
 	public static class GUILayout
 	{
 		// The frame each button was last drawn in, and the ones clicked since.
-		static readonly System.Collections.Generic.Dictionary<string, long> drawn = new System.Collections.Generic.Dictionary<string, long>();
-		static readonly System.Collections.Generic.HashSet<string> clicked = new System.Collections.Generic.HashSet<string>();
+		static readonly Dictionary<string, long> drawn = new Dictionary<string, long>();
+		static readonly HashSet<string> clicked = new HashSet<string>();
 
 		// True once after the host clicked it.
 		public static bool Button(string text)
