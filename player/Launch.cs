@@ -25,6 +25,7 @@ namespace Host
 			Dranorel.Apps.Reset();
 			Dranorel.Apps.DEBUG = false;
 			Dranorel.Apps.ICHEATED = false;
+			SummaryData.Reset();
 		}
 	}
 }
