@@ -167,6 +167,7 @@ public sealed class RoomManager : DranorelBehaviour
         newRoom.RoomID = id;
         newRoom.RoomName = name;
         newRoom.CreatedDay = Dranorel.WTimer.DaysTicked;
+        newRoom.AbilityID = abilityId;
         if (TERUSBINA == true)
         {
             newRoom.TTL = 0;
@@ -175,7 +176,6 @@ public sealed class RoomManager : DranorelBehaviour
         {
             newRoom.TTL = ttl;
         }
-        newRoom.AbilityID = abilityId;
         newRoom.Feed = feed;
         int random = UnityEngine.Random.Range(0, 9);
         newRoom.ColorID = random;
