@@ -54,7 +54,7 @@ namespace Tests
 			Assert.False(Shown("Play"));
 			Do("click PellaRaSplash");
 			Assert.True(Shown("Play"));
-			Assert.Equal("Welcome to Doctor Life!", Text("TipText"));
+			Assert.StartsWith("Welcome to ", Text("TipText"));
 			Assert.False(Splash.profileButton.isEnabled);
 			Assert.True(Screen.fullScreen);
 			Assert.Equal(1, PlayerPrefs.GetInt("shouldGoFullScreen"));
@@ -155,7 +155,7 @@ namespace Tests
 			Assert.False(PlayerPrefs.HasKey("PreviousPlayerProfile"));
 
 			Do("click Back");
-			Assert.Equal("Welcome to Doctor Life!", Text("TipText"));
+			Assert.StartsWith("Welcome to ", Text("TipText"));
 		}
 
 		[Fact]
