@@ -38,13 +38,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random _random = new System.Random();
-
-		// Makes the sequence repeatable (tests).
-		public static void InitState(int seed)
-		{
-			_random = new System.Random(seed);
-		}
+		static readonly System.Random _random = new System.Random();
 
 		// From min up to but not including max; min when the range is empty.
 		public static int Range(int min, int max)
