@@ -40,7 +40,6 @@ public class Pool
 {
 	Transform _root;
 	List<GameObject> _free = new List<GameObject>();
-	int _made;
 
 	public Pool(Transform root)
 	{
@@ -75,7 +74,6 @@ public class Pool
 				config = go.AddComponent<PoolObjectConfig>();
 			}
 			config.Prefab = prefab;
-			config.Index = _made++;
 			config.IsDirty = false;
 		}
 		go.transform.parent = parent;

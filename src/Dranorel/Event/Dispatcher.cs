@@ -53,23 +53,6 @@ namespace Dranorel.Event
 			}
 		}
 
-		public static void Remove(Input evt, GameObject target, Callback<GameObject, bool> cb)
-		{
-			Dispatcher dispatcher = target == null ? null : target.GetComponent<Dispatcher>();
-			if (dispatcher == null)
-			{
-				return;
-			}
-			if (evt == Input.OnHover)
-			{
-				dispatcher._onHover -= cb;
-			}
-			else if (evt == Input.OnPress)
-			{
-				dispatcher._onPress -= cb;
-			}
-		}
-
 		static Dispatcher Get(GameObject target, bool attachNGUIButton)
 		{
 			if (attachNGUIButton && target.GetComponent<UIButton>() == null)
