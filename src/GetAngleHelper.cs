@@ -7,10 +7,7 @@ public static class GetAngleHelper
 	/// </summary>
 	public static int AngleDir(Vector3 fwd, Vector3 targetDir, Vector3 up)
 	{
-		// (fwd x targetDir) . up
-		float dir = (fwd.y * targetDir.z - fwd.z * targetDir.y) * up.x
-			+ (fwd.z * targetDir.x - fwd.x * targetDir.z) * up.y
-			+ (fwd.x * targetDir.y - fwd.y * targetDir.x) * up.z;
+		float dir = Vector3.Dot(Vector3.Cross(fwd, targetDir), up);
 		if (dir > 0f)
 		{
 			return 1;

@@ -43,8 +43,8 @@ public class SoundManager : UnitySingletonNonPersistent<SoundManager>
 	{
 		base.Awake();
 		gameObject.AddComponent<AudioSource>();
-		audio.volume = IsEnabledBgm ? 1f : 0f;
-		_sfxMuted = !IsEnabledSfx;
+		MuteBgm(!IsEnabledBgm);
+		MuteSfx(!IsEnabledSfx);
 	}
 
 	public void MuteBgm(bool mute)

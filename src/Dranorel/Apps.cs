@@ -41,7 +41,6 @@ namespace Dranorel
 			get { return false; }
 		}
 
-		static Apps _instance;
 		static Dictionary<System.Type, Object> _found = new Dictionary<System.Type, Object>();
 		Tutorial _tutorial;
 
@@ -50,14 +49,7 @@ namespace Dranorel
 		/// </summary>
 		public static Apps Instance
 		{
-			get
-			{
-				if (_instance == null)
-				{
-					_instance = FindObjectOfType(typeof(Apps)) as Apps;
-				}
-				return _instance;
-			}
+			get { return Find<Apps>(); }
 		}
 
 		static T Find<T>() where T : Object
@@ -116,7 +108,7 @@ namespace Dranorel
 		/// </summary>
 		void Awake()
 		{
-			_instance = this;
+			_found[typeof(Apps)] = this;
 			WTimer.LoadTimer();
 		}
 
