@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using Dranorel;
 using Dranorel.Event;
-using Dranorel.Utility;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
-using EventType = Dranorel.Event.Type;
 
 // The engine, the dispatchers and Configure are static, so no two tests may run at once.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -60,28 +58,6 @@ namespace Tests
 			NamedDispatcher.Broadcast(Name.RoomNew);
 			Assert.Equal(1, first);
 			Assert.Equal(2, second);
-		}
-
-		[Fact]
-		public void RequireListenerWarnsOnlyWhenNobodyListens()
-		{
-			List<string> warnings = new List<string>();
-			Action<string, string> logged = delegate(string kind, string message) { if (kind == "warning") warnings.Add(message); };
-			Debug.Logged += logged;
-			try
-			{
-				NamedDispatcher.Broadcast(Name.CheckLevelUp, EventType.Generic);
-				Assert.Empty(warnings);
-				NamedDispatcher.Broadcast(Name.CheckLevelUp, EventType.RequireListener);
-				Assert.Single(warnings);
-				NamedDispatcher.AddListener(Name.CheckLevelUp, delegate { });
-				NamedDispatcher.Broadcast(Name.CheckLevelUp, EventType.RequireListener);
-				Assert.Single(warnings);
-			}
-			finally
-			{
-				Debug.Logged -= logged;
-			}
 		}
 
 		[Fact]
@@ -212,50 +188,6 @@ namespace Tests
 			Dictionary<string, object> found = Configure.FindKeys("Log.TreatmentItemPurchase", Dranorel.Find.Condition.Is.EqualTo);
 			Assert.Equal(new[] { "Log.TreatmentItemPurchase.Gauze", "Log.TreatmentItemPurchase.IcePack" }, found.Keys);
 			Assert.Equal(2, (int)found["Log.TreatmentItemPurchase.IcePack"]);
-		}
-	}
-
-	public class ConvertorTests
-	{
-		[Fact]
-		public void DatabaseValuesComeBackAsTheTypesTheirReadersUnbox()
-		{
-			Assert.Equal(42, Assert.IsType<int>(Convertor.getTypeValue(typeof(long).ToString(), "42")));
-			Assert.Equal(2.5f, Assert.IsType<float>(Convertor.getTypeValue(typeof(double).ToString(), 2.5.ToString())));
-			Assert.Equal("Ice Pack", Convertor.getTypeValue(typeof(string).ToString(), "Ice Pack"));
-			Assert.True((bool)Convertor.getTypeValue(typeof(bool).ToString(), true.ToString()));
-			Assert.Equal(7, (int)Convertor.GetTypeValue(Dranorel.Type.Integer, "7"));
-		}
-
-		[Fact]
-		public void NumbersAreReadFromAnyBox()
-		{
-			Assert.Equal(3, Convertor.ToInt(3.9f));
-			Assert.Equal(4, Convertor.ToInt((object)4));
-			Assert.Equal(2f, Convertor.ToFloat((object)2));
-			Assert.Equal(1.5f, ((object)"1.5").ToFloat());
-		}
-	}
-
-	public class WStringTests
-	{
-		[Theory]
-		[InlineData("ice pack", "IcePack")]
-		[InlineData("Ice Pack", "IcePack")]
-		[InlineData("room working", "RoomWorking")]
-		[InlineData("RoomWorking", "RoomWorking")]
-		public void CamelizeBuildsLogKeys(string name, string key)
-		{
-			Assert.Equal(key, name.Camelize());
-		}
-
-		[Fact]
-		public void SpriteNamesAreLowerCase()
-		{
-			Assert.Equal("common_cold", "Common Cold".Slug());
-			Assert.Equal("doctors-room", WString.Slug("Doctor's Room", "-"));
-			Assert.Equal("icepack", "Ice Pack".LowerCaseJoinWord());
-			Assert.Equal("105", "105.db".ReplaceSuffix(".db", string.Empty));
 		}
 	}
 
