@@ -3,7 +3,6 @@ using System.Linq;
 using Dranorel;
 using Dranorel.Utility;
 using Games;
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -14,14 +13,12 @@ namespace Tests
 	/// </summary>
 	public class AfterDayTests : PlayTest
 	{
-		static GameObject Shown(string name)
+		/// <summary>
+		/// The object of that name, or the copy of the prefab of that name.
+		/// </summary>
+		static GameObject Find(string name)
 		{
 			return GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
-		}
-
-		static string Text(string name)
-		{
-			return Shown(name).GetComponent<UILabel>().text;
 		}
 
 		/// <summary>
@@ -46,8 +43,8 @@ namespace Tests
 		public void SummaryShowsTheDayAndItsRecordsAndALabsBonusThenTheNight()
 		{
 			// A Laboratory, bought at level 3 the first night, works from the second summary on.
-			NewGame();
-			Do("click QuestMenu", "wait 2");
+			Night();
+			Do("wait 2");
 			Apps.Money.EarnFor(EarnType.GENERIC, 1000);
 			Apps.Fame.EarnFor(EarnType.GENERIC, 40);
 			Apps.Fame.EarnFor(EarnType.GENERIC, 100);
@@ -65,22 +62,22 @@ namespace Tests
 			Assert.Equal("8", Text("SummaryFame"));
 			Assert.Equal("2", Text("SummaryDiagnosed"));
 			Assert.Equal("1", Text("SummaryTreated"));
-			Assert.NotNull(Shown("NewRecordMoney"));
-			Assert.NotNull(Shown("NewRecordFame"));
-			Assert.Null(Shown("BonusTreatmentIcon"));
+			Assert.NotNull(Find("NewRecordMoney"));
+			Assert.NotNull(Find("NewRecordFame"));
+			Assert.Null(Find("BonusTreatmentIcon"));
 			Assert.Equal(120, Log.GetInt("HighestMoneyDaily"));
 
 			Do("wait 3", "click SummaryMenu2");
 			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
-			Assert.Null(Shown("SummaryMenu2"));
+			Assert.Null(Find("SummaryMenu2"));
 
 			// A day below the record in money and above it in fame: only fame is a new record.
 			Do("click PlayButton", "wait 5");
 			SummaryData.MoneyEarn = 50f;
 			SummaryData.FameEarn = 9f;
 			EndDay();
-			Assert.Null(Shown("NewRecordMoney"));
-			Assert.NotNull(Shown("NewRecordFame"));
+			Assert.Null(Find("NewRecordMoney"));
+			Assert.NotNull(Find("NewRecordFame"));
 			Assert.Equal(120, Log.GetInt("HighestMoneyDaily"));
 			Assert.Equal(9, Log.GetInt("HighestFameDaily"));
 			Do("wait 3", "click SummaryMenu2", "wait 8");
@@ -112,7 +109,7 @@ namespace Tests
 			EndDay();
 			Do("wait 3", "click SummaryMenu2", "wait 2");
 			Assert.Equal(State.Type.LEVELING_POPUP, State.Current);
-			Assert.NotNull(Shown("LevelUpMenu"));
+			Assert.NotNull(Find("LevelUpMenu"));
 			Assert.Equal("Junior Doctor", Text("CharacterTitleText"));
 
 			// Only what level 6 itself opens is shown; what the skipped levels opened is saved as new all the same.
@@ -120,11 +117,11 @@ namespace Tests
 			Assert.Equal("Endoscopy Room", Text("UnlockRoomIconName"));
 			Assert.Equal("Antacid", Text("UnlockTreatmentIconName"));
 			Do("click UnlockRooms", "wait 2");
-			Assert.Null(Shown("UnlockRooms"));
+			Assert.Null(Find("UnlockRooms"));
 			Do("click UnlockItems", "wait 2");
 			Assert.Equal(State.Type.LEVELING_POPUP, State.Current);
 			Do("click UnlockDiseases", "wait 2");
-			Assert.Null(Shown("UnlockMenu"));
+			Assert.Null(Find("UnlockMenu"));
 			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
 			// Level 1's ids are left out: whether they count as new hangs on the level FameManager held when the scene loaded.
 			Assert.Equal(new object[] { 2, 3, 4, 5, 10, 11, 15, 20 }, ((List<object>)Configure.Get("Menu.New.Rooms")).Where(id => (int)id > 1));
@@ -140,7 +137,7 @@ namespace Tests
 			NewGame();
 			Assert.Equal("Diagnose 3 patients correctly.", Text("QuestName"));
 			Do("click QuestMenu", "wait 2");
-			Assert.Null(Shown("QuestMenu"));
+			Assert.Null(Find("QuestMenu"));
 			Assert.False(Quests.IsCompleted);
 
 			Do("click PlayButton", "wait 5");
@@ -154,7 +151,7 @@ namespace Tests
 
 			// At night the completed quest opens by itself; a click slides out the cheque, the next pays it.
 			Do("wait 3", "click SummaryMenu2", "wait 2");
-			Assert.NotNull(Shown("QuestMenu"));
+			Assert.NotNull(Find("QuestMenu"));
 			Assert.Equal("Quest Completed!", Text("FeedText"));
 			float money = Configure.GetFloat("Character.Money");
 			float fame = Configure.GetFloat("Character.Fame");
@@ -181,8 +178,8 @@ namespace Tests
 		[Fact]
 		public void QuestTargetsNumericBooleanAndTitle()
 		{
-			NewGame();
-			Do("click QuestMenu", "wait 2");
+			Night();
+			Do("wait 2");
 
 			// A number counts on from what is logged when the quest is set.
 			Log.SetInt("ReferToDoctor", 4);
@@ -221,9 +218,9 @@ namespace Tests
 			Log.SetInt("PatientsTreated.Treated", 10);
 			Do("click QuestMenu", "wait 2", "click Medals", "wait 2");
 			Assert.Equal("Have 3 rooms working", Text("AwardCondition1"));
-			Assert.Null(Shown("AwardTick1"));
-			Assert.NotNull(Shown("AwardTick2"));
-			Assert.Null(Shown("AwardCondition3"));
+			Assert.Null(Find("AwardTick1"));
+			Assert.NotNull(Find("AwardTick2"));
+			Assert.Null(Find("AwardCondition3"));
 			Do("click AwardClose", "wait 1");
 
 			Do("click PlayButton", "wait 5");
@@ -233,16 +230,15 @@ namespace Tests
 			Assert.Equal(State.Type.AWARD_COMIC_PHASE, State.Current);
 			Assert.Equal(1, Log.GetInt("Award.Level"));
 			Do("click AwardPanel1", "wait 2", "click AwardPanel2", "wait 5");
-			Assert.Null(Shown("AwardComic1"));
+			Assert.Null(Find("AwardComic1"));
 			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
-			Assert.Equal("mgui_medal1_001", Shown("Medal1").GetComponent<UISprite>().spriteName);
+			Assert.Equal("mgui_medal1_001", Find("Medal1").GetComponent<UISprite>().spriteName);
 
 			// Back after the fourth award as a Consultant, the fifth's goals met: its comic, the ending, the night.
 			Log.SetInt("Award.Level", 4);
 			Configure.SetInt("Character.Level", 31);
 			Configure.Flush();
-			Player.Start(Folder);
-			Do("wait 3", "click Play", "wait 2");
+			Continue();
 			OpenDay(false);
 			Log.SetInt("RoomWorking.Count", 10);
 			EndDay();
@@ -250,17 +246,17 @@ namespace Tests
 			Assert.Equal(State.Type.ENDING_COMIC_PHASE, State.Current);
 			Assert.Equal(5, Log.GetInt("Award.Level"));
 			Do("click EndingPanel1", "wait 2", "click EndingPanel2", "wait 5");
-			Assert.Null(Shown("EndingCutSceneMgr"));
+			Assert.Null(Find("EndingCutSceneMgr"));
 			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
 		}
 
 		[Fact]
 		public void StatisticsOpenOnceTheFilingRoomWorks()
 		{
-			NewGame();
-			Do("click QuestMenu", "wait 2", "click Statistic", "wait 1");
+			Night();
+			Do("wait 2", "click Statistic", "wait 1");
 			Assert.Equal("Filing Room not built.", Text("FeedText"));
-			Assert.Null(Shown("StatisticsMenu"));
+			Assert.Null(Find("StatisticsMenu"));
 
 			// The Filing Room, bought at level 2, works after a day.
 			Apps.Money.EarnFor(EarnType.GENERIC, 100);
@@ -274,13 +270,13 @@ namespace Tests
 			Configure.SetFloat("Bonus.Correct.Money", 0.5f);
 
 			Do("click Statistic", "wait 3");
-			Assert.NotNull(Shown("StatisticsMenu"));
+			Assert.NotNull(Find("StatisticsMenu"));
 			Assert.Equal("1", Text("DaysPlayed"));
 			Assert.Equal("3", Text("TotalRooms"));
 			Assert.Equal("70", Text("HighestMoneyDaily"));
-			Assert.Equal(0.5f, Shown("MoneyBoost").GetComponent<UISprite>().fillAmount, 3);
+			Assert.Equal(0.5f, Find("MoneyBoost").GetComponent<UISprite>().fillAmount, 3);
 			Do("click StatisticsClose", "wait 2");
-			Assert.Null(Shown("StatisticsMenu"));
+			Assert.Null(Find("StatisticsMenu"));
 		}
 
 		static LogGoal Goal(LogGoal.GoalType type, string name, string goal)

@@ -11,13 +11,6 @@ namespace Tests
 	/// </summary>
 	public class BuildTests : PlayTest
 	{
-		// A new game opens the first quest's card; a tap puts it away and the night goes on.
-		void Night()
-		{
-			NewGame();
-			Do("click QuestMenu");
-		}
-
 		static string Feed
 		{
 			get { return Apps.Feed.DescriptionLabel.text; }

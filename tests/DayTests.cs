@@ -14,23 +14,6 @@ namespace Tests
 	/// </summary>
 	public class DayTests : PlayTest
 	{
-		static string Text(string name)
-		{
-			GameObject go = GameObject.Find(name);
-			return go == null ? null : go.GetComponent<UILabel>().text;
-		}
-
-		/// <summary>
-		/// A new game: the quest card shows first and a click puts it away, leaving the night before the first day.
-		/// </summary>
-		void Enter(float dayInSeconds = 60f)
-		{
-			NewGame();
-			Configure.SetFloat("Timer.DayPerSeconds", dayInSeconds);
-			Do("click QuestMenu");
-			Assert.Equal(StateType.BUILDING_PHASE, Games.State.Current);
-		}
-
 		[Fact]
 		public void LoadingBuildsTheHospitalFromTheProfile()
 		{
@@ -74,7 +57,8 @@ namespace Tests
 		[Fact]
 		public void TheDayOpensPausesResumesAndEndsWithTheCountSaved()
 		{
-			Enter(30f);
+			Night();
+			Configure.SetFloat("Timer.DayPerSeconds", 30f);
 			Do("click PlayButton");
 			Assert.Equal(StateType.DIAGNOSE_PHASE, Games.State.Current);
 			Assert.True(WTimer.IsTicked);
@@ -110,7 +94,7 @@ namespace Tests
 		[Fact]
 		public void PatientsComeWithANameAndADiseaseAndLeaveAngryWhenKeptWaiting()
 		{
-			Enter();
+			Night();
 			Do("click PlayButton", "wait 3");
 			Doctor doctor = Apps.Game.GetDoctor();
 			Assert.True(doctor.gameObject.activeInHierarchy);
@@ -169,7 +153,7 @@ namespace Tests
 		[Fact]
 		public void TapsShowTheirLinesInTheTicker()
 		{
-			Enter();
+			Night();
 			Do("click Money");
 			Assert.Equal("Current money 500", Text("FeedText"));
 			Do("click Fame");
@@ -187,7 +171,7 @@ namespace Tests
 		[Fact]
 		public void TheTickerShowsShortLinesAWhileScrollsLongOnesAndTipsBetweenDays()
 		{
-			Enter();
+			Night();
 			FeederManager feed = Apps.Feed;
 			// A short line shows whole in its type's label and colour, then goes.
 			Do("click Money");

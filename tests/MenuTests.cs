@@ -17,16 +17,6 @@ namespace Tests
 			return ProfileManager.BasePath + "/Profile" + n + "/" + name;
 		}
 
-		static string Text(string label)
-		{
-			return GameObject.Find(label).GetComponent<UILabel>().text;
-		}
-
-		static bool Shown(string name)
-		{
-			return GameObject.Find(name) != null;
-		}
-
 		static SplashScene Splash
 		{
 			get { return (SplashScene)Object.FindObjectOfType(typeof(SplashScene)); }
@@ -35,15 +25,6 @@ namespace Tests
 		static ProfileItem[] Rows()
 		{
 			return Splash.profileMenu.GetComponentsInChildren<ProfileItem>(true);
-		}
-
-		/// <summary>
-		/// A second launch in the same save folder, past the splash.
-		/// </summary>
-		void Relaunch()
-		{
-			Player.Start(Folder);
-			Do("click PellaRaSplash");
 		}
 
 		[Fact]

@@ -19,25 +19,10 @@ namespace Tests
 			get { return (OptionMenuController)Object.FindObjectOfType(typeof(OptionMenuController)); }
 		}
 
-		static bool Shown(string name)
-		{
-			return GameObject.Find(name) != null;
-		}
-
 		static bool Clickable(string name)
 		{
 			GameObject go = GameObject.Find(name);
 			return go != null && go.collider.enabled;
-		}
-
-		/// <summary>
-		/// Into the game at night, past the first quest card.
-		/// </summary>
-		static void InGame()
-		{
-			NewGame();
-			Do("click QuestMenu");
-			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
 		}
 
 		[Fact]
@@ -79,7 +64,7 @@ namespace Tests
 		[Fact]
 		public void CloseGoesBackToTheStateItWasOpenedFromAndResetOnlyAtNight()
 		{
-			InGame();
+			Night();
 			Do("click Options");
 			Assert.Equal(State.Type.PAUSE, State.Current);
 			Assert.True(Clickable("Reset"));
@@ -101,7 +86,7 @@ namespace Tests
 		public void MainMenuReturnsWithoutTheSplash()
 		{
 			// From the day, paused.
-			InGame();
+			Night();
 			Do("click PlayButton", "click Options");
 			Assert.Equal(0f, Time.timeScale);
 			Assert.True(Shown("MainMenu"));
@@ -115,7 +100,7 @@ namespace Tests
 		[Fact]
 		public void ResetAsksThenQuits()
 		{
-			InGame();
+			Night();
 			Do("click Options", "click Reset");
 			Assert.True(Shown("ResetContainer"));
 			Assert.False(Clickable("Close"));
@@ -132,7 +117,7 @@ namespace Tests
 		[Fact]
 		public void CheatButtonsAndCodes()
 		{
-			InGame();
+			Night();
 			Do("click Options");
 			Assert.False(Shown("Google") || Shown("Facebook") || Shown("Credits") || Shown("Inpot"));
 

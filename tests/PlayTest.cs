@@ -46,5 +46,51 @@ namespace Tests
 			Do("wait 3", "click Play", "click Skip", "click Male", "type " + name, "click Start", tutorial ? "click Accept" : "click Deny", "wait 2");
 			Assert.Equal(Dranorel.Apps.LoadSceneName, Application.loadedLevelName);
 		}
+
+		/// <summary>
+		/// A new game whose first quest's card is put away with a click, leaving the night before the first day.
+		/// </summary>
+		protected static void Night()
+		{
+			NewGame();
+			Do("click QuestMenu");
+			Assert.Equal(Games.State.Type.BUILDING_PHASE, Games.State.Current);
+			Assert.False(Dranorel.Apps.MenuActive);
+		}
+
+		/// <summary>
+		/// A second launch in the same save folder, past the splash.
+		/// </summary>
+		protected void Relaunch()
+		{
+			Player.Start(Folder);
+			Do("click PellaRaSplash");
+		}
+
+		/// <summary>
+		/// A second launch in the same save folder whose Play continues the current profile into the game scene.
+		/// </summary>
+		protected void Continue()
+		{
+			Relaunch();
+			Do("click Play", "wait 2");
+			Assert.Equal(Dranorel.Apps.LoadSceneName, Application.loadedLevelName);
+		}
+
+		/// <summary>
+		/// Whether an active object of that name is in the scene.
+		/// </summary>
+		protected static bool Shown(string name)
+		{
+			return GameObject.Find(name) != null;
+		}
+
+		/// <summary>
+		/// The text of the label of that name.
+		/// </summary>
+		protected static string Text(string label)
+		{
+			return GameObject.Find(label).GetComponent<UILabel>().text;
+		}
 	}
 }

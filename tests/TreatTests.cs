@@ -15,11 +15,6 @@ namespace Tests
 	{
 		static readonly string[] DiseaseButtons = { "DiseaseLeft", "DiseaseTop", "DiseaseRight" };
 
-		static string Label(string name)
-		{
-			return GameObject.Find(name).GetComponent<UILabel>().text;
-		}
-
 		static string Face(Patient patient)
 		{
 			return patient.GetComponentsInChildren<EmoticonManager>(true)[0].GetComponent<UISprite>().spriteName;
@@ -88,14 +83,14 @@ namespace Tests
 		[Fact]
 		public void DiagnoseWrongOrRightThenRefer()
 		{
-			NewGame();
-			Do("click QuestMenu", "click PlayButton");
+			Night();
+			Do("click PlayButton");
 			Patient first = SeeNextPatient("/Emoticon");
 			DiagnosisMenuController menu = Report();
 			// The one disease of level 1; its fall shows only in the Registry, not built yet.
 			Assert.Equal(new[] { "Swelling", "Sharp Pain", "??????" }, new[] { menu.symptoms.First.text, menu.symptoms.Second.text, menu.symptoms.Third.text });
 			Do("click 2");
-			Assert.Equal("Registry not yet built!", Label("FeedText"));
+			Assert.Equal("Registry not yet built!", Text("FeedText"));
 
 			// A wrong answer shows the right one and sends the patient off angry, earning nothing.
 			Do("click " + DiseaseButtons[(menu.DiagnosisCorrectAnswer + 1) % 3]);
@@ -139,8 +134,8 @@ namespace Tests
 			NewGame();
 			Configure.SetInt("Character.Level", 2);
 			Configure.Flush();
-			Host.Player.Start(Folder);
-			Do("wait 3", "click Play", "wait 2", "click QuestMenu");
+			Continue();
+			Do("click QuestMenu");
 			Do("click Restock", "click RestockBuy#1", "click RestockBuy#2", "click RestockBuy#3", "click RestockMenuClose");
 			Do("click PlayButton");
 
@@ -151,14 +146,14 @@ namespace Tests
 			// Painkillers treat either disease.
 			int right = view.TreatmentItemList.FindIndex(t => t.Named == "Painkillers");
 			Assert.True(view.TreatmentItemList[right].Correct);
-			Assert.Equal("1", Label("Treat" + (right + 1) + "Stock"));
+			Assert.Equal("1", Text("Treat" + (right + 1) + "Stock"));
 			float money = Apps.Money.Current;
 			float fame = Apps.Fame.Current;
 			Do("click Treat" + (right + 1) + "Button", "wait 2");
 			Assert.Equal(0, Log.GetInt("TreatmentItemPurchase.Painkillers", -1));
 			Assert.Equal(money + 40f, Apps.Money.Current);
 			Assert.Equal(fame + 12f, Apps.Fame.Current);
-			Assert.Equal("Money Combo x1 (+10%)", Label("MoneyComboLabel"));
+			Assert.Equal("Money Combo x1 (+10%)", Text("MoneyComboLabel"));
 			Assert.Equal(1, Log.GetInt("TreatmentItemUseCorrect.Painkillers", 0));
 			Assert.Equal("icon_face_happy", Face(first));
 
@@ -167,7 +162,7 @@ namespace Tests
 			List<Treatment> items = view.TreatmentItemList;
 			// Out of stock only warns.
 			Do("click Treat" + (items.FindIndex(t => t.Named == "Painkillers") + 1) + "Button");
-			Assert.Equal("No Painkillers in stock", Label("FeedText"));
+			Assert.Equal("No Painkillers in stock", Text("FeedText"));
 			int wrong = items.FindIndex(t => !t.Correct);
 			int shown = items.FindIndex(t => t.Correct && t.Named != "Painkillers");
 			string wrongName = items[wrong].Named;

@@ -1,5 +1,4 @@
 using Dranorel;
-using Host;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -83,9 +82,7 @@ namespace Tests
 			Assert.False(TutorialShown());
 
 			// The key was saved: the next launch opens the hospital with the registry, without the tutorial.
-			Player.Start(Folder);
-			Do("wait 3", "click Play", "wait 2");
-			Assert.Equal(Apps.LoadSceneName, Application.loadedLevelName);
+			Continue();
 			Assert.NotEqual(StateType.TUTORIAL_BUILDING, Games.State.Current);
 			Assert.False(TutorialShown());
 			Assert.Equal(1, Registries());
@@ -99,9 +96,7 @@ namespace Tests
 			Assert.False(TutorialShown());
 			Assert.Null(Apps.Instance.GetTutorial);
 
-			Player.Start(Folder);
-			Do("wait 3", "click Play", "wait 2");
-			Assert.Equal(Apps.LoadSceneName, Application.loadedLevelName);
+			Continue();
 			Assert.False(TutorialShown());
 			Assert.Null(Apps.Instance.GetTutorial);
 		}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Dranorel;
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -29,19 +28,9 @@ namespace Tests
 			NewGame();
 			WSql.ExecUser(string.Format("INSERT INTO rooms (name,x,y,ttl,created,room_id,ability_id,feed, color_id, image)" +
 				" VALUES ('{0}',{1},{2},{3},{4},{5},{6},'{7}',{8},'{9}')", name, 2, 0, 0, 0, roomId, abilityId, "", 0, ""));
-			Player.Start(Folder);
-			Do("wait 3", "click Play", "wait 1", "click QuestMenu");
+			Continue();
+			Do("click QuestMenu");
 			Assert.Equal(Games.State.Type.BUILDING_PHASE, Games.State.Current);
-		}
-
-		static bool Shown(string name)
-		{
-			return GameObject.Find(name) != null;
-		}
-
-		static string Text(string name)
-		{
-			return GameObject.Find(name).GetComponent<UILabel>().text;
 		}
 
 		/// <summary>
@@ -209,8 +198,7 @@ namespace Tests
 		[Fact]
 		public void InvestmentMovesInStepsOfAHundredUpToTheGarages()
 		{
-			NewGame();
-			Do("click QuestMenu");
+			Night();
 			Apps.RoomMenu.AbilityActivate(14);
 			Do("wait 1");
 			ManiaView view = GameObject.Find("ManiaMenu(Clone)").GetComponent<ManiaView>();

@@ -13,31 +13,16 @@ namespace Tests
 	/// </summary>
 	public class WorldTests : PlayTest
 	{
-		/// <summary>
-		/// Into the game with the first quest's card read, in the building phase.
-		/// </summary>
-		static void Hospital()
-		{
-			NewGame();
-			Do("click QuestMenu");
-			Assert.False(Apps.MenuActive);
-		}
-
 		static Vector3 Main
 		{
 			get { return CameraCollection.Main.transform.position; }
-		}
-
-		static bool Shown(string name)
-		{
-			return GameObject.Find(name) != null;
 		}
 
 		// J29
 		[Fact]
 		public void KeysWheelAndScreenEdgeMoveTheCameraUntilAMenuHoldsTheInput()
 		{
-			Hospital();
+			Night();
 			Do("key d 0.2");
 			Assert.Equal(4f, Main.x, 3);
 			Do("key right 5");
@@ -69,7 +54,7 @@ namespace Tests
 		[Fact]
 		public void TheShopPausesOpensAndClosesBackToTheStateBeforeIt()
 		{
-			Hospital();
+			Night();
 			Do("click Shop");
 			Assert.Equal(State.Type.PAUSE, State.Current);
 			Assert.True(Apps.MenuActive && Shown("IAPMenu(Clone)") && Shown("PausedTextLabel(Clone)"));
@@ -90,7 +75,7 @@ namespace Tests
 		[Fact]
 		public void TheSkyBirdsDoorsAndMusicFollowTheDay()
 		{
-			Hospital();
+			Night();
 			AudioSource music = SoundManager.Instance.audio;
 			Assert.Equal("bgm_night", music.clip.name);
 			Assert.True(Shown("Night") && Shown("ParticleNightStar") && Shown("DoorClosed") && Shown("RoomName") && Shown("SideBarBackground"));
@@ -110,7 +95,7 @@ namespace Tests
 			Do("click SummaryMenu2", "wait 3");
 			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
 			Assert.True(Shown("DoorClosed") && Shown("RoomName") && Shown("SideBarBackground"));
-			Assert.Equal("1 Days", GameObject.Find("DayCounter").GetComponent<UILabel>().text);
+			Assert.Equal("1 Days", Text("DayCounter"));
 
 			// Effects off in the options: none plays until they are on again.
 			Do("click Options", "click Sfx", "click Close", "wait 2");
@@ -181,7 +166,7 @@ namespace Tests
 		[Fact]
 		public void TheCameraIsClampedToLimitsThatGrowWithRoomsAndZoom()
 		{
-			Hospital();
+			Night();
 			CameraController.MoveCamera(DIRECTION.RIGHT, 1000f);
 			CameraController.MoveCamera(DIRECTION.DOWN, 1000f);
 			Assert.Equal(new Vector2(DranorelScreen.MAX_X_LIMIT, 0f), (Vector2)Main);
@@ -210,7 +195,7 @@ namespace Tests
 		[Fact]
 		public void TheSkyChangesWithTheTicks()
 		{
-			Hospital();
+			Night();
 			BackgroundManager sky = Apps.Background;
 			List<string> seen = new List<string>();
 			string last = null;
@@ -244,7 +229,7 @@ namespace Tests
 		[Fact]
 		public void AnEffectGoesBackToTheAudioPoolWhenItEndsAndIsReused()
 		{
-			Hospital();
+			Night();
 			AudioClip clip = new AudioClip();
 			clip.length = 0.2f;
 			int before = Effects().Count;
