@@ -52,8 +52,15 @@ namespace Tests
 		[Fact]
 		public void NewProfileMakesTheFolderSettingsAndDatabase()
 		{
+			// The splash runs out by itself; with no profile, Play starts a new game.
+			Assert.Equal("SplashScreen", Application.loadedLevelName);
+			Do("wait 3");
+			Assert.True(Shown("Play"));
+			Do("click Play");
+			Assert.Equal("NewGameScene", Application.loadedLevelName);
+
 			// The intro panels go on by click once the last one has faded; the last leads to the character selection.
-			Do("click PellaRaSplash", "click Play", "click IntroPanel1", "wait 1", "click IntroPanel2", "wait 1", "click IntroPanel3");
+			Do("click IntroPanel1", "wait 1", "click IntroPanel2", "wait 1", "click IntroPanel3");
 			Assert.True(Shown("Male"));
 			Assert.False(Shown("Start"));
 			Do("click Female", "type Alice", "click Start", "click Deny", "wait 2");
