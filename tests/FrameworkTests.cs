@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Dranorel;
 using Dranorel.Event;
+using Dranorel.Utility;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -188,6 +189,42 @@ namespace Tests
 			Dictionary<string, object> found = Configure.FindKeys("Log.TreatmentItemPurchase", Dranorel.Find.Condition.Is.EqualTo);
 			Assert.Equal(new[] { "Log.TreatmentItemPurchase.Gauze", "Log.TreatmentItemPurchase.IcePack" }, found.Keys);
 			Assert.Equal(2, (int)found["Log.TreatmentItemPurchase.IcePack"]);
+		}
+	}
+
+	public class ConvertorTests
+	{
+		[Fact]
+		public void DatabaseValuesComeBackAsTheTypesTheirReadersUnbox()
+		{
+			Assert.Equal(42, Assert.IsType<int>(Convertor.getTypeValue(typeof(long).ToString(), "42")));
+			Assert.Equal(2.5f, Assert.IsType<float>(Convertor.getTypeValue(typeof(double).ToString(), 2.5.ToString())));
+			Assert.Equal("Ice Pack", Convertor.getTypeValue(typeof(string).ToString(), "Ice Pack"));
+			Assert.True((bool)Convertor.getTypeValue(typeof(bool).ToString(), true.ToString()));
+			Assert.Equal(7, (int)Convertor.GetTypeValue(Dranorel.Type.Integer, "7"));
+		}
+
+		[Fact]
+		public void NumbersAreReadFromAnyBox()
+		{
+			Assert.Equal(3, Convertor.ToInt(3.9f));
+			Assert.Equal(4, Convertor.ToInt((object)4));
+			Assert.Equal(2f, Convertor.ToFloat((object)2));
+			Assert.Equal(1.5f, ((object)"1.5").ToFloat());
+		}
+	}
+
+	public class WStringTests
+	{
+		[Fact]
+		public void LogKeysAreCamelizedAndSpriteNamesLowerCase()
+		{
+			Assert.Equal("IcePack", "ice pack".Camelize());
+			Assert.Equal("RoomWorking", "RoomWorking".Camelize());
+			Assert.Equal("common_cold", "Common Cold".Slug());
+			Assert.Equal("doctors-room", WString.Slug("Doctor's Room", "-"));
+			Assert.Equal("icepack", "Ice Pack".LowerCaseJoinWord());
+			Assert.Equal("105", "105.db".ReplaceSuffix(".db", string.Empty));
 		}
 	}
 
