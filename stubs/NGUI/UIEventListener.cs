@@ -1,30 +1,17 @@
-// Stand-in for the UI plug-in: UIEventListener, which turns the OnClick/OnPress/OnHover/OnDrag messages into delegate calls.
+// Stand-in for the UI plug-in: UIEventListener, which turns the OnClick/OnDrag messages into delegate calls.
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
-	public delegate void BoolDelegate(GameObject go, bool state);
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
 	public VoidDelegate onClick;
-	public BoolDelegate onPress;
-	public BoolDelegate onHover;
 	public VectorDelegate onDrag;
 
 	void OnClick()
 	{
 		if (onClick != null) onClick(gameObject);
-	}
-
-	void OnPress(bool isPressed)
-	{
-		if (onPress != null) onPress(gameObject, isPressed);
-	}
-
-	void OnHover(bool isOver)
-	{
-		if (onHover != null) onHover(gameObject, isOver);
 	}
 
 	void OnDrag(Vector2 delta)

@@ -97,7 +97,7 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-	public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+	public enum FillDirection { Horizontal, Radial360 }
 
 	[SerializeField] UIAtlas mAtlas;
 	[SerializeField] string mSpriteName = "";
@@ -137,7 +137,6 @@ public class UIAtlas : MonoBehaviour
 {
 	public class Sprite
 	{
-		public string name;
 	}
 
 	// Host state: the art is blank, so the player names the sprites an atlas holds.
@@ -159,8 +158,6 @@ public class UIAtlas : MonoBehaviour
 		{
 			return null;
 		}
-		Sprite sprite = new Sprite();
-		sprite.name = name;
-		return sprite;
+		return new Sprite();
 	}
 }

@@ -8,13 +8,11 @@ namespace Spine
 		const float Duration = 1f;
 
 		string mName;
-		bool mLoop;
 		float mTime;
 
 		public void SetAnimation(string animationName, bool loop)
 		{
 			mName = animationName;
-			mLoop = loop;
 			mTime = 0f;
 		}
 
@@ -42,22 +40,18 @@ namespace Spine
 		}
 
 		public SkeletonData Data { get; private set; }
-		public Skin Skin { get; private set; }
 		public float A { get; set; }
 
 		public void SetSkin(string skinName)
 		{
-			Skin skin = Data.FindSkin(skinName);
-			if (skin == null)
+			if (Data.FindSkin(skinName) == null)
 			{
 				throw new System.ArgumentException("Skin not found: " + skinName);
 			}
-			Skin = skin;
 		}
 
 		public void SetSkin(Skin skin)
 		{
-			Skin = skin;
 		}
 
 		public void SetToSetupPose()

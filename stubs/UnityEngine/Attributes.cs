@@ -39,13 +39,6 @@ namespace UnityEngine
 
 	public class UnityException : Exception
 	{
-		public UnityException()
-		{
-		}
-
-		public UnityException(string message) : base(message)
-		{
-		}
 	}
 
 	public class MissingComponentException : Exception

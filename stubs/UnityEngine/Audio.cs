@@ -40,11 +40,6 @@ namespace UnityEngine
 			playing = true;
 			startedAt = Time.realtimeSinceStartup;
 		}
-
-		public void Stop()
-		{
-			playing = false;
-		}
 	}
 
 	public class AudioListener : Behaviour

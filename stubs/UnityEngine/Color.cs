@@ -1,6 +1,5 @@
 // Stand-in for the engine (UnityEngine): the Color value type (components 0..1).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -47,11 +46,6 @@ namespace UnityEngine
 		public override int GetHashCode()
 		{
 			return HashCode.Combine(r, g, b, a);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
 	}
 }

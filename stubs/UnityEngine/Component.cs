@@ -1,5 +1,4 @@
 // Stand-in for the engine (UnityEngine): Component, Behaviour and MonoBehaviour (coroutines), and Coroutine.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -20,17 +19,6 @@ namespace UnityEngine
 			get { return go.transform; }
 		}
 
-		public string tag
-		{
-			get { return go.tag; }
-			set { go.tag = value; }
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return go.CompareTag(tag);
-		}
-
 		public Collider collider
 		{
 			get { return go.GetComponent<Collider>(); }
@@ -46,24 +34,9 @@ namespace UnityEngine
 			get { return go.GetComponent<AudioSource>(); }
 		}
 
-		public GUITexture guiTexture
-		{
-			get { return go.GetComponent<GUITexture>(); }
-		}
-
 		public T GetComponent<T>()
 		{
 			return go.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return go.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return go.GetComponents<T>();
 		}
 
 		public T GetComponentInChildren<T>()
@@ -81,44 +54,9 @@ namespace UnityEngine
 			return go.GetComponentsInChildren<T>(includeInactive);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			return go.GetComponentInParent<T>();
-		}
-
-		public void SendMessage(string methodName)
-		{
-			go.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			go.SendMessage(methodName, value);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			go.SendMessage(methodName, options);
-		}
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			go.SendMessage(methodName, value, options);
-		}
-
-		public void SendMessageUpwards(string methodName, object value)
-		{
-			go.SendMessageUpwards(methodName, value);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			go.SendMessageUpwards(methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			go.BroadcastMessage(methodName, value, options);
 		}
 	}
 
@@ -182,30 +120,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine co in Engine.coroutines)
-			{
-				if (co.owner == this && co.routine == routine)
-				{
-					co.done = true;
-				}
-			}
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null && routine.owner == this)
-			{
-				routine.done = true;
-			}
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this);
-		}
 	}
 
 	// A running coroutine; yielding one waits until it has finished.
@@ -213,7 +127,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal string methodName;
-		internal IEnumerator routine;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		internal Engine.Wait wait;

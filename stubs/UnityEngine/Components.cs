@@ -72,8 +72,6 @@ namespace UnityEngine
 	{
 		[SerializeField]
 		bool m_Enabled = true;
-		[SerializeField]
-		Material m_SharedMaterial;
 		Material instance;
 
 		public bool enabled
@@ -90,15 +88,9 @@ namespace UnityEngine
 				if (instance == null)
 				{
 					instance = new Material();
-					if (m_SharedMaterial != null)
-					{
-						instance.name = m_SharedMaterial.name;
-						instance.color = m_SharedMaterial.color;
-					}
 				}
 				return instance;
 			}
-			set { instance = value; }
 		}
 	}
 
@@ -112,8 +104,6 @@ namespace UnityEngine
 		[SerializeField]
 		float m_Duration = 5f;
 		[SerializeField]
-		bool m_Loop;
-		[SerializeField]
 		bool m_PlayOnAwake = true;
 		readonly float createdAt = Time.time;
 		bool controlled;
@@ -124,12 +114,6 @@ namespace UnityEngine
 		{
 			get { return m_Duration; }
 			set { m_Duration = value; }
-		}
-
-		public bool loop
-		{
-			get { return m_Loop; }
-			set { m_Loop = value; }
 		}
 
 		public bool playOnAwake
@@ -157,18 +141,13 @@ namespace UnityEngine
 				{
 					return 0f;
 				}
-				float t = Elapsed;
-				if (m_Loop)
-				{
-					return m_Duration > 0f ? t % m_Duration : 0f;
-				}
-				return Math.Min(t, m_Duration);
+				return Math.Min(Elapsed, m_Duration);
 			}
 		}
 
 		public bool isPlaying
 		{
-			get { return Running && (m_Loop || Elapsed < m_Duration); }
+			get { return Running && Elapsed < m_Duration; }
 		}
 
 		public bool IsAlive()

@@ -32,17 +32,11 @@ namespace UnityEngine
 			}
 		}
 
-		sealed class Doomed
-		{
-			public Object target;
-			public double at;
-		}
-
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
-		static readonly List<Doomed> destroyQueue = new List<Doomed>();
+		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
 		static readonly Dictionary<(Type, string), MethodInfo> callCache = new Dictionary<(Type, string), MethodInfo>();
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
@@ -514,20 +508,16 @@ namespace UnityEngine
 			return hasValue ? one ?? zero : zero ?? one;
 		}
 
-		// direction: 0 the object, 1 the object and its parents, -1 the object and its children.
-		internal static void SendMessage(GameObject go, string methodName, object value, bool hasValue, SendMessageOptions options, int direction)
+		// upwards: the object and its parents, else the object alone.
+		internal static void SendMessage(GameObject go, string methodName, object value, bool hasValue, SendMessageOptions options, bool upwards)
 		{
 			List<GameObject> targets = new List<GameObject>();
-			if (direction > 0)
+			if (upwards)
 			{
 				for (Transform t = go.transform; t != null; t = t.parentT)
 				{
 					targets.Add(t.go);
 				}
-			}
-			else if (direction < 0)
-			{
-				Subtree(go, targets);
 			}
 			else
 			{
@@ -606,7 +596,6 @@ namespace UnityEngine
 			Coroutine co = new Coroutine();
 			co.owner = owner;
 			co.methodName = methodName;
-			co.routine = routine;
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Step(co);
@@ -725,17 +714,19 @@ namespace UnityEngine
 
 		// --- destruction ---
 
+		// The GameObject itself, or the one a component is on.
+		static GameObject OwnerOf(Object obj)
+		{
+			return obj is Component c ? c.go : obj as GameObject;
+		}
+
 		static bool IsAsset(Object obj)
 		{
-			GameObject go = obj as GameObject;
-			if (go == null && obj is Component)
-			{
-				go = ((Component)obj).go;
-			}
+			GameObject go = OwnerOf(obj);
 			return go != null && go.isAsset;
 		}
 
-		internal static void QueueDestroy(Object obj, float delay)
+		internal static void QueueDestroy(Object obj)
 		{
 			if (obj == null)
 			{
@@ -746,39 +737,31 @@ namespace UnityEngine
 				Debug.LogError("Destroying assets is not permitted to avoid data loss.");
 				return;
 			}
-			Doomed d = new Doomed();
-			d.target = obj;
-			d.at = time + delay;
-			destroyQueue.Add(d);
+			destroyQueue.Add(obj);
 		}
 
 		static void DestroyDue()
 		{
 			for (int pass = 0; pass < 10; pass++)
 			{
-				List<Doomed> due = destroyQueue.FindAll(d => d.at <= time + 1e-5);
-				if (due.Count == 0)
+				if (destroyQueue.Count == 0)
 				{
 					break;
 				}
-				destroyQueue.RemoveAll(d => d.at <= time + 1e-5);
-				foreach (Doomed d in due)
+				List<Object> due = new List<Object>(destroyQueue);
+				destroyQueue.Clear();
+				foreach (Object obj in due)
 				{
-					DestroyNow(d.target, false);
+					DestroyNow(obj);
 				}
 			}
 			Compact();
 		}
 
-		internal static void DestroyNow(Object obj, bool immediate)
+		static void DestroyNow(Object obj)
 		{
 			if (obj == null)
 			{
-				return;
-			}
-			if (immediate && IsAsset(obj))
-			{
-				Debug.LogError("Destroying assets is not permitted to avoid data loss.");
 				return;
 			}
 			GameObject go = obj as GameObject;
@@ -855,11 +838,7 @@ namespace UnityEngine
 
 		internal static void KeepOnLoad(Object target)
 		{
-			GameObject go = target as GameObject;
-			if (go == null && target is Component)
-			{
-				go = ((Component)target).go;
-			}
+			GameObject go = OwnerOf(target);
 			if (go != null)
 			{
 				go.transform.root.go.keepOnLoad = true;
@@ -874,11 +853,7 @@ namespace UnityEngine
 			{
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			}
-			GameObject source = original as GameObject;
-			if (source == null && original is Component)
-			{
-				source = ((Component)original).go;
-			}
+			GameObject source = OwnerOf(original);
 			if (source == null)
 			{
 				Object copy = original.ShallowCopy();

@@ -95,11 +95,6 @@ namespace UnityEngine
 			return (T)Engine.AddComponent(this, typeof(T), true);
 		}
 
-		public Component AddComponent(Type componentType)
-		{
-			return Engine.AddComponent(this, componentType, true);
-		}
-
 		public T GetComponent<T>()
 		{
 			foreach (Component c in components)
@@ -206,37 +201,22 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName)
 		{
-			Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver, 0);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver, 0);
+			Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver, false);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
-			Engine.SendMessage(this, methodName, null, false, options, 0);
+			Engine.SendMessage(this, methodName, null, false, options, false);
 		}
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			Engine.SendMessage(this, methodName, value, true, options, 0);
+			Engine.SendMessage(this, methodName, value, true, options, false);
 		}
 
 		public void SendMessageUpwards(string methodName, object value)
 		{
-			Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver, 1);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			Engine.SendMessage(this, methodName, value, true, options, 1);
-		}
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			Engine.SendMessage(this, methodName, value, true, options, -1);
+			Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver, true);
 		}
 
 		// Only active scene objects are found; a name with '/' is a path of names, a leading '/' starts at a root.

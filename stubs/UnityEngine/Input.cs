@@ -1,4 +1,4 @@
-// Stand-in for the engine (UnityEngine): Input, fed by the host (keys, mouse, axes); no touches.
+// Stand-in for the engine (UnityEngine): Input, fed by the host (keys, mouse position, axes); no touches and no mouse buttons.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,11 +8,6 @@ namespace UnityEngine
 		static readonly HashSet<string> held = new HashSet<string>();
 		static readonly HashSet<string> pressed = new HashSet<string>();
 		static HashSet<string> down = new HashSet<string>();
-		static readonly HashSet<int> buttons = new HashSet<int>();
-		static readonly HashSet<int> buttonsPressed = new HashSet<int>();
-		static readonly HashSet<int> buttonsReleased = new HashSet<int>();
-		static HashSet<int> buttonsDown = new HashSet<int>();
-		static HashSet<int> buttonsUp = new HashSet<int>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition { get; private set; }
@@ -51,12 +46,12 @@ namespace UnityEngine
 
 		public static bool GetMouseButtonDown(int button)
 		{
-			return buttonsDown.Contains(button);
+			return false;
 		}
 
 		public static bool GetMouseButtonUp(int button)
 		{
-			return buttonsUp.Contains(button);
+			return false;
 		}
 
 		public static void SetKey(string key, bool isHeld)
@@ -77,18 +72,6 @@ namespace UnityEngine
 			mousePosition = position;
 		}
 
-		public static void SetMouseButton(int button, bool isHeld)
-		{
-			if (isHeld && buttons.Add(button))
-			{
-				buttonsPressed.Add(button);
-			}
-			else if (!isHeld && buttons.Remove(button))
-			{
-				buttonsReleased.Add(button);
-			}
-		}
-
 		// Kept until set again.
 		public static void SetAxis(string axis, float value)
 		{
@@ -99,10 +82,6 @@ namespace UnityEngine
 		{
 			down = new HashSet<string>(pressed);
 			pressed.Clear();
-			buttonsDown = new HashSet<int>(buttonsPressed);
-			buttonsPressed.Clear();
-			buttonsUp = new HashSet<int>(buttonsReleased);
-			buttonsReleased.Clear();
 		}
 
 		internal static void Reset()
@@ -110,11 +89,6 @@ namespace UnityEngine
 			held.Clear();
 			pressed.Clear();
 			down.Clear();
-			buttons.Clear();
-			buttonsPressed.Clear();
-			buttonsReleased.Clear();
-			buttonsDown.Clear();
-			buttonsUp.Clear();
 			axes.Clear();
 			mousePosition = new Vector3(0f, 0f, 0f);
 		}

@@ -84,25 +84,15 @@ namespace UnityEngine
 			return copy;
 		}
 
-		// Destruction happens at the end of the frame (or after t seconds of scaled time).
+		// Destruction happens at the end of the frame.
 		public static void Destroy(Object obj)
 		{
-			Engine.QueueDestroy(obj, 0f);
-		}
-
-		public static void Destroy(Object obj, float t)
-		{
-			Engine.QueueDestroy(obj, t);
+			Engine.QueueDestroy(obj);
 		}
 
 		public static void DestroyObject(Object obj)
 		{
-			Engine.QueueDestroy(obj, 0f);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			Engine.DestroyNow(obj, true);
+			Engine.QueueDestroy(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)

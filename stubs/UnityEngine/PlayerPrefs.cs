@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		// Each value is an int, a float or a string; a getter of another type gives its default.
+		// Each value is an int or a float; a getter of the other type gives its default.
 		static Dictionary<string, object> values;
 		static string loadedFrom;
 
@@ -34,28 +34,12 @@ namespace UnityEngine
 			return Values().TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
 		}
 
-		public static string GetString(string key)
-		{
-			return GetString(key, "");
-		}
-
-		public static string GetString(string key, string defaultValue)
-		{
-			object v;
-			return Values().TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-		}
-
 		public static void SetInt(string key, int value)
 		{
 			Set(key, value);
 		}
 
 		public static void SetFloat(string key, float value)
-		{
-			Set(key, value);
-		}
-
-		public static void SetString(string key, string value)
 		{
 			Set(key, value);
 		}
@@ -78,7 +62,7 @@ namespace UnityEngine
 			StringBuilder text = new StringBuilder();
 			foreach (KeyValuePair<string, object> pair in Values())
 			{
-				string kind = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
+				string kind = pair.Value is int ? "i" : "f";
 				string value = pair.Value is float ? ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture) : System.Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
 				text.Append(kind).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
 			}
@@ -124,10 +108,6 @@ namespace UnityEngine
 					else if (parts[0] == "f")
 					{
 						values[key] = float.Parse(value, CultureInfo.InvariantCulture);
-					}
-					else
-					{
-						values[key] = value;
 					}
 				}
 			}

@@ -1,6 +1,5 @@
 // Stand-in for the engine (UnityEngine): the Quaternion rotation type (Euler angles in degrees, applied z, then x, then y).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -76,10 +75,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
 			}
-			set
-			{
-				this = Euler(value);
-			}
 		}
 
 		static float Degrees(double radians)
@@ -133,11 +128,6 @@ namespace UnityEngine
 		public override int GetHashCode()
 		{
 			return HashCode.Combine(x, y, z, w);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 		}
 	}
 }

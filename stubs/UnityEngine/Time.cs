@@ -6,7 +6,7 @@ namespace UnityEngine
 		// Scaled by timeScale, so 0 pauses.
 		public static float deltaTime { get; internal set; }
 
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get; } = 0.02f;
 
 		public static float time
 		{

@@ -49,7 +49,7 @@ namespace UnityEngine
 		// The scale of the parent chain multiplied per axis (rotations ignored).
 		public Vector3 lossyScale
 		{
-			get { return parentT == null ? scale : Mul(parentT.lossyScale, scale); }
+			get { return parentT == null ? scale : Vector3.Scale(parentT.lossyScale, scale); }
 		}
 
 		public Vector3 eulerAngles
@@ -132,19 +132,9 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
 		public Vector3 TransformPoint(Vector3 point)
 		{
-			Vector3 p = pos + rot * Mul(scale, point);
+			Vector3 p = pos + rot * Vector3.Scale(scale, point);
 			return parentT == null ? p : parentT.TransformPoint(p);
 		}
 
@@ -169,11 +159,6 @@ namespace UnityEngine
 			Translate(new Vector3(x, y, z), Space.Self);
 		}
 
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
 		public void Rotate(Vector3 eulerAngles)
 		{
 			Rotate(eulerAngles, Space.Self);
@@ -195,11 +180,6 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator()
 		{
 			return children.ToArray().GetEnumerator();
-		}
-
-		static Vector3 Mul(Vector3 a, Vector3 b)
-		{
-			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		}
 
 		static Vector3 Div(Vector3 a, Vector3 b)

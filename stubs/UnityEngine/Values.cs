@@ -30,20 +30,15 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public TouchPhase phase { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
+		public TouchPhase phase { get; }
+		public Vector2 position { get; }
+		public Vector2 deltaPosition { get; }
 	}
 
 	public struct Resolution
 	{
 		public int width { get; set; }
 		public int height { get; set; }
-
-		public override string ToString()
-		{
-			return width + " x " + height;
-		}
 	}
 
 	public enum TextureFormat
