@@ -1,13 +1,10 @@
-// Stand-in for the engine (UnityEngine): Debug, printing "[log] ...", "[warning] ...", "[error] ..." and raising Logged.
+// Stand-in for the engine (UnityEngine): Debug, printing "[log] ...", "[warning] ...", "[error] ...".
 using System;
 
 namespace UnityEngine
 {
 	public static class Debug
 	{
-		// (kind, message) with kind "log", "warning" or "error".
-		public static event Action<string, string> Logged;
-
 		public static void Log(object message)
 		{
 			Write("log", message);
@@ -31,11 +28,6 @@ namespace UnityEngine
 		{
 			string text = message == null ? "Null" : message.ToString();
 			Console.Out.WriteLine("[" + kind + "] " + text);
-			Action<string, string> handler = Logged;
-			if (handler != null)
-			{
-				handler(kind, text);
-			}
 		}
 	}
 }
