@@ -15,7 +15,6 @@ namespace Host
 		{
 			Art.Reset();
 			SplashScene.showSplashScreen = true;
-			SplashScene.configSetup = false;
 			typeof(Dranorel.ProfileManager).GetField("_basePathSet", Statics).SetValue(null, false);
 			// Prefabs cached by path belong to the last run's assets.
 			foreach (string cache in new string[] { "_loadCount", "_cachedResources" })

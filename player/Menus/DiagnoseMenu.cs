@@ -16,7 +16,6 @@ namespace Host
 			menu.NameLabel = Make.Label("PatientReport", go, 400f).At(-250f, 330f, -1f);
 			menu.LeftTitleLabel = Make.Label("LeftTitle", go).At(-250f, 250f, -1f);
 			menu.MainTitleLabel = Make.Label("MainTitle", go).At(200f, 330f, -1f);
-			menu.DiagnoseLayouts = Make.Obj("DiagnoseLayouts", go);
 			// The diagnose camera frames the patient in this bar's area.
 			menu.SpriteDiagnosisFrameBar = Make.Sprite("DiagnosisFrameBar", go, 300f, 300f).gameObject.At(-250f, -200f, -1f);
 			Make.Box(menu.SpriteDiagnosisFrameBar, 300f, 300f);
@@ -97,7 +96,6 @@ namespace Host
 			ShootingStar star = Make.Add<ShootingStar>(name, parent);
 			star.Party = star.gameObject.AddComponent<ParticleSystem>();
 			star.Party.playOnAwake = false;
-			star.Trail = star.gameObject.AddComponent<TrailRenderer>();
 			return star;
 		}
 

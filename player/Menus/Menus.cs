@@ -64,7 +64,6 @@ namespace Host
 			GameObject go = Root("SummaryMenu2", out menu);
 			Make.Box(go, 1024f, 768f);
 			menu.AnimationSpeed = 40f;
-			menu.LabelFont = Art.Font;
 
 			GameObject paper = Make.Sprite("SummaryPaper", go, 500f, 600f).gameObject.At(-200f, 0f, -1f);
 			Make.Box(paper, 500f, 600f);

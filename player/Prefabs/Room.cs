@@ -25,7 +25,6 @@ namespace Host
 				room.LowerRoom = Make.Sprite("LowerRoom", room.Wallspace, Width, Height / 3f).At(Width / 2f, Height / 6f);
 
 				room.Workingspace = Space("Workingspace", go, true);
-				room.ButtonRoom = room.Workingspace.AddComponent<UIButton>();
 				room.Propspace = Make.Obj("Propspace", go).At(Width / 2f, Height / 2f, -1f);
 
 				room.NameTagContainer = Make.Obj("NameTag", go).At(Width / 2f, Height - 40f, -2f);

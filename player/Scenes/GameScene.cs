@@ -184,7 +184,6 @@ namespace Host
 			restock.NewIcon = Make.Sprite("RestockNew", restock, 30f, 30f).At(30f, 30f);
 
 			QuestButton quest = SideBarButton<QuestButton>("Quest", bar, 100f);
-			quest.SpriteQuestIcon = Make.Sprite("QuestIcon", quest, 60f, 60f);
 			quest.SpriteQuestNotifier = Make.Sprite("QuestNotifier", quest, 30f, 30f).At(30f, 30f);
 
 			SideBarButton<StatisticButton>("Statistic", bar, 0f).StickyPosition = 300f;
