@@ -94,13 +94,5 @@ namespace Host
 			clip.name = name;
 			return clip;
 		}
-
-		/// <summary>
-		/// A renderer with its own material, for the objects whose colour the code fades.
-		/// </summary>
-		public static Renderer Renderer(GameObject go)
-		{
-			return go.AddComponent<Renderer>();
-		}
 	}
 }

@@ -18,15 +18,8 @@ namespace Host
 			new[] { new[] { "ObtainTitle", "STRING", "Consultant", "Become a Consultant" }, new[] { "RoomWorking.Count", "INTEGER", "10", "Have 10 rooms working" } },
 		};
 
-		static AwardGoal[] _goals;
-
 		public static AwardGoal[] Goals()
 		{
-			// The comics are assets, made once per launch.
-			if (_goals != null && _goals[0].AwardCutSceneMgrPrefab != null)
-			{
-				return _goals;
-			}
 			AwardGoal[] goals = new AwardGoal[Conditions.Length];
 			for (int i = 0; i < goals.Length; i++)
 			{
@@ -45,7 +38,6 @@ namespace Host
 				goal.AwardCutSceneMgrPrefab = Comic(i + 1);
 				goals[i] = goal;
 			}
-			_goals = goals;
 			return goals;
 		}
 
@@ -62,11 +54,8 @@ namespace Host
 				comic.CutScenePrefab = new CutSceneController[2];
 				for (int i = 0; i < comic.CutScenePrefab.Length; i++)
 				{
-					UISprite panel = Make.Sprite("AwardPanel" + (i + 1), (GameObject)null, 1024f, 768f);
-					Make.Box(panel, 1024f, 768f);
-					Art.Renderer(panel.gameObject);
-					AwardCutSceneController controller = panel.gameObject.AddComponent<AwardCutSceneController>();
-					controller.Type = CutSceneController.TransitionType.Click;
+					AwardCutSceneController controller = Make.ComicPanel<AwardCutSceneController>("AwardPanel" + (i + 1));
+					controller.gameObject.AddComponent<Renderer>();
 					controller.FadeIn = i == comic.CutScenePrefab.Length - 1;
 					comic.CutScenePrefab[i] = controller;
 				}
@@ -83,14 +72,11 @@ namespace Host
 			ending.CutScenePrefab = new CutSceneController[2];
 			for (int i = 0; i < ending.CutScenePrefab.Length; i++)
 			{
-				UISprite panel = Make.Sprite("EndingPanel" + (i + 1), (GameObject)null, 1024f, 768f);
-				Make.Box(panel, 1024f, 768f);
-				Art.Renderer(panel.gameObject);
-				EndingCutSceneController controller = panel.gameObject.AddComponent<EndingCutSceneController>();
-				controller.Type = CutSceneController.TransitionType.Click;
-				controller.EndingLabel1 = Make.Label("EndingLabel1", panel, 600f).gameObject.At(0f, 200f, -1f);
+				EndingCutSceneController controller = Make.ComicPanel<EndingCutSceneController>("EndingPanel" + (i + 1));
+				controller.gameObject.AddComponent<Renderer>();
+				controller.EndingLabel1 = Make.Label("EndingLabel1", controller, 600f).gameObject.At(0f, 200f, -1f);
 				Make.Box(controller.EndingLabel1, 600f, 60f);
-				controller.EndingLabel2 = Make.Label("EndingLabel2", panel, 600f).gameObject.At(0f, -200f, -1f);
+				controller.EndingLabel2 = Make.Label("EndingLabel2", controller, 600f).gameObject.At(0f, -200f, -1f);
 				Make.Box(controller.EndingLabel2, 600f, 60f);
 				ending.CutScenePrefab[i] = controller;
 			}

@@ -111,6 +111,18 @@ namespace Host
 		}
 
 		/// <summary>
+		/// A comic panel the size of the screen, clicked to go on.
+		/// </summary>
+		public static T ComicPanel<T>(string name) where T : CutSceneController
+		{
+			UISprite panel = Sprite(name, (GameObject)null, 1024f, 768f);
+			Box(panel, 1024f, 768f);
+			T comic = panel.gameObject.AddComponent<T>();
+			comic.Type = CutSceneController.TransitionType.Click;
+			return comic;
+		}
+
+		/// <summary>
 		/// A clickable area with no widget of its own.
 		/// </summary>
 		public static GameObject Hit(string name, GameObject parent, float w, float h)

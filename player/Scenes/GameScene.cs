@@ -224,7 +224,7 @@ namespace Host
 			for (int i = skies.Length - 1; i >= 0; i--)
 			{
 				BackgroundState sky = Make.Add<BackgroundState>(skies[i], back, i == 0).At(0f, 0f, 20f + i);
-				Art.Renderer(sky.gameObject);
+				sky.gameObject.AddComponent<Renderer>();
 				sky.TimeToTransition = ticks[i];
 				sky.TargetBackground = next;
 				sky.IsEnd = next == null;
@@ -357,7 +357,7 @@ namespace Host
 
 			// Holds every skin; hidden, it only tells the patients which skins there are.
 			SkeletonAnimation skins = Make.Skeleton("DynamicSkinManager", go);
-			Art.Renderer(skins.gameObject);
+			skins.gameObject.AddComponent<Renderer>();
 			skins.gameObject.AddComponent<DynamicSkinManager>();
 
 			// The diagnose menu copies these for its options; they wake with the scene, before the menu first opens.

@@ -24,11 +24,7 @@ namespace Host
 			{
 				for (int i = 0; i < intro.CutScenePrefab.Length; i++)
 				{
-					UISprite panel = Make.Sprite("IntroPanel" + (i + 1), (GameObject)null, 1024f, 768f);
-					Make.Box(panel, 1024f, 768f);
-					IntroCutSceneController comic = panel.gameObject.AddComponent<IntroCutSceneController>();
-					comic.Type = CutSceneController.TransitionType.Click;
-					intro.CutScenePrefab[i] = comic;
+					intro.CutScenePrefab[i] = Make.ComicPanel<IntroCutSceneController>("IntroPanel" + (i + 1));
 				}
 			}
 			intro.SkipButton = Make.Button("Skip", root, 120f, 60f).gameObject.At(420f, -320f);
@@ -39,7 +35,7 @@ namespace Host
 			menu.DefaultName = "Doctor";
 
 			GameObject bg = Make.Obj("CharSelectionBg", go).At(0f, 0f, 5f);
-			Art.Renderer(bg);
+			bg.AddComponent<Renderer>();
 			menu.CharSelectionBg = bg;
 			menu.MaleCharacter = Character("Male", go).At(-250f, 0f);
 			menu.FemaleCharacter = Character("Female", go).At(250f, 0f);
