@@ -16,7 +16,6 @@ namespace Host
 		{
 			_atlas = null;
 			_font = null;
-			_vips = false;
 		}
 
 		// Every character skeleton shares one skin list: patients pick skins by their index in it.
@@ -30,18 +29,12 @@ namespace Host
 			"BgPurpleMiniCooper", "BgRedSportCar", "BgSilverSportCar", "BgWhiteMiniCooper", "BgYellowTaxi",
 			"BgBlueBird", "BgYellowBird", "BgRedBird",
 		};
-		static bool _vips;
 
 		/// <summary>
 		/// The VIP skins are named after the game database's VIPs.
 		/// </summary>
 		public static void VipSkins()
 		{
-			if (_vips)
-			{
-				return;
-			}
-			_vips = true;
 			foreach (Dictionary<string, object> row in Dranorel.WSql.Exec("SELECT name, gender FROM vips"))
 			{
 				string skin = (System.Convert.ToInt32(row["gender"]) == 1 ? "VipMale" : "VipFemale") + Dranorel.Utility.WString.Camelize(row["name"] as string);
@@ -66,7 +59,7 @@ namespace Host
 					using (Engine.PrefabScope())
 					{
 						_atlas = new GameObject("Atlas").AddComponent<UIAtlas>();
-						_atlas.spriteNames.AddRange(Sprites.Names());
+						_atlas.spriteNames.AddRange(Sprites.Fixed);
 					}
 				}
 				return _atlas;

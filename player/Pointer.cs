@@ -41,7 +41,7 @@ namespace Host
 			Input.SetAxis("Mouse ScrollWheel", 0f);
 		}
 
-		static bool Parse(string text, out float value)
+		public static bool Parse(string text, out float value)
 		{
 			return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 		}

@@ -1,7 +1,6 @@
 // The engine's part: it registers the scenes and resources the scripts load by name, starts at the splash screen,
 // runs frames and delivers typed commands (clicks, typing, keys, waits). Everything else is the game's own code.
 using System;
-using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -146,7 +145,7 @@ namespace Host
 
 		static bool Number(string text, out float value)
 		{
-			return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) && value >= 0f;
+			return Pointer.Parse(text, out value) && value >= 0f;
 		}
 
 		static void Click(string name)

@@ -10,21 +10,13 @@ namespace Host
 	/// </summary>
 	static class Sprites
 	{
-		static readonly string[] Fixed =
+		public static readonly string[] Fixed =
 		{
 			"ui_button_open_2731x1536", "ui_button_pause_2731x1536", "ui_button_play_2731x1536",
 			"mgui_global_tick_002_2731x1536", "quest_icon_blinkicon_2731x1536",
 			"icn_eff_basic_2731x1536", "icon_symptom",
 			"icon_face_happy", "icon_face_neutral", "icon_face_angry",
 		};
-
-		public static IEnumerable<string> Names()
-		{
-			foreach (string name in Fixed)
-			{
-				yield return name;
-			}
-		}
 
 		static UIAtlas _filled;
 
