@@ -10,11 +10,8 @@ namespace Host
 	{
 		public static void Build()
 		{
-			GameObject root = Scene.Root("UI Root");
-			root.AddComponent<UIRoot>();
-			Make.SetLayer(root, Make.Layer("GUI"));
-			Camera cam = Make.Camera("Camera", root, "UICamera", 1f);
-			AudioListener listener = cam.gameObject.AddComponent<AudioListener>();
+			AudioListener listener;
+			GameObject root = SplashScreen.Root(out listener);
 
 			IntroCutSceneManager intro = Make.Add<IntroCutSceneManager>("IntroCutSceneManager", root);
 			intro.InstantiateLocation = Make.Obj("CutScenes", root);

@@ -10,11 +10,8 @@ namespace Host
 	{
 		public static void Build()
 		{
-			GameObject root = Scene.Root("UI Root");
-			root.AddComponent<UIRoot>();
-			Make.SetLayer(root, Make.Layer("GUI"));
-			Camera cam = Make.Camera("Camera", root, "UICamera", 1f);
-			AudioListener listener = cam.gameObject.AddComponent<AudioListener>();
+			AudioListener listener;
+			GameObject root = Root(out listener);
 
 			SplashScene splash = Make.Add<SplashScene>("SplashScene", root);
 			Wire(splash, listener, true);
@@ -22,6 +19,19 @@ namespace Host
 			GameObject managers = Make.Obj("Managers", root);
 			Sound.Managers(managers);
 			splash.managers = managers;
+		}
+
+		/// <summary>
+		/// The UI root and its camera, which carries the listener; the new-game scene starts with the same.
+		/// </summary>
+		public static GameObject Root(out AudioListener listener)
+		{
+			GameObject root = Scene.Root("UI Root");
+			root.AddComponent<UIRoot>();
+			Make.SetLayer(root, Make.Layer("GUI"));
+			Camera cam = Make.Camera("Camera", root, "UICamera", 1f);
+			listener = cam.gameObject.AddComponent<AudioListener>();
+			return root;
 		}
 
 		/// <summary>
