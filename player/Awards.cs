@@ -89,7 +89,6 @@ namespace Host
 		public static GameObject Menu()
 		{
 			AwardMenuController menu = Make.Add<AwardMenuController>("AwardMenu", (GameObject)null);
-			Make.Sprite("AwardMenuBackground", menu, 400f, 300f).At(0f, 0f, 1f);
 			menu.LabelDoctorName = Make.Label("AwardDoctorName", menu, 300f).At(0f, 120f);
 			menu.CloseButton = Make.Sprite("AwardClose", menu, 60f, 60f).At(170f, 120f, -1f);
 			Make.Box(menu.CloseButton, 60f, 60f);

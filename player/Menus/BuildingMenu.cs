@@ -9,8 +9,8 @@ namespace Host
 		/// </summary>
 		static GameObject BuildingMenu()
 		{
-			BuildingMenuController menu;
-			GameObject go = Root("BuildingMenu", out menu);
+			BuildingMenuController menu = Make.Add<BuildingMenuController>("BuildingMenu", (GameObject)null);
+			GameObject go = menu.gameObject;
 			menu.CloseButton = Make.Button("BuildingMenuClose", go, 80f, 80f).At(450f, 330f, -1f);
 			menu.AdministrativeTabButton = Make.Button("AdminTab", go, 150f, 60f).At(-300f, 330f, -1f);
 			menu.DiagnosisTabButton = Make.Button("DiagnosisTab", go, 150f, 60f).At(-140f, 330f, -1f);
@@ -77,8 +77,8 @@ namespace Host
 		/// </summary>
 		static GameObject RestockMenu()
 		{
-			RestockMenuController menu;
-			GameObject go = Root("RestockMenu", out menu);
+			RestockMenuController menu = Make.Add<RestockMenuController>("RestockMenu", (GameObject)null);
+			GameObject go = menu.gameObject;
 			menu.CloseButton = Make.Button("RestockMenuClose", go, 80f, 80f).At(450f, 330f, -1f);
 			menu.RestockScrollView = Make.Hit("RestockView", go, 900f, 500f);
 			return go;

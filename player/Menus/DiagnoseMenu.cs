@@ -11,8 +11,8 @@ namespace Host
 		/// </summary>
 		static GameObject DiagnoseMenu()
 		{
-			DiagnosisMenuController menu;
-			GameObject go = Root("DiagnoseMenu", out menu);
+			DiagnosisMenuController menu = Make.Add<DiagnosisMenuController>("DiagnoseMenu", (GameObject)null);
+			GameObject go = menu.gameObject;
 			menu.NameLabel = Make.Label("PatientReport", go, 400f).At(-250f, 330f, -1f);
 			menu.LeftTitleLabel = Make.Label("LeftTitle", go).At(-250f, 250f, -1f);
 			menu.MainTitleLabel = Make.Label("MainTitle", go).At(200f, 330f, -1f);

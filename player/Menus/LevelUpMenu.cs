@@ -9,8 +9,8 @@ namespace Host
 		/// </summary>
 		static GameObject LevelUpMenu()
 		{
-			LevelUpMenuController menu;
-			GameObject go = Root("LevelUpMenu", out menu, 600f, 500f);
+			LevelUpMenuController menu = Make.Add<LevelUpMenuController>("LevelUpMenu", (GameObject)null);
+			GameObject go = menu.gameObject;
 			Make.Box(go, 600f, 500f);
 			menu.LevelUpTitle = Make.Label("LevelUpTitle", go, 400f).gameObject.At(0f, 150f, -1f);
 			menu.CharacterTitle = Make.Obj("CharacterTitle", go, false).At(0f, 0f, -1f);
@@ -35,8 +35,8 @@ namespace Host
 		/// </summary>
 		static GameObject UnlockMenu()
 		{
-			UnlockMenuManager menu;
-			GameObject go = Root("UnlockMenu", out menu, 700f, 600f);
+			UnlockMenuManager menu = Make.Add<UnlockMenuManager>("UnlockMenu", (GameObject)null);
+			GameObject go = menu.gameObject;
 			menu.UnlockRoomMenu = UnlockPaper<UnlockRoomMenuController>("UnlockRooms", go);
 			menu.UnlockItemMenu = UnlockPaper<UnlockItemMenuController>("UnlockItems", go);
 			menu.UnlockDiseaseMenu = UnlockPaper<UnlockDiseaseMenuController>("UnlockDiseases", go);
@@ -51,7 +51,6 @@ namespace Host
 			Make.Box(paper, 600f, 500f);
 			T menu = paper.gameObject.AddComponent<T>();
 			menu.PaperBaseTransform = Make.Obj(name + "Base", paper).At(0f, 250f);
-			Make.Label(name + "Title", paper, 400f).At(0f, 200f, -1f);
 			paper.gameObject.SetActive(false);
 			return menu;
 		}

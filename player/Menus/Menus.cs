@@ -45,23 +45,12 @@ namespace Host
 		}
 
 		/// <summary>
-		/// A menu's root: a full-screen backing that takes the clicks meant for the menu itself.
-		/// </summary>
-		static GameObject Root<T>(string name, out T menu, float w = 1024f, float h = 768f) where T : Component
-		{
-			GameObject go = Make.Obj(name);
-			Make.Sprite(name + "Background", go, w, h).At(0f, 0f, 1f);
-			menu = go.AddComponent<T>();
-			return go;
-		}
-
-		/// <summary>
 		/// The day's summary: earnings, patients, records, and the laboratories' bonus treatments.
 		/// </summary>
 		static GameObject Summary()
 		{
-			SummaryMenuController menu;
-			GameObject go = Root("SummaryMenu2", out menu);
+			SummaryMenuController menu = Make.Add<SummaryMenuController>("SummaryMenu2", (GameObject)null);
+			GameObject go = menu.gameObject;
 			Make.Box(go, 1024f, 768f);
 			menu.AnimationSpeed = 40f;
 
@@ -107,8 +96,8 @@ namespace Host
 		/// </summary>
 		static GameObject Shop()
 		{
-			IAPMenuController menu;
-			GameObject go = Root("IAPMenu", out menu, 800f, 600f);
+			IAPMenuController menu = Make.Add<IAPMenuController>("IAPMenu", (GameObject)null);
+			GameObject go = menu.gameObject;
 			menu.CloseButton = Make.Button("ShopClose", go, 80f, 80f).At(350f, 250f, -1f);
 			return go;
 		}

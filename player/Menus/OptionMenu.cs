@@ -12,7 +12,6 @@ namespace Host
 		{
 			OptionMenuController menu = Make.Add<OptionMenuController>("OptionMenu", parent);
 			GameObject go = menu.gameObject;
-			Make.Sprite("OptionMenuBackground", go, 800f, 700f);
 
 			menu.MusicButton = Make.Button("Music", go).At(-150f, 200f);
 			menu.MusicTick = Make.Sprite("MusicTick", menu.MusicButton, 40f, 40f).gameObject;
@@ -34,12 +33,9 @@ namespace Host
 
 			GameObject credits = Make.Obj("CreditContainer", go, false).At(0f, 0f, -2f);
 			Make.Box(credits, 800f, 700f);
-			Make.Label("CreditsText", credits, 700f, 600f);
 			menu.CreditContainer = credits;
 
 			GameObject reset = Make.Obj("ResetContainer", go).At(0f, 0f, -2f);
-			Make.Sprite("ResetBackground", reset, 600f, 300f);
-			Make.Label("ResetText", reset, 500f).At(0f, 60f);
 			menu.ResetConfirm = Make.Button("ResetConfirm", reset).At(-120f, -80f);
 			menu.ResetClose = Make.Button("ResetClose", reset).At(120f, -80f);
 			menu.ResetContainer = reset;

@@ -9,8 +9,8 @@ namespace Host
 		/// </summary>
 		static GameObject QuestMenu()
 		{
-			QuestMenu menu;
-			GameObject go = Root("QuestMenu", out menu, 600f, 700f);
+			QuestMenu menu = Make.Add<QuestMenu>("QuestMenu", (GameObject)null);
+			GameObject go = menu.gameObject;
 			Make.Box(go, 600f, 700f);
 			menu.NameLabel = Make.Label("QuestTitle", go, 500f).At(0f, 280f, -1f);
 			menu.QuestName = Make.Label("QuestName", go, 500f).At(0f, 150f, -1f);
@@ -28,7 +28,6 @@ namespace Host
 			menu.CompletedTick = Make.Sprite("QuestCompletedTick", done, 60f, 60f).gameObject;
 
 			menu.QuestMenuInfo = Make.Sprite("QuestInfo", go, 300f, 400f).gameObject.At(450f, 0f, -1f);
-			Make.Label("QuestInfoText", menu.QuestMenuInfo, 280f, 300f);
 			return go;
 		}
 	}

@@ -10,7 +10,6 @@ namespace Host
 		static GameObject StatisticsMenu()
 		{
 			GameObject go = Make.Obj("StatisticsMenu");
-			Make.Sprite("StatisticsBackground", go, 1024f, 768f).At(0f, 0f, 1f);
 			StatisticsController menu = go.AddComponent<StatisticsController>();
 			Statistic.StatisticView view = go.AddComponent<Statistic.StatisticView>();
 			menu.CloseButton = Make.Button("StatisticsClose", go, 80f, 80f).At(450f, 330f, -1f).gameObject;
@@ -89,7 +88,6 @@ namespace Host
 		static GameObject ManiaMenu()
 		{
 			GameObject go = Make.Obj("ManiaMenu");
-			Make.Sprite("ManiaBackground", go, 900f, 600f).At(0f, 0f, 1f);
 			ManiaController menu = go.AddComponent<ManiaController>();
 			ManiaView view = go.AddComponent<ManiaView>();
 			view.CloseButton = ManiaButton("ManiaClose", go, 400f, 260f);

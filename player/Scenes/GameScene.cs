@@ -145,7 +145,6 @@ namespace Host
 			BonusMultiplierMotor combo = Make.Add<BonusMultiplierMotor>(name, parent).At(-200f, y);
 			combo.BonusType = type;
 			combo.Prefix = type.ToString();
-			Make.Sprite(name + "Background", combo, 200f, 40f);
 			Make.Label(name + "Label", combo);
 		}
 
@@ -245,10 +244,8 @@ namespace Host
 			city.Pole = Marker("Pole", city.gameObject, 30f);
 			city.Road = Marker("Road", city.gameObject, 30f);
 			GameObject road = Make.Obj("RoadFence", panels.Main).At(0f, -600f);
-			Make.Sprite("Fence", road, 4000f, 40f);
 			// A sign by the road that shows its line in the ticker when tapped.
 			FeedDispatcher sign = Make.Add<FeedDispatcher>("RoadSign", road).At(-300f, 60f, -1f);
-			Make.Sprite("RoadSignBoard", sign, 120f, 80f);
 			Make.Box(sign, 120f, 80f);
 			sign.DisplayFeed = "Drive slowly: hospital ahead";
 			sign.Type = global::Feeder.Type.INFORMATION;
@@ -272,11 +269,9 @@ namespace Host
 			PopDownMenu pop = Make.Add<PopDownMenu>("PopDownMenu", panels.UICenter, false).At(0f, 300f, -5f);
 			UISprite funds = Make.Sprite("InsufficientPopDown", pop, 500f, 120f);
 			Make.Box(funds, 500f, 120f);
-			Make.Label("InsufficientText", funds, 450f);
 			funds.gameObject.SetActive(false);
 			UISprite mania = Make.Sprite("ManiaAlertPopDown", pop, 500f, 120f);
 			Make.Box(mania, 500f, 120f);
-			Make.Label("ManiaAlertText", mania, 450f);
 			mania.gameObject.SetActive(false);
 			pop.InsufficientPopDown = funds.gameObject;
 			pop.ManiaAlertPopDown = mania.gameObject;
@@ -288,7 +283,6 @@ namespace Host
 		{
 			BackgroundMarker marker = Make.Add<BackgroundMarker>(name, parent);
 			marker.EndMarker = Make.Obj(name + "End", marker).At(width, 0f).transform;
-			Make.Sprite(name + "Sprite", marker, width, 10f);
 			return marker;
 		}
 

@@ -41,14 +41,10 @@ namespace Host
 			menu.CharacterSelectionParticle = Make.Obj("CharacterSelectionParticle", go);
 
 			GameObject used = Make.Obj("PopUpNameUsed", go).At(0f, 0f, -3f);
-			Make.Sprite("PopUpNameUsedBackground", used, 500f, 250f);
-			Make.Label("PopUpNameUsedText", used, 400f).At(0f, 40f);
 			Make.Button("NameUsedOk", used).At(0f, -60f);
 			menu.PopUpNameUsed = used;
 
 			TutorialSkipController prompt = Make.Add<TutorialSkipController>("TutorialSkipMenu", go).At(0f, 0f, -3f);
-			Make.Sprite("TutorialSkipBackground", prompt, 600f, 300f);
-			Make.Label("TutorialSkipText", prompt, 500f).At(0f, 60f);
 			prompt.AcceptButton = Make.Button("Accept", prompt).gameObject.At(-120f, -80f);
 			prompt.DeniedButton = Make.Button("Deny", prompt).gameObject.At(120f, -80f);
 			menu.TutorialSkipMenu = prompt.gameObject;

@@ -83,8 +83,6 @@ namespace Host
 		{
 			ProfileMenuController menu = Make.Add<ProfileMenuController>("ProfileMenu", parent, false);
 			GameObject go = menu.gameObject;
-			Make.Sprite("ProfileMenuBackground", go, 800f, 700f);
-			Make.Label("ProfileMenuTitle", go).At(0f, 300f);
 
 			using (Engine.PrefabScope())
 			{
@@ -98,7 +96,6 @@ namespace Host
 
 			menu.backButton = Make.Button("Back", go).At(-300f, -300f);
 			GameObject confirm = Make.Obj("ConfirmationPopUp", go, false);
-			Make.Sprite("ConfirmationBackground", confirm, 600f, 300f);
 			menu.confirmationPopUp = confirm;
 			menu.confirmationProfileName = Make.Label("ConfirmationProfileName", confirm).At(0f, 60f);
 			menu.deleteConfirm = Make.Button("DeleteConfirm", confirm).At(-120f, -80f);
