@@ -194,7 +194,6 @@ namespace Host
 		{
 			UIButton button = Make.Button(name, bar, 80f, 80f).At(0f, y);
 			T side = button.gameObject.AddComponent<T>();
-			side.Button = button;
 			button.gameObject.AddComponent<TweenColor>().enabled = false;
 			return side;
 		}
@@ -336,7 +335,6 @@ namespace Host
 			quests.button = quest;
 
 			AwardManager awards = go.AddComponent<AwardManager>();
-			awards.CutSceneSpawnLocation = panels.UICenter.gameObject;
 			awards.AwardGoalList = Awards.Goals();
 
 			// Each laboratory grants treatments of a level range, the first lab the lowest.
