@@ -172,6 +172,17 @@ namespace Host
 		}
 
 		/// <summary>
+		/// Particles that play for a second and then destroy their object.
+		/// </summary>
+		public static GameObject Particles(string name)
+		{
+			GameObject go = Obj(name);
+			go.AddComponent<ParticleSystem>().duration = 1f;
+			go.AddComponent<ParticleAutoDestroy>();
+			return go;
+		}
+
+		/// <summary>
 		/// A Spine skeleton showing one of the skins the game names.
 		/// </summary>
 		public static SkeletonAnimation Skeleton(string name, GameObject parent)

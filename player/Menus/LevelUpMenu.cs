@@ -17,16 +17,8 @@ namespace Host
 			menu.CharacterTitle.AddComponent<TweenAlpha>().enabled = false;
 			Make.Label("CharacterTitleText", menu.CharacterTitle, 400f);
 			menu.TapToContinue = Make.Label("LevelUpTapToContinue", go, 300f).At(0f, -200f, -1f);
-			menu.FireWork1Particle = Firework("Firework1");
-			menu.FireWork2Particle = Firework("Firework2");
-			return go;
-		}
-
-		static GameObject Firework(string name)
-		{
-			GameObject go = Make.Obj(name);
-			go.AddComponent<ParticleSystem>().duration = 1f;
-			go.AddComponent<ParticleAutoDestroy>();
+			menu.FireWork1Particle = Make.Particles("Firework1");
+			menu.FireWork2Particle = Make.Particles("Firework2");
 			return go;
 		}
 

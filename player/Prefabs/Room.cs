@@ -65,11 +65,7 @@ namespace Host
 		{
 			using (Engine.PrefabScope())
 			{
-				GameObject go = Make.Obj("PuffParticle");
-				ParticleSystem particles = go.AddComponent<ParticleSystem>();
-				particles.duration = 1f;
-				go.AddComponent<ParticleAutoDestroy>();
-				return go;
+				return Make.Particles("PuffParticle");
 			}
 		}
 	}

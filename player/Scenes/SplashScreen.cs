@@ -42,8 +42,7 @@ namespace Host
 			GameObject go = splash.gameObject;
 			splash.AListen = listener;
 
-			GameObject panel = Make.Obj("Panel", go);
-			panel.AddComponent<UIPanel>();
+			GameObject panel = Make.Panel("Panel", go).gameObject;
 			splash.panel = panel;
 			splash.playButton = Make.Button("Play", panel).At(0f, 60f);
 			splash.profileButton = Make.Button("Profile", panel).At(0f, -20f);
@@ -53,8 +52,7 @@ namespace Host
 			splash.Progress = Make.Label("Progress", panel).At(0f, -260f);
 			splash.TipText = Make.Label("TipText", panel, 600f).At(0f, 200f);
 
-			GameObject popUps = Make.Obj("PopUpPanel", go);
-			popUps.AddComponent<UIPanel>();
+			GameObject popUps = Make.Panel("PopUpPanel", go).gameObject;
 			splash.popUpPanel = popUps;
 			if (menus)
 			{
