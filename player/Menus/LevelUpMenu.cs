@@ -9,24 +9,16 @@ namespace Host
 		/// </summary>
 		static GameObject LevelUpMenu()
 		{
-			LevelUpMenuController menu;
-			GameObject go = Root("LevelUpMenu", out menu, 600f, 500f);
+			LevelUpMenuController menu = Make.Add<LevelUpMenuController>("LevelUpMenu", (GameObject)null);
+			GameObject go = menu.gameObject;
 			Make.Box(go, 600f, 500f);
 			menu.LevelUpTitle = Make.Label("LevelUpTitle", go, 400f).gameObject.At(0f, 150f, -1f);
 			menu.CharacterTitle = Make.Obj("CharacterTitle", go, false).At(0f, 0f, -1f);
 			menu.CharacterTitle.AddComponent<TweenAlpha>().enabled = false;
 			Make.Label("CharacterTitleText", menu.CharacterTitle, 400f);
 			menu.TapToContinue = Make.Label("LevelUpTapToContinue", go, 300f).At(0f, -200f, -1f);
-			menu.FireWork1Particle = Firework("Firework1");
-			menu.FireWork2Particle = Firework("Firework2");
-			return go;
-		}
-
-		static GameObject Firework(string name)
-		{
-			GameObject go = Make.Obj(name);
-			go.AddComponent<ParticleSystem>().duration = 1f;
-			go.AddComponent<ParticleAutoDestroy>();
+			menu.FireWork1Particle = Make.Particles("Firework1");
+			menu.FireWork2Particle = Make.Particles("Firework2");
 			return go;
 		}
 
@@ -35,8 +27,8 @@ namespace Host
 		/// </summary>
 		static GameObject UnlockMenu()
 		{
-			UnlockMenuManager menu;
-			GameObject go = Root("UnlockMenu", out menu, 700f, 600f);
+			UnlockMenuManager menu = Make.Add<UnlockMenuManager>("UnlockMenu", (GameObject)null);
+			GameObject go = menu.gameObject;
 			menu.UnlockRoomMenu = UnlockPaper<UnlockRoomMenuController>("UnlockRooms", go);
 			menu.UnlockItemMenu = UnlockPaper<UnlockItemMenuController>("UnlockItems", go);
 			menu.UnlockDiseaseMenu = UnlockPaper<UnlockDiseaseMenuController>("UnlockDiseases", go);
@@ -51,7 +43,6 @@ namespace Host
 			Make.Box(paper, 600f, 500f);
 			T menu = paper.gameObject.AddComponent<T>();
 			menu.PaperBaseTransform = Make.Obj(name + "Base", paper).At(0f, 250f);
-			Make.Label(name + "Title", paper, 400f).At(0f, 200f, -1f);
 			paper.gameObject.SetActive(false);
 			return menu;
 		}

@@ -25,7 +25,6 @@ namespace Host
 				room.LowerRoom = Make.Sprite("LowerRoom", room.Wallspace, Width, Height / 3f).At(Width / 2f, Height / 6f);
 
 				room.Workingspace = Space("Workingspace", go, true);
-				room.ButtonRoom = room.Workingspace.AddComponent<UIButton>();
 				room.Propspace = Make.Obj("Propspace", go).At(Width / 2f, Height / 2f, -1f);
 
 				room.NameTagContainer = Make.Obj("NameTag", go).At(Width / 2f, Height - 40f, -2f);
@@ -66,11 +65,7 @@ namespace Host
 		{
 			using (Engine.PrefabScope())
 			{
-				GameObject go = Make.Obj("PuffParticle");
-				ParticleSystem particles = go.AddComponent<ParticleSystem>();
-				particles.duration = 1f;
-				go.AddComponent<ParticleAutoDestroy>();
-				return go;
+				return Make.Particles("PuffParticle");
 			}
 		}
 	}

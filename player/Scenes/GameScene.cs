@@ -145,7 +145,6 @@ namespace Host
 			BonusMultiplierMotor combo = Make.Add<BonusMultiplierMotor>(name, parent).At(-200f, y);
 			combo.BonusType = type;
 			combo.Prefix = type.ToString();
-			Make.Sprite(name + "Background", combo, 200f, 40f);
 			Make.Label(name + "Label", combo);
 		}
 
@@ -184,7 +183,6 @@ namespace Host
 			restock.NewIcon = Make.Sprite("RestockNew", restock, 30f, 30f).At(30f, 30f);
 
 			QuestButton quest = SideBarButton<QuestButton>("Quest", bar, 100f);
-			quest.SpriteQuestIcon = Make.Sprite("QuestIcon", quest, 60f, 60f);
 			quest.SpriteQuestNotifier = Make.Sprite("QuestNotifier", quest, 30f, 30f).At(30f, 30f);
 
 			SideBarButton<StatisticButton>("Statistic", bar, 0f).StickyPosition = 300f;
@@ -196,7 +194,6 @@ namespace Host
 		{
 			UIButton button = Make.Button(name, bar, 80f, 80f).At(0f, y);
 			T side = button.gameObject.AddComponent<T>();
-			side.Button = button;
 			button.gameObject.AddComponent<TweenColor>().enabled = false;
 			return side;
 		}
@@ -225,7 +222,7 @@ namespace Host
 			for (int i = skies.Length - 1; i >= 0; i--)
 			{
 				BackgroundState sky = Make.Add<BackgroundState>(skies[i], back, i == 0).At(0f, 0f, 20f + i);
-				Art.Renderer(sky.gameObject);
+				sky.gameObject.AddComponent<Renderer>();
 				sky.TimeToTransition = ticks[i];
 				sky.TargetBackground = next;
 				sky.IsEnd = next == null;
@@ -246,10 +243,8 @@ namespace Host
 			city.Pole = Marker("Pole", city.gameObject, 30f);
 			city.Road = Marker("Road", city.gameObject, 30f);
 			GameObject road = Make.Obj("RoadFence", panels.Main).At(0f, -600f);
-			Make.Sprite("Fence", road, 4000f, 40f);
 			// A sign by the road that shows its line in the ticker when tapped.
 			FeedDispatcher sign = Make.Add<FeedDispatcher>("RoadSign", road).At(-300f, 60f, -1f);
-			Make.Sprite("RoadSignBoard", sign, 120f, 80f);
 			Make.Box(sign, 120f, 80f);
 			sign.DisplayFeed = "Drive slowly: hospital ahead";
 			sign.Type = global::Feeder.Type.INFORMATION;
@@ -273,11 +268,9 @@ namespace Host
 			PopDownMenu pop = Make.Add<PopDownMenu>("PopDownMenu", panels.UICenter, false).At(0f, 300f, -5f);
 			UISprite funds = Make.Sprite("InsufficientPopDown", pop, 500f, 120f);
 			Make.Box(funds, 500f, 120f);
-			Make.Label("InsufficientText", funds, 450f);
 			funds.gameObject.SetActive(false);
 			UISprite mania = Make.Sprite("ManiaAlertPopDown", pop, 500f, 120f);
 			Make.Box(mania, 500f, 120f);
-			Make.Label("ManiaAlertText", mania, 450f);
 			mania.gameObject.SetActive(false);
 			pop.InsufficientPopDown = funds.gameObject;
 			pop.ManiaAlertPopDown = mania.gameObject;
@@ -289,7 +282,6 @@ namespace Host
 		{
 			BackgroundMarker marker = Make.Add<BackgroundMarker>(name, parent);
 			marker.EndMarker = Make.Obj(name + "End", marker).At(width, 0f).transform;
-			Make.Sprite(name + "Sprite", marker, width, 10f);
 			return marker;
 		}
 
@@ -343,7 +335,6 @@ namespace Host
 			quests.button = quest;
 
 			AwardManager awards = go.AddComponent<AwardManager>();
-			awards.CutSceneSpawnLocation = panels.UICenter.gameObject;
 			awards.AwardGoalList = Awards.Goals();
 
 			// Each laboratory grants treatments of a level range, the first lab the lowest.
@@ -358,7 +349,7 @@ namespace Host
 
 			// Holds every skin; hidden, it only tells the patients which skins there are.
 			SkeletonAnimation skins = Make.Skeleton("DynamicSkinManager", go);
-			Art.Renderer(skins.gameObject);
+			skins.gameObject.AddComponent<Renderer>();
 			skins.gameObject.AddComponent<DynamicSkinManager>();
 
 			// The diagnose menu copies these for its options; they wake with the scene, before the menu first opens.

@@ -10,11 +10,8 @@ namespace Host
 	{
 		public static void Build()
 		{
-			GameObject root = Scene.Root("UI Root");
-			root.AddComponent<UIRoot>();
-			Make.SetLayer(root, Make.Layer("GUI"));
-			Camera cam = Make.Camera("Camera", root, "UICamera", 1f);
-			AudioListener listener = cam.gameObject.AddComponent<AudioListener>();
+			AudioListener listener;
+			GameObject root = SplashScreen.Root(out listener);
 
 			IntroCutSceneManager intro = Make.Add<IntroCutSceneManager>("IntroCutSceneManager", root);
 			intro.InstantiateLocation = Make.Obj("CutScenes", root);
@@ -24,11 +21,7 @@ namespace Host
 			{
 				for (int i = 0; i < intro.CutScenePrefab.Length; i++)
 				{
-					UISprite panel = Make.Sprite("IntroPanel" + (i + 1), (GameObject)null, 1024f, 768f);
-					Make.Box(panel, 1024f, 768f);
-					IntroCutSceneController comic = panel.gameObject.AddComponent<IntroCutSceneController>();
-					comic.Type = CutSceneController.TransitionType.Click;
-					intro.CutScenePrefab[i] = comic;
+					intro.CutScenePrefab[i] = Make.ComicPanel<IntroCutSceneController>("IntroPanel" + (i + 1));
 				}
 			}
 			intro.SkipButton = Make.Button("Skip", root, 120f, 60f).gameObject.At(420f, -320f);
@@ -39,7 +32,7 @@ namespace Host
 			menu.DefaultName = "Doctor";
 
 			GameObject bg = Make.Obj("CharSelectionBg", go).At(0f, 0f, 5f);
-			Art.Renderer(bg);
+			bg.AddComponent<Renderer>();
 			menu.CharSelectionBg = bg;
 			menu.MaleCharacter = Character("Male", go).At(-250f, 0f);
 			menu.FemaleCharacter = Character("Female", go).At(250f, 0f);
@@ -48,14 +41,10 @@ namespace Host
 			menu.CharacterSelectionParticle = Make.Obj("CharacterSelectionParticle", go);
 
 			GameObject used = Make.Obj("PopUpNameUsed", go).At(0f, 0f, -3f);
-			Make.Sprite("PopUpNameUsedBackground", used, 500f, 250f);
-			Make.Label("PopUpNameUsedText", used, 400f).At(0f, 40f);
 			Make.Button("NameUsedOk", used).At(0f, -60f);
 			menu.PopUpNameUsed = used;
 
 			TutorialSkipController prompt = Make.Add<TutorialSkipController>("TutorialSkipMenu", go).At(0f, 0f, -3f);
-			Make.Sprite("TutorialSkipBackground", prompt, 600f, 300f);
-			Make.Label("TutorialSkipText", prompt, 500f).At(0f, 60f);
 			prompt.AcceptButton = Make.Button("Accept", prompt).gameObject.At(-120f, -80f);
 			prompt.DeniedButton = Make.Button("Deny", prompt).gameObject.At(120f, -80f);
 			menu.TutorialSkipMenu = prompt.gameObject;

@@ -10,11 +10,8 @@ namespace Host
 	{
 		public static void Build()
 		{
-			GameObject root = Scene.Root("UI Root");
-			root.AddComponent<UIRoot>();
-			Make.SetLayer(root, Make.Layer("GUI"));
-			Camera cam = Make.Camera("Camera", root, "UICamera", 1f);
-			AudioListener listener = cam.gameObject.AddComponent<AudioListener>();
+			AudioListener listener;
+			GameObject root = Root(out listener);
 
 			SplashScene splash = Make.Add<SplashScene>("SplashScene", root);
 			Wire(splash, listener, true);
@@ -25,6 +22,19 @@ namespace Host
 		}
 
 		/// <summary>
+		/// The UI root and its camera, which carries the listener; the new-game scene starts with the same.
+		/// </summary>
+		public static GameObject Root(out AudioListener listener)
+		{
+			GameObject root = Scene.Root("UI Root");
+			root.AddComponent<UIRoot>();
+			Make.SetLayer(root, Make.Layer("GUI"));
+			Camera cam = Make.Camera("Camera", root, "UICamera", 1f);
+			listener = cam.gameObject.AddComponent<AudioListener>();
+			return root;
+		}
+
+		/// <summary>
 		/// Everything SplashScene reads; the new-game scene reuses it as its loader, without the real menus.
 		/// </summary>
 		public static void Wire(SplashScene splash, AudioListener listener, bool menus)
@@ -32,8 +42,7 @@ namespace Host
 			GameObject go = splash.gameObject;
 			splash.AListen = listener;
 
-			GameObject panel = Make.Obj("Panel", go);
-			panel.AddComponent<UIPanel>();
+			GameObject panel = Make.Panel("Panel", go).gameObject;
 			splash.panel = panel;
 			splash.playButton = Make.Button("Play", panel).At(0f, 60f);
 			splash.profileButton = Make.Button("Profile", panel).At(0f, -20f);
@@ -43,8 +52,7 @@ namespace Host
 			splash.Progress = Make.Label("Progress", panel).At(0f, -260f);
 			splash.TipText = Make.Label("TipText", panel, 600f).At(0f, 200f);
 
-			GameObject popUps = Make.Obj("PopUpPanel", go);
-			popUps.AddComponent<UIPanel>();
+			GameObject popUps = Make.Panel("PopUpPanel", go).gameObject;
 			splash.popUpPanel = popUps;
 			if (menus)
 			{
@@ -73,8 +81,6 @@ namespace Host
 		{
 			ProfileMenuController menu = Make.Add<ProfileMenuController>("ProfileMenu", parent, false);
 			GameObject go = menu.gameObject;
-			Make.Sprite("ProfileMenuBackground", go, 800f, 700f);
-			Make.Label("ProfileMenuTitle", go).At(0f, 300f);
 
 			using (Engine.PrefabScope())
 			{
@@ -88,7 +94,6 @@ namespace Host
 
 			menu.backButton = Make.Button("Back", go).At(-300f, -300f);
 			GameObject confirm = Make.Obj("ConfirmationPopUp", go, false);
-			Make.Sprite("ConfirmationBackground", confirm, 600f, 300f);
 			menu.confirmationPopUp = confirm;
 			menu.confirmationProfileName = Make.Label("ConfirmationProfileName", confirm).At(0f, 60f);
 			menu.deleteConfirm = Make.Button("DeleteConfirm", confirm).At(-120f, -80f);
