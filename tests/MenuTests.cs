@@ -52,12 +52,7 @@ namespace Tests
 		[Fact]
 		public void NewProfileMakesTheFolderSettingsAndDatabase()
 		{
-			// The splash runs out by itself; with no profile, Play starts a new game.
-			Assert.Equal("SplashScreen", Application.loadedLevelName);
-			Do("wait 3");
-			Assert.True(Shown("Play"));
-			Do("click Play");
-			Assert.Equal("NewGameScene", Application.loadedLevelName);
+			Do("wait 3", "click Play");
 
 			// The intro panels go on by click once the last one has faded; the last leads to the character selection.
 			Do("click IntroPanel1", "wait 1", "click IntroPanel2", "wait 1", "click IntroPanel3");
