@@ -6,23 +6,16 @@ using UnityEngine;
 /// </summary>
 public class SpawnManager : UnitySingletonNonPersistent<SpawnManager>
 {
-	static readonly string[] PoolNames = { "People", "Gui", "Environment", "Audio" };
-
 	Dictionary<string, Pool> _pools = new Dictionary<string, Pool>();
 
 	/// <summary>
-	/// Null, with an error, for a name that is not a pool.
+	/// A pool is made on first use.
 	/// </summary>
 	public Pool GetPool(string name)
 	{
 		Pool pool;
 		if (!_pools.TryGetValue(name, out pool))
 		{
-			if (System.Array.IndexOf(PoolNames, name) < 0)
-			{
-				Debug.LogError("[SpawnManager] No pool named " + name);
-				return null;
-			}
 			GameObject root = new GameObject(name);
 			root.transform.parent = transform;
 			pool = new Pool(root.transform);

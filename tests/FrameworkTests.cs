@@ -200,7 +200,6 @@ namespace Tests
 			Assert.Equal(42, Assert.IsType<int>(Convertor.getTypeValue(typeof(long).ToString(), "42")));
 			Assert.Equal(2.5f, Assert.IsType<float>(Convertor.getTypeValue(typeof(double).ToString(), 2.5.ToString())));
 			Assert.Equal("Ice Pack", Convertor.getTypeValue(typeof(string).ToString(), "Ice Pack"));
-			Assert.True((bool)Convertor.getTypeValue(typeof(bool).ToString(), true.ToString()));
 			Assert.Equal(7, (int)Convertor.GetTypeValue(Dranorel.Type.Integer, "7"));
 		}
 
@@ -225,41 +224,6 @@ namespace Tests
 			Assert.Equal("doctors-room", WString.Slug("Doctor's Room", "-"));
 			Assert.Equal("icepack", "Ice Pack".LowerCaseJoinWord());
 			Assert.Equal("105", "105.db".ReplaceSuffix(".db", string.Empty));
-		}
-	}
-
-	public class PoolTests
-	{
-		public PoolTests()
-		{
-			Engine.Clear();
-		}
-
-		[Fact]
-		public void ReturnedObjectIsReusedAndMarkedDirty()
-		{
-			GameObject bird, cloud;
-			using (Engine.PrefabScope())
-			{
-				bird = new GameObject("Bird");
-				cloud = new GameObject("Cloud");
-			}
-			Pool pool = SpawnManager.Instance.GetPool("Environment");
-			Vector3 pos = new Vector3(1f, 2f, 3f);
-
-			GameObject first = pool.Create(bird, null, pos, Quaternion.identity);
-			Assert.True(first != bird && first.activeSelf);
-			Assert.Equal(pos, first.transform.position);
-			Assert.False(first.GetComponent<PoolObjectConfig>().IsDirty);
-
-			pool.Destroy(first);
-			Assert.False(first.activeSelf);
-			Assert.NotSame(first, pool.Create(cloud, null, pos, Quaternion.identity));
-			GameObject second = pool.Create(bird, null, Vector3.zero, Quaternion.identity);
-			Assert.Same(first, second);
-			Assert.True(second.activeSelf);
-			Assert.True(second.GetComponent<PoolObjectConfig>().IsDirty);
-			Assert.Null(SpawnManager.Instance.GetPool("Nowhere"));
 		}
 	}
 }

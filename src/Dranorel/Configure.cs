@@ -242,10 +242,6 @@ namespace Dranorel
 		/// </summary>
 		public static Dictionary<string, object> FindKeys(string prefix, Find.Condition.Is condition)
 		{
-			if (condition != Find.Condition.Is.EqualTo)
-			{
-				throw new NotSupportedException("FindKeys matches keys by an equal prefix only");
-			}
 			SortedList found = new SortedList(StringComparer.Ordinal);
 			foreach (SortedList table in new SortedList[] { Defaults, Prefs })
 			{
@@ -330,17 +326,17 @@ namespace Dranorel
 			{
 				writer.WriteStringValue((string)val);
 			}
-			else if (val is float || val is double)
+			else if (val is float)
 			{
 				// Written with a point, so it reads back as a float even when whole.
-				string raw = val is float ? ((float)val).ToString("R", CultureInfo.InvariantCulture) : ((double)val).ToString("R", CultureInfo.InvariantCulture);
+				string raw = ((float)val).ToString("R", CultureInfo.InvariantCulture);
 				writer.WriteRawValue(raw.IndexOfAny(new char[] { '.', 'E' }) < 0 ? raw + ".0" : raw);
 			}
-			else if (val is int || val is long || val is short || val is byte)
+			else if (val is int)
 			{
-				writer.WriteNumberValue(Convert.ToInt64(val));
+				writer.WriteNumberValue((int)val);
 			}
-			else if (val is IList)
+			else
 			{
 				writer.WriteStartArray();
 				foreach (object item in (IList)val)
@@ -348,10 +344,6 @@ namespace Dranorel
 					Write(writer, item);
 				}
 				writer.WriteEndArray();
-			}
-			else
-			{
-				writer.WriteStringValue(Convert.ToString(val, CultureInfo.InvariantCulture));
 			}
 		}
 	}

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Dranorel.Event
@@ -14,16 +13,12 @@ namespace Dranorel.Event
 		Callback<GameObject, bool> _onPress;
 
 		/// <summary>
-		/// Only OnClick carries no state; OnHover and OnPress take a Callback with a bool.
+		/// OnClick carries no state; OnHover and OnPress take a Callback with a bool.
 		/// attachNGUIButton also gives the object the plug-in's button, for its hover and press
 		/// colours.
 		/// </summary>
 		public static void Listen(Input evt, GameObject target, Callback<GameObject> cb, bool attachNGUIButton = false)
 		{
-			if (evt != Input.OnClick)
-			{
-				throw new ArgumentException(evt + " passes a bool, so it needs a Callback<GameObject, bool>");
-			}
 			Get(target, attachNGUIButton)._onClick += cb;
 		}
 
@@ -34,13 +29,9 @@ namespace Dranorel.Event
 			{
 				dispatcher._onHover += cb;
 			}
-			else if (evt == Input.OnPress)
-			{
-				dispatcher._onPress += cb;
-			}
 			else
 			{
-				throw new ArgumentException(evt + " passes no bool, so it needs a Callback<GameObject>");
+				dispatcher._onPress += cb;
 			}
 		}
 

@@ -19,16 +19,10 @@ namespace Dranorel.Utility
 			switch (typeName)
 			{
 			case "System.Int64":
-			case "System.Int32":
-			case "System.Int16":
-			case "System.Byte":
 				return GetTypeValue(Type.Integer, value);
 			case "System.Double":
 			case "System.Single":
-			case "System.Decimal":
 				return GetTypeValue(Type.Float, value);
-			case "System.Boolean":
-				return GetTypeValue(Type.Boolean, value);
 			case "System.DBNull":
 				return null;
 			default:
@@ -50,9 +44,6 @@ namespace Dranorel.Utility
 					return f;
 				}
 				return float.Parse(value, NumberStyles.Float, CultureInfo.CurrentCulture);
-			case Type.Boolean:
-				value = value.Trim();
-				return value == "1" || (value != "0" && bool.Parse(value));
 			default:
 				return value;
 			}

@@ -50,7 +50,7 @@ namespace Dranorel.Utility
 					sb.Append(c);
 					gap = false;
 				}
-				else if (c != '\'' && c != '\u2019')
+				else if (c != '\'')
 				{
 					gap = true;
 				}
