@@ -98,10 +98,6 @@ namespace Spine
 
 		public Skin FindSkin(string skinName)
 		{
-			if (mOwner.skinNames.Count == 0)
-			{
-				return new Skin(skinName);
-			}
 			foreach (Skin skin in Skins)
 			{
 				if (skin.Name == skinName)
