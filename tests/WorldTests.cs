@@ -9,7 +9,7 @@ using State = Games.State;
 namespace Tests
 {
 	/// <summary>
-	/// The camera, the sky, the street and the music, the shop menu, the debug tools (issue 14).
+	/// The camera, the sky, the street and the music, the shop menu, the debug tools.
 	/// </summary>
 	public class WorldTests : PlayTest
 	{
@@ -18,7 +18,6 @@ namespace Tests
 			get { return CameraCollection.Main.transform.position; }
 		}
 
-		// J29
 		[Fact]
 		public void KeysWheelAndScreenEdgeMoveTheCameraUntilAMenuHoldsTheInput()
 		{
@@ -50,7 +49,6 @@ namespace Tests
 			Assert.Equal(x - 4f, Main.x, 3);
 		}
 
-		// J28
 		[Fact]
 		public void TheShopPausesOpensAndClosesBackToTheStateBeforeIt()
 		{
@@ -71,7 +69,6 @@ namespace Tests
 			Assert.Equal(State.Type.DIAGNOSE_PHASE, State.Current);
 		}
 
-		// J30
 		[Fact]
 		public void TheSkyBirdsDoorsAndMusicFollowTheDay()
 		{
@@ -87,7 +84,19 @@ namespace Tests
 			Assert.True(Shown("Morning") && Shown("BirdObject(Clone)") && Shown("Vehicle1"));
 			Assert.False(Shown("ParticleNightStar") || Shown("DoorClosed") || Shown("RoomName") || Shown("SideBarBackground"));
 
-			Do("wait 80");
+			// The sky changes with the ticks, then the night comes with the summary.
+			List<string> seen = new List<string>();
+			string last = Current();
+			for (int second = 0; second < 80; second++)
+			{
+				Do("wait 1");
+				if (Current() != last)
+				{
+					last = Current();
+					seen.Add(WTimer.Ticked + " " + last);
+				}
+			}
+			Assert.Equal(new[] { "20 Noon", "40 Evening", "50 Night2", "0 Night" }, seen);
 			Assert.Equal(State.Type.SUMMARY, State.Current);
 			Assert.Equal("bgm_night", music.clip.name);
 			Assert.True(Shown("Night") && Shown("ParticleNightStar"));
@@ -129,7 +138,6 @@ namespace Tests
 			return all;
 		}
 
-		// J31
 		[Fact]
 		public void TheDebugToolsCheckSpritesStepTheFactorLockTheCursorAndDrawTheSplash()
 		{
@@ -192,27 +200,6 @@ namespace Tests
 			Assert.Equal(5f, DranorelScreen.ZoomFactor);
 		}
 
-		[Fact]
-		public void TheSkyChangesWithTheTicks()
-		{
-			Night();
-			BackgroundManager sky = Apps.Background;
-			List<string> seen = new List<string>();
-			string last = null;
-			for (int tick = 1; tick <= 60; tick++)
-			{
-				sky.UpdateOnTick(tick);
-				Engine.Run(Host.Player.Step, Host.Player.Step);
-				if (Current() != last)
-				{
-					last = Current();
-					seen.Add(tick + " " + last);
-				}
-			}
-			Assert.Equal(new[] { "1 Night", "2 Morning", "20 Noon", "40 Evening", "50 Night2" }, seen);
-			Assert.True(Shown("ParticleNightStar"));
-		}
-
 		static string Current()
 		{
 			string current = null;
@@ -237,12 +224,23 @@ namespace Tests
 			List<GameObject> effects = Effects();
 			GameObject effect = effects.Find(delegate(GameObject go) { return go.activeSelf && go.GetComponent<AudioSource>().clip == clip; });
 			Assert.True(effect != null && effect.GetComponent<AudioSource>().isPlaying);
+			Assert.False(effect.GetComponent<PoolObjectConfig>().IsDirty);
 			Do("wait 0.5");
 			Assert.False(effect.activeSelf);
 			Assert.Equal("Audio", effect.transform.parent.name);
 
-			SoundManager.Instance.PlaySfx(clip, true);
+			// A free copy serves its own prefab only; reused, it is marked dirty and put where it is played.
+			GameObject other;
+			using (Engine.PrefabScope())
+			{
+				other = new GameObject("Other");
+			}
+			Assert.NotSame(effect, SpawnManager.Instance.GetPool("Audio").Create(other, null, Vector3.zero, Quaternion.identity));
+			Vector3 pos = new Vector3(1f, 2f, 3f);
+			SoundManager.Instance.PlaySfx(clip, pos, true);
 			Assert.True(effect.activeSelf && effect.GetComponent<AudioSource>().loop);
+			Assert.True(effect.GetComponent<PoolObjectConfig>().IsDirty);
+			Assert.Equal(pos, effect.transform.position);
 			Assert.Equal(effects.Count, Effects().Count);
 		}
 	}
