@@ -6,7 +6,7 @@ namespace Host
 {
 	/// <summary>
 	/// The sprite names the blank atlas holds: the fixed ones the code names and the ones it builds from the game
-	/// database's names (data.md §5).
+	/// database's names.
 	/// </summary>
 	static class Sprites
 	{

@@ -49,7 +49,7 @@ namespace Tests
 			Do("click Buy");
 			Assert.Equal(200f, Apps.Money.Current);
 			Assert.False(Building.gameObject.activeSelf);
-			Assert.Single(WSql.ExecUser("SELECT name FROM rooms WHERE name = 'Registry'"));
+			Assert.Single(Sql(PlayerDb, "SELECT name FROM rooms WHERE name = @0", "Registry"));
 			// The Registry takes no days: it works at once, beside the reception and the office.
 			RoomController registry = Room("Registry");
 			Assert.Equal(RoomController.State.Working, registry.Status);

@@ -19,13 +19,19 @@ namespace Tests
 		{
 			NewGame();
 			// Two days open: the rooms bought on day 0 are built, the triage room bought on day 1 is not.
-			WSql.ExecUser("INSERT INTO rooms (name,x,y,ttl,created,room_id,ability_id,feed,color_id,image) VALUES "
-				+ "('Registry',2,0,0,0,1,0,'The registry keeps every patient record.',1,'icn_eff_symptom_2731x1536'), "
-				+ "('Blood Test Room',3,0,2,0,3,0,'Blood samples are tested here.',1,'icn_eff_symptom_2731x1536'), "
-				+ "('Radiology Room',4,0,0,0,4,0,'Scans are taken here.',1,'icn_eff_symptom_2731x1536'), "
-				+ "('Endoscopy Room',5,0,0,0,5,0,'A tiny camera looks inside the stomach.',1,'icn_eff_symptom_2731x1536'), "
-				+ "('Laboratory',6,0,0,0,10,2,'The lab brews fresh treatments.',1,'icn_eff_lab_2731x1536'), "
-				+ "('Triage Room',0,1,2,1,2,0,'Nurses check every patient here first.',2,'icn_eff_symptom_2731x1536')");
+			object[][] rooms =
+			{
+				new object[] { "Registry", 2, 0, 0, 0, 1, 0, "The registry keeps every patient record.", 1, "icn_eff_symptom_2731x1536" },
+				new object[] { "Blood Test Room", 3, 0, 2, 0, 3, 0, "Blood samples are tested here.", 1, "icn_eff_symptom_2731x1536" },
+				new object[] { "Radiology Room", 4, 0, 0, 0, 4, 0, "Scans are taken here.", 1, "icn_eff_symptom_2731x1536" },
+				new object[] { "Endoscopy Room", 5, 0, 0, 0, 5, 0, "A tiny camera looks inside the stomach.", 1, "icn_eff_symptom_2731x1536" },
+				new object[] { "Laboratory", 6, 0, 0, 0, 10, 2, "The lab brews fresh treatments.", 1, "icn_eff_lab_2731x1536" },
+				new object[] { "Triage Room", 0, 1, 2, 1, 2, 0, "Nurses check every patient here first.", 2, "icn_eff_symptom_2731x1536" },
+			};
+			foreach (object[] room in rooms)
+			{
+				Sql(PlayerDb, "INSERT INTO rooms (name,x,y,ttl,created,room_id,ability_id,feed,color_id,image) VALUES (@0,@1,@2,@3,@4,@5,@6,@7,@8,@9)", room);
+			}
 			Configure.SetInt("Character.Money", 1234);
 			Log.SetInt("DaysOpen.Days", 2);
 			Configure.Flush();
@@ -59,12 +65,15 @@ namespace Tests
 		{
 			Night();
 			Configure.SetFloat("Timer.DayPerSeconds", 30f);
+			// Whole extra seconds lengthen the day.
+			Configure.SetFloat("Timer.Extra", 3.7f);
 			Do("click PlayButton");
 			Assert.Equal(StateType.DIAGNOSE_PHASE, Games.State.Current);
 			Assert.True(WTimer.IsTicked);
+			Assert.Equal(33, WTimer.MaxTicksPerDay);
 			Do("wait 5");
 			UISprite button = GameObject.Find("PlayButton").GetComponent<UISprite>();
-			Assert.Equal((30f - WTimer.Ticked) / 30f, button.fillAmount);
+			Assert.Equal((33f - WTimer.Ticked) / 33f, button.fillAmount);
 			Assert.InRange(WTimer.Ticked, 5, 6);
 
 			// Paused, the clock and the world stand still.
@@ -78,8 +87,15 @@ namespace Tests
 			Do("click PlayButton");
 			Assert.Equal(StateType.DIAGNOSE_PHASE, Games.State.Current);
 			Assert.Equal(1f, Time.timeScale);
-			Do("wait 26");
+			// A patient's report open as the day runs out holds its end until the report closes.
+			Tap(NextPatient());
+			Do("wait 30");
+			Assert.Equal(33, WTimer.Ticked);
+			Assert.Equal(StateType.DIAGNOSE_PHASE, Games.State.Current);
+			Do("click ReferToDoctor", "wait 1");
 			Assert.Equal(StateType.SUMMARY, Games.State.Current);
+			Assert.False(WTimer.IsTicked);
+			Assert.Equal(0, WTimer.Ticked);
 			Assert.Equal("Summary : Day 1", Text("SummaryTitle"));
 			// Everyone has left.
 			Assert.DoesNotContain(Apps.Game.TargetPanel.Cast<Transform>(), t => t.gameObject.activeSelf);
@@ -100,7 +116,7 @@ namespace Tests
 			Assert.True(doctor.gameObject.activeInHierarchy);
 			Do("wait 12");
 			Patient first = Apps.Game.TargetPanel.GetComponentsInChildren<Patient>().First();
-			HashSet<int> diseases = new HashSet<int>(WSql.Exec("SELECT id FROM diseases WHERE level_id <= 1").Select(r => System.Convert.ToInt32(r["id"])));
+			HashSet<int> diseases = new HashSet<int>(Sql(GameDb, "SELECT id FROM diseases WHERE level_id <= @0", 1).Select(System.Convert.ToInt32));
 			Assert.NotEmpty(first.Name);
 			Assert.Contains(first._patientData.DiseaseId, diseases);
 			// The wait does not run while the patient is still walking in.
@@ -262,39 +278,6 @@ namespace Tests
 			Games.State.Current = StateType.BUILDING_PHASE;
 			Assert.True(Games.State.IsAtNight);
 			Assert.True(Games.State.IsEndOfDay);
-		}
-
-		[Fact]
-		public void TheClockTicksADayStopsWhenPausedAndHoldsTheEndWhileAMenuIsOpen()
-		{
-			Configure.SetFloat("Timer.DayPerSeconds", 10f);
-			Configure.SetFloat("Timer.TickPerSeconds", 0.5f);
-			Configure.SetFloat("Timer.Extra", 3.7f);
-			List<int> days = new List<int>();
-			NamedDispatcher<int>.AddListener(Name.DayTicked, new Callback<int>(days.Add));
-
-			WTimer.Start();
-			// (10 + 3 whole extra seconds) / 0.5 s a tick.
-			Assert.Equal(26, WTimer.MaxTicksPerDay);
-			Engine.Run(2.2f);
-			Assert.Equal(4, WTimer.Ticked);
-
-			WTimer.Pause();
-			Engine.Run(3f);
-			Assert.Equal(4, WTimer.Ticked);
-			WTimer.Resume();
-			Assert.Equal(1f, Time.timeScale);
-
-			WTimer.ShouldNotEndDay = true;
-			Engine.Run(12f);
-			Assert.Equal(26, WTimer.Ticked);
-			Assert.Empty(days);
-			WTimer.ShouldNotEndDay = false;
-			Engine.Run(0.2f);
-			Assert.Equal(new[] { 1 }, days);
-			Assert.False(WTimer.IsTicked);
-			Assert.Equal(0, WTimer.Ticked);
-			Assert.Equal(1, Log.GetInt("DaysOpen.Days"));
 		}
 	}
 }

@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
 	/// <summary>
-	/// The main menu and the save profiles (issue 6): launch, new profile, play, choose, delete, quit.
+	/// The main menu and the save profiles: launch, new profile, play, choose, delete, quit.
 	/// </summary>
 	public class MenuTests : PlayTest
 	{
@@ -31,6 +31,7 @@ namespace Tests
 		public void LaunchShowsTheSplashThenTheMenuForTheProfile()
 		{
 			// The splash first; a click skips it.
+			Assert.Equal("SplashScreen", Application.loadedLevelName);
 			Assert.True(Shown("PellaRaSplash"));
 			Assert.False(Shown("Play"));
 			Do("click PellaRaSplash");
@@ -53,6 +54,7 @@ namespace Tests
 		public void NewProfileMakesTheFolderSettingsAndDatabase()
 		{
 			Do("wait 3", "click Play");
+			Assert.Equal("NewGameScene", Application.loadedLevelName);
 
 			// The intro panels go on by click once the last one has faded; the last leads to the character selection.
 			Do("click IntroPanel1", "wait 1", "click IntroPanel2", "wait 1", "click IntroPanel3");

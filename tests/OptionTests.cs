@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
 	/// <summary>
-	/// The options, from the main menu and from the game (issue 7): switches, back to the main menu, reset, cheats.
+	/// The options, from the main menu and from the game: switches, back to the main menu, reset, cheats.
 	/// </summary>
 	public class OptionTests : PlayTest
 	{

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using Dranorel;
 using Host;
+using Mono.Data.Sqlite;
 using UnityEngine;
 using Xunit;
 
@@ -75,6 +78,80 @@ namespace Tests
 			Relaunch();
 			Do("click Play", "wait 2");
 			Assert.Equal(Dranorel.Apps.LoadSceneName, Application.loadedLevelName);
+		}
+
+		/// <summary>
+		/// The profile's player DB, once the game has made it.
+		/// </summary>
+		protected static string PlayerDb
+		{
+			get { return Path.Combine(Apps.Paths.Public, Configure.GetString("DB.Player")); }
+		}
+
+		protected static string GameDb
+		{
+			get { return Apps.Paths.Private + WSql.GameDBName; }
+		}
+
+		/// <summary>
+		/// Runs the query on the database file with the values bound to @0, @1...; gives the first column of the rows.
+		/// </summary>
+		protected static List<object> Sql(string db, string query, params object[] values)
+		{
+			List<object> rows = new List<object>();
+			using (SqliteConnection connection = new SqliteConnection("Data Source=" + db))
+			using (SqliteCommand cmd = new SqliteCommand(query, connection))
+			{
+				connection.Open();
+				for (int i = 0; i < values.Length; i++)
+				{
+					cmd.Parameters.AddWithValue("@" + i, values[i]);
+				}
+				using (SqliteDataReader reader = cmd.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						rows.Add(reader[0]);
+					}
+				}
+			}
+			return rows;
+		}
+
+		/// <summary>
+		/// Taps a patient (part "/Emoticon": its bubble) by the name the player gives the n-th patient.
+		/// </summary>
+		protected static void Tap(Patient patient, string part = "")
+		{
+			int n = 0;
+			foreach (Transform t in patient.transform.parent)
+			{
+				n += t.name == patient.name ? 1 : 0;
+				if (t == patient.transform)
+				{
+					break;
+				}
+			}
+			Do("click Patient" + part + "#" + n);
+		}
+
+		/// <summary>
+		/// Waits for a patient waiting to be seen.
+		/// </summary>
+		protected static Patient NextPatient()
+		{
+			for (int i = 0; i < 60; i++)
+			{
+				foreach (Patient patient in GameObject.Find("People").GetComponentsInChildren<Patient>())
+				{
+					if (patient.CurrentState == Patient.State.IDLE || patient.CurrentState == Patient.State.WONDER)
+					{
+						return patient;
+					}
+				}
+				Do("wait 1");
+			}
+			throw new Xunit.Sdk.XunitException("no patient came");
 		}
 
 		/// <summary>

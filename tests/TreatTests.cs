@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
 	/// <summary>
-	/// Diagnosing and treating the day's patients (J14, J15), and the earning, level and choice rules they rest on.
+	/// Diagnosing and treating the day's patients, and the earning, level and choice rules they rest on.
 	/// </summary>
 	public class TreatTests : PlayTest
 	{
@@ -26,42 +26,6 @@ namespace Tests
 		static DiagnosisMenuController Report()
 		{
 			return Object.FindObjectOfType(typeof(DiagnosisMenuController)) as DiagnosisMenuController;
-		}
-
-		/// <summary>
-		/// Taps a patient (part "/Emoticon": its bubble) by the name the player gives the n-th patient.
-		/// </summary>
-		static void Tap(Patient patient, string part = "")
-		{
-			int n = 0;
-			foreach (Transform t in patient.transform.parent)
-			{
-				n += t.name == patient.name ? 1 : 0;
-				if (t == patient.transform)
-				{
-					break;
-				}
-			}
-			Do("click Patient" + part + "#" + n);
-		}
-
-		/// <summary>
-		/// Waits for a patient waiting to be seen.
-		/// </summary>
-		static Patient NextPatient()
-		{
-			for (int i = 0; i < 60; i++)
-			{
-				foreach (Patient patient in GameObject.Find("People").GetComponentsInChildren<Patient>())
-				{
-					if (patient.CurrentState == Patient.State.IDLE || patient.CurrentState == Patient.State.WONDER)
-					{
-						return patient;
-					}
-				}
-				Do("wait 1");
-			}
-			throw new Xunit.Sdk.XunitException("no patient came");
 		}
 
 		/// <summary>

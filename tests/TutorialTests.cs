@@ -10,7 +10,7 @@ namespace Tests
 	{
 		static int Registries()
 		{
-			return WSql.ExecUser("SELECT id FROM rooms WHERE room_id = 1").Count;
+			return Sql(PlayerDb, "SELECT id FROM rooms WHERE room_id = @0", 1).Count;
 		}
 
 		static bool TutorialShown()

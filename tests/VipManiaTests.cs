@@ -26,8 +26,8 @@ namespace Tests
 		void ContinueWithRoom(string name, int roomId, int abilityId)
 		{
 			NewGame();
-			WSql.ExecUser(string.Format("INSERT INTO rooms (name,x,y,ttl,created,room_id,ability_id,feed, color_id, image)" +
-				" VALUES ('{0}',{1},{2},{3},{4},{5},{6},'{7}',{8},'{9}')", name, 2, 0, 0, 0, roomId, abilityId, "", 0, ""));
+			Sql(PlayerDb, "INSERT INTO rooms (name,x,y,ttl,created,room_id,ability_id,feed, color_id, image)" +
+				" VALUES (@0,@1,@2,@3,@4,@5,@6,@7,@8,@9)", name, 2, 0, 0, 0, roomId, abilityId, "", 0, "");
 			Continue();
 			Do("click QuestMenu");
 			Assert.Equal(Games.State.Type.BUILDING_PHASE, Games.State.Current);

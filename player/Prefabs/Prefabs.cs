@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Host
 {
 	/// <summary>
-	/// The resources the code loads by path (data.md §5), each built the first time it is loaded.
+	/// The resources the code loads by path, each built the first time it is loaded.
 	/// </summary>
 	static class Prefabs
 	{
