@@ -84,7 +84,7 @@ namespace Host
 
 			using (Engine.PrefabScope())
 			{
-				GameObject row = Make.Obj("ProfileItem");
+				GameObject row = Make.Obj("ProfileItem", (GameObject)null, false);
 				ProfileItem item = row.AddComponent<ProfileItem>();
 				item.profileItem = Make.Button("Slot", row, 500f, 150f);
 				item.deleteButton = Make.Button("Delete", row, 80f, 80f).At(300f, 0f);
