@@ -125,6 +125,8 @@ namespace Tests
 		{
 			NewGame("Alice");
 			Relaunch();
+			Do("click Profile", "click Slot#3", "click Skip", "click Female", "type Cy", "click Start", "click Deny", "wait 2");
+			Relaunch();
 			Do("click Profile", "click Delete");
 			Assert.Equal("Alice", Text("ConfirmationProfileName"));
 			Do("click DeleteCancel");
@@ -135,6 +137,11 @@ namespace Tests
 			Assert.False(Directory.Exists(Slot(1)));
 			Assert.Equal("New Profile", Rows()[0].profileNameLbl.text);
 			Assert.False(Rows()[0].deleteButton.gameObject.activeSelf);
+
+			// Slot 1 empty when the menu is built: the profile in slot 3 still shows its Delete.
+			Relaunch();
+			Do("click Profile", "click Delete#3", "click DeleteConfirm");
+			Assert.False(Directory.Exists(Slot(3)));
 			Assert.False(PlayerPrefs.HasKey("PreviousPlayerProfile"));
 
 			Do("click Back");
