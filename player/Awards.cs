@@ -8,14 +8,14 @@ namespace Host
 	/// </summary>
 	static class Awards
 	{
-		// Log name, type, goal, and the condition the award menu shows.
+		// Log name, type, goal, the condition the award menu shows, and the log's prefix when it is not "Log".
 		static readonly string[][][] Conditions =
 		{
 			new[] { new[] { "RoomWorking.Count", "INTEGER", "3", "Have 3 rooms working" }, new[] { "PatientsTreated.Treated", "INTEGER", "10", "Treat 10 patients" } },
 			new[] { new[] { "RoomWorking.Count", "INTEGER", "5", "Have 5 rooms working" }, new[] { "PatientsTreated.Treated", "INTEGER", "40", "Treat 40 patients" } },
-			new[] { new[] { "ObtainTitle", "STRING", "Resident", "Become a Resident" }, new[] { "RoomWorking.Count", "INTEGER", "7", "Have 7 rooms working" } },
+			new[] { new[] { "Level", "INTEGER", "11", "Reach level 11 (Resident)", "Character" }, new[] { "RoomWorking.Count", "INTEGER", "7", "Have 7 rooms working" } },
 			new[] { new[] { "PatientsTreated.Treated", "INTEGER", "150", "Treat 150 patients" }, new[] { "VIPTreated.VIP", "INTEGER", "5", "Treat 5 VIPs" } },
-			new[] { new[] { "ObtainTitle", "STRING", "Consultant", "Become a Consultant" }, new[] { "RoomWorking.Count", "INTEGER", "10", "Have 10 rooms working" } },
+			new[] { new[] { "Level", "INTEGER", "31", "Reach level 31 (Consultant)", "Character" }, new[] { "RoomWorking.Count", "INTEGER", "10", "Have 10 rooms working" } },
 		};
 
 		public static AwardGoal[] Goals()
@@ -33,6 +33,7 @@ namespace Host
 					log.Type = (LogGoal.GoalType)System.Enum.Parse(typeof(LogGoal.GoalType), c[1]);
 					log.Goal = c[2];
 					log.AwardConditionPromptPopDown = c[3];
+					log.LogPrefix = c.Length > 4 ? c[4] : log.LogPrefix;
 					goal.LogGoalList[j] = log;
 				}
 				goal.AwardCutSceneMgrPrefab = Comic(i + 1);
