@@ -234,9 +234,9 @@ namespace Tests
 			Assert.Equal(State.Type.BUILDING_PHASE, State.Current);
 			Assert.Equal("mgui_medal1_001", Find("Medal1").GetComponent<UISprite>().spriteName);
 
-			// Back after the fourth award as a Consultant, the fifth's goals met: its comic, the ending, the night.
+			// Back after the fourth award, the title moved on past Consultant, the fifth's goals met: its comic, the ending, the night.
 			Log.SetInt("Award.Level", 4);
-			Configure.SetInt("Character.Level", 31);
+			Configure.SetInt("Character.Level", 36);
 			Configure.Flush();
 			Continue();
 			OpenDay(false);
