@@ -71,7 +71,7 @@ namespace Host
 			}
 
 			List<GameObject> found = All().FindAll(delegate(GameObject go) { return Matches(go, name); });
-			GameObject shown = GameObject.Find(name);
+			GameObject shown = GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
 			if (shown != null && !found.Contains(shown))
 			{
 				found.Add(shown);
