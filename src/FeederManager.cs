@@ -172,8 +172,7 @@ public class FeederManager : DranorelBehaviour
     {
         get
         {
-            // Throws on a null string before the null check further down is reached.
-            if (_display_string.Length <= _max_length) return true;
+            if (_display_string != null && _display_string.Length <= _max_length) return true;
             else
             {
                 if (string.IsNullOrEmpty(_display_string) == true)
@@ -195,7 +194,7 @@ public class FeederManager : DranorelBehaviour
     private void _resize(bool toOriginal)
     {
         // Initialize the original position and scale values when invoke this function for the first time.
-        if (_oriPosition == 0)
+        if (_oriScale == 0)
         {
             _oriPosition = FeedSprite.gameObject.transform.localPosition.x;
             _oriScale = FeedSprite.gameObject.transform.localScale.x;
@@ -226,12 +225,10 @@ public class FeederManager : DranorelBehaviour
         DescriptionLabel.text = _display_string;
         // Overwrites the public duration for every later feed as well.
         TimerDuration = 2f;
-        // Timer grows by one frame's delta per Interval wait, so the real display time is longer
-        // than TimerDuration seconds.
         while (Timer <= TimerDuration)
         {
             if (_stop) break;
-            Timer += Time.deltaTime;
+            Timer += Interval;
             yield return new WaitForSeconds(Interval);
         }
 

@@ -150,7 +150,7 @@ namespace Tests
 			EndDay();
 
 			// At night the completed quest opens by itself; a click slides out the cheque, the next pays it.
-			Do("wait 3", "click SummaryMenu2", "wait 2");
+			Do("wait 3", "click SummaryMenu2", "wait 1");
 			Assert.NotNull(Find("QuestMenu"));
 			Assert.Equal("Quest Completed!", Text("FeedText"));
 			float money = Configure.GetFloat("Character.Money");

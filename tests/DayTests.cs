@@ -194,9 +194,13 @@ namespace Tests
 			Assert.Equal("Info", Text("FeedType"));
 			Assert.Equal(feed.ColorList[(int)Feeder.Type.INFORMATION], feed.DescriptionTypeLabel.color);
 			Assert.Equal("Current money 500", Text("FeedText"));
-			Do("wait 2");
+			Do("wait 1");
 			Assert.Equal("Current money 500", Text("FeedText"));
 			Do("wait 3");
+			Assert.Equal(string.Empty, feed.DescriptionLabel.text);
+			// No line at all is an empty short one.
+			Do("click Money");
+			feed.DisplayFeed(null, Feeder.Type.INFORMATION);
 			Assert.Equal(string.Empty, feed.DescriptionLabel.text);
 
 			// A long one scrolls.
