@@ -89,9 +89,11 @@ public class BMListIconCollection : DranorelBehaviour
 		
 		if (sets == true) {
 			
-			if (immediate)
+			if (immediate) {
+				IsAnimating = false;
+				GridContainer.panel.alpha = 1f;
 				GridContainer.gameObject.SetActive(true);
-			else {				
+			} else {				
 				fade_in = true;
 				IsAnimating = true;
 			}
@@ -105,6 +107,7 @@ public class BMListIconCollection : DranorelBehaviour
 		} else {
 			if (immediate) 
 			{
+				IsAnimating = false;
 				// This null check matters because OnDisable can run before Start has created the
 				// container.
 				if (GridContainer != null)
@@ -130,9 +133,9 @@ public class BMListIconCollection : DranorelBehaviour
 			if (fade_in == true) 
 			{
 				GridContainer.gameObject.SetActive(true);
-				// Fade in adds 0.25 alpha per second and stops only once alpha is above 1, which
-				// takes about four seconds from zero.
-				if (GridContainer.panel.alpha <= 1f)
+				// Fade in adds 0.25 alpha per second and stops once alpha reaches 1, which takes
+				// about four seconds from zero.
+				if (GridContainer.panel.alpha < 1f)
 					GridContainer.panel.alpha += 0.25f * Time.deltaTime;
 				else 
 					IsAnimating = false;

@@ -54,11 +54,17 @@ public class Swing : MonoBehaviour {
 	{
 		if( _original > transform.localRotation.z ){
 			_move_right();
+			_state	= State.GotoStop;
 			if( _current == State.GotoRight ) _current = State.GotoStop;
 		}
 		else if( _original < transform.localRotation.z ){
 			_move_left();
+			_state	= State.GotoStop;
 			if( _current == State.GotoLeft ) _current = State.GotoStop;
+		}
+		else{
+			_state	= State.IsStop;
+			_current = State.GotoStop;
 		}
 	}
 	
@@ -91,8 +97,8 @@ public class Swing : MonoBehaviour {
 	
 	public void Stop()
 	{
-		// An already stopped swing is left as is, so no return to the rest angle is started.
-		if( _state != State.IsStop ) _state = State.GotoStop;
+		// A swing already at rest is left as is; one held at an end still returns to rest.
+		if( _state != State.IsStop || _current != State.GotoStop ) _state = State.GotoStop;
 		
 		Dranorel.Apps.Menu.BuildingMenuObject.InformationIsDisplay	= false;
 	}

@@ -92,6 +92,35 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheListShowsAndHidesAtOnceAndTheRoomCardSwingsToRest()
+		{
+			Night();
+			Do("click Buyspace", "wait 1", "click BuildingIcon#1");
+			BMListIconCollection list = Building.RoomLists;
+			// Shown at once while it fades out, the list stays, in full; hidden at once while it fades in, it stays hidden.
+			list.SetActive(true, true);
+			Do("wait 10");
+			Assert.True(list.GridContainer.gameObject.activeSelf);
+			Assert.Equal(1f, list.GridContainer.panel.alpha);
+			list.SetActive(true);
+			list.SetActive(false, true);
+			Do("wait 1");
+			Assert.False(list.GridContainer.gameObject.activeSelf);
+
+			// The room card's swing comes to rest when stopped, and swings again when played.
+			Swing swing = Building.RoomInformation.Swinger;
+			swing.Stop();
+			for (int i = 0; i < 5; i++)
+			{
+				Do("wait 0.5");
+				Assert.Equal(0f, swing.transform.localRotation.z);
+			}
+			swing.Play();
+			Do("wait 0.2");
+			Assert.NotEqual(0f, swing.transform.localRotation.z);
+		}
+
+		[Fact]
 		public void ARoomWorksAfterItsDaysOfConstruction()
 		{
 			Night();
