@@ -41,6 +41,7 @@ public class BonusMultiplierMotor : DranorelBehaviour {
 	private BonusMultiplierState _bonusMultiplierState = BonusMultiplierState.Deactivate;
 	
 	private Vector3 _initialPos;
+	private Vector3 _labelScale;
     private Bounds _imageBounds;
 
     public iTween.EaseType EaseTypeLabel;
@@ -50,6 +51,7 @@ public class BonusMultiplierMotor : DranorelBehaviour {
         NamedDispatcher<BonusMultiplierState, string, Type>.AddListener(Name.PlayBonusMultiplier,
                                                                 AnimateBonusMultiplier);
         _bonusLabel = GetComponentInChildren<UILabel>();
+        _labelScale = _bonusLabel.transform.localScale;
         _imageBounds = NGUIMath.CalculateAbsoluteWidgetBounds(transform);
         // The start position is where the banner returns on deactivate. The camera edge is also
         // read only once, here.
@@ -73,11 +75,10 @@ public class BonusMultiplierMotor : DranorelBehaviour {
             return;
         }
 		
-        // Deactivate is not filtered by type, so it sends back any active banner whatever its
-        // BonusType.
+        // Deactivate sends back only the banner of its BonusType.
         if (state == BonusMultiplierState.Deactivate)
         {
-            if (_bonusMultiplierState == BonusMultiplierState.Deactivate)
+            if (_bonusMultiplierState == BonusMultiplierState.Deactivate || BonusType != type)
             {
                 return;
             }
@@ -104,7 +105,8 @@ public class BonusMultiplierMotor : DranorelBehaviour {
             middlePos.z = _initialPos.z;
 			
             iTween.MoveTo(this.gameObject, iTween.Hash("position", middlePos, "time", 2.0f + DelayAppearance, "easetype", this.EaseTypeLabel));
-            StartCoroutine(PumpingAnimation());
+            StopCoroutine("PumpingAnimation");
+            StartCoroutine("PumpingAnimation");
         }
 	}
 	
@@ -115,8 +117,8 @@ public class BonusMultiplierMotor : DranorelBehaviour {
 	/// </summary>
 	private IEnumerator PumpingAnimation()
 	{
-		Vector3 minScale = _bonusLabel.transform.localScale;
-		Vector3 maxScale = _bonusLabel.transform.localScale + Vector3.one*PumpScale;         
+		Vector3 minScale = _labelScale;
+		Vector3 maxScale = _labelScale + Vector3.one*PumpScale;         
 		Vector3 pumpDir = new Vector3(1,1,0);
 		bool scaleUp = true;
 		

@@ -24,6 +24,7 @@ public class WidgetMotor : MonoBehaviour
 
     private bool _fadingFlag = false;
     private bool _isPumping = false;
+    private Vector3 _pumpMinScale;
 
     private UIWidget _uiWidget;
 
@@ -68,6 +69,16 @@ public class WidgetMotor : MonoBehaviour
         transform.position = _initialPos;
 		transform.rotation = _initialRot;
 		transform.localScale = _initialScale;
+	}
+
+	void OnDisable()
+	{
+		// Deactivation stops the pumping coroutine before its end, so its end is done here.
+		if (_isPumping)
+		{
+			transform.localScale = _pumpMinScale;
+			_isPumping = false;
+		}
 	}
 	
 	public void MoveTo(Vector3 goal)
@@ -243,6 +254,7 @@ public class WidgetMotor : MonoBehaviour
 		Debug.LogWarning("[BonusMultiplier] PumpingAnimation started!");
 
 		Vector3 minScale = this.gameObject.transform.localScale;
+		_pumpMinScale = minScale;
 		// Growth is measured on x only, and all axes grow by pumpScale while z is left unchanged
 		// by pumpDir.
 		Vector3 maxScale = this.gameObject.transform.localScale + (Vector3.one * pumpScale);

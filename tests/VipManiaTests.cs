@@ -188,11 +188,43 @@ namespace Tests
 			Configure.SetFloat("Vip.Boost.Money", 0.3f);
 			Configure.SetInt("Vip.Boost.Duration", 1);
 			Apps.Money.ActivateVipMultiplierLabel(0.3f);
+			Transform label = Apps.Money.VipMultiplierLabel.transform;
+			Do("wait 0.2");
 			Call(game, "UpdateVipBoostPass");
 			Assert.Equal(0, Configure.GetInt("Vip.Boost.Duration"));
 			Assert.True(Configure.HasKey("Vip.Boost.Money") && Shown("MoneyVipBoost"));
 			Call(game, "UpdateVipBoostPass");
 			Assert.False(Configure.HasKey("Vip.Boost.Money") || Configure.HasKey("Vip.Boost.Duration") || Shown("MoneyVipBoost"));
+			// Its label, put away while pumping, is back at its size, and pumps again for the next boost.
+			Assert.Equal(Vector3.one, label.localScale);
+			Apps.Money.ActivateVipMultiplierLabel(0.1f);
+			Do("wait 0.2");
+			Assert.True(label.localScale.x > 1f);
+		}
+
+		static void Banner(BonusMultiplierMotor.BonusMultiplierState state, BonusMultiplierMotor.Type type)
+		{
+			Dranorel.Event.NamedDispatcher<BonusMultiplierMotor.BonusMultiplierState, string, BonusMultiplierMotor.Type>.Broadcast(
+				Dranorel.Event.Name.PlayBonusMultiplier, state, " Combo x2 (+20%)", type);
+		}
+
+		[Fact]
+		public void EachComboBannerGoesBackOnlyForItsOwnType()
+		{
+			Night();
+			Transform money = GameObject.Find("MoneyCombo").transform;
+			Transform fame = GameObject.Find("FameCombo").transform;
+			Vector3 home = money.position;
+			Banner(BonusMultiplierMotor.BonusMultiplierState.Activate, BonusMultiplierMotor.Type.Fame);
+			Banner(BonusMultiplierMotor.BonusMultiplierState.Activate, BonusMultiplierMotor.Type.Money);
+			Do("wait 4");
+			Assert.NotEqual(home.x, money.position.x);
+			Vector3 shown = fame.position;
+
+			Banner(BonusMultiplierMotor.BonusMultiplierState.Deactivate, BonusMultiplierMotor.Type.Money);
+			Do("wait 3");
+			Assert.Equal(home, money.position);
+			Assert.Equal(shown, fame.position);
 		}
 
 		[Fact]
