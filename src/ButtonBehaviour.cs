@@ -24,7 +24,7 @@ public class ButtonBehaviour : DranorelBehaviour
 		
 		_button = GetComponent<UIButton>();
 		
-		// Listeners added here; only the state listener is removed in OnDestroy.
+		// Listeners added here are removed in OnDestroy.
 		Games.State.AddChangeState(GameStateChanged);
 		
 		NamedDispatcher.AddListener(Name.ResponsiveEnable, 	EnableButton);
@@ -34,6 +34,8 @@ public class ButtonBehaviour : DranorelBehaviour
 	protected override void OnDestroy()
 	{
 		Games.State.RemoveChangeState(GameStateChanged);		
+		NamedDispatcher.RemoveListener(Name.ResponsiveEnable, 	EnableButton);
+		NamedDispatcher.RemoveListener(Name.ResponsiveDisable, DisableButton);
 		
 		base.OnDestroy();
 	}

@@ -52,7 +52,9 @@ public class Dimmer {
             DimmerObject1.transform.localPosition = new Vector3(0f, 0f, -5f);;
         }
 
-        pausedTextGO = NGUITools.AddChild(Dranorel.Apps.Panel.UICenter.gameObject, new GameObject("PausedTextLabel"));
+        GameObject pausedTextTemplate = new GameObject("PausedTextLabel");
+        pausedTextGO = NGUITools.AddChild(Dranorel.Apps.Panel.UICenter.gameObject, pausedTextTemplate);
+        Object.Destroy(pausedTextTemplate);
         pausedTextGO.AddComponent<UILabel>();
         GameObject fontGO = global::Dranorel.Resources.Load("Fonts/AlphaFridgeMagnets");
         // If the font fails to load, the label is left without text or a position.
@@ -86,6 +88,9 @@ public class Dimmer {
             Configure.SetFloat("Menu.Dimmer.Alpha", value.a);
             Configure.SetString("Menu.Dimmer.Color", NGUITools.EncodeColor(value)); 
 			_color = value;
+            Texture2D texture = (Texture2D)DimmerObject2.guiTexture.texture;
+            texture.SetPixels(new Color[] {value});
+            texture.Apply();
 		}}
     #endregion
 

@@ -105,7 +105,7 @@ public class IconsListScrollButton : MonoBehaviour {
 			var dragX = pos.x;
 			var dragY = pos.y;
 			
-			if (dragX>=topLeftX && bottomRightX<=dragX && dragY<=topLeftY && dragY>=bottomRightY){
+			if (dragX>=topLeftX && dragX<=bottomRightX && dragY<=topLeftY && dragY>=bottomRightY){
 				return widget.gameObject;
 			}
 		}

@@ -41,6 +41,7 @@ public class UICameraIFactory : DranorelBehaviour
 				}
 				Debug.LogError
 					("The target sprite is not assigned. Please call SetTargetSprite in your initialization function before activating the camera!");
+				return;
 			}
 			
 			SetupViewPort(_targetedGameObject, false);
