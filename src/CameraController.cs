@@ -195,10 +195,10 @@ public class CameraController : DranorelBehaviour {
 	public bool DisableZooming
 	{
 		get {
-			return _disableZooming;
+			return _disableZooming || !Configure.GetBool("System.Zoom.Enable",true);
 		}
-		// With System.Zoom.Enable false the flag stays as it is, so EnableTouching and
-		// DisableTouching cannot change it.
+		// With System.Zoom.Enable false zooming stays disabled, and EnableTouching and
+		// DisableTouching cannot change the flag.
 		set {
 			// Only applies while zooming is enabled in the configuration
 			if(Configure.GetBool("System.Zoom.Enable",true))

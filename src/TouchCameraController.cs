@@ -21,9 +21,6 @@ public class TouchCameraController : MonoBehaviour
 	void Awake()
 	{
 		StartCoroutine(_start());
-		
-		Destroy(this);
-		
 	}
 
 	private IEnumerator _start()

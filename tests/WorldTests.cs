@@ -22,6 +22,10 @@ namespace Tests
 		public void KeysWheelAndScreenEdgeMoveTheCameraUntilAMenuHoldsTheInput()
 		{
 			Night();
+			// The touch poller stays and keeps its clock, which the mouse's state reads too.
+			float timer = TouchObject.Timer;
+			Do("wait 1");
+			Assert.True(TouchObject.Timer > timer);
 			Do("key d 0.2");
 			Assert.Equal(4f, Main.x, 3);
 			Do("key right 5");
@@ -47,6 +51,11 @@ namespace Tests
 			Assert.Equal(controller.MINSCALE, CameraCollection.Main.orthographicSize);
 			Do("click ShopClose", "key a 0.2");
 			Assert.Equal(x - 4f, Main.x, 3);
+
+			// Zoom turned off in the settings: the wheel leaves the view as it is.
+			Configure.SetBool("System.Zoom.Enable", false);
+			Do("scroll 1 1");
+			Assert.Equal(controller.MINSCALE, CameraCollection.Main.orthographicSize);
 		}
 
 		[Fact]
