@@ -108,11 +108,11 @@ public class TutorialPointer : MonoBehaviour
 		transform.localPosition = new Vector3 (transform.localPosition.x, transform.localPosition.y, zDepth);
 
 		//Rotate it accordingly
-		float angle = Vector3.Angle (transform.up, direction);
+		float angle = Vector3.Angle (Vector3.up, direction);
 
 		// Vector3.Angle gives only 0 to 180 degrees; the side test turns a clockwise result into
 		// its 360-based counterpart, so 90 degrees to the other side becomes 270.
-		if (GetAngleHelper.AngleDir (transform.up, direction, transform.forward) == -1) {
+		if (GetAngleHelper.AngleDir (Vector3.up, direction, Vector3.forward) == -1) {
 			angle = 360.0f - angle;
 		}
 
@@ -148,9 +148,9 @@ public class TutorialPointer : MonoBehaviour
 		transform.position = standPosition;
 
 		//Rotate it accordingly
-		float angle = Vector3.Angle (transform.up, direction);
+		float angle = Vector3.Angle (Vector3.up, direction);
 
-		if (GetAngleHelper.AngleDir (transform.up, direction, transform.forward) == -1) {
+		if (GetAngleHelper.AngleDir (Vector3.up, direction, Vector3.forward) == -1) {
 			angle = 360.0f - angle;
 		}			
 
@@ -211,9 +211,9 @@ public class TutorialPointer : MonoBehaviour
 			// Within 1.1 units the leg counts as done and the direction flips. AnimationSpeed
 			// times deltaTime must stay under that band, or the arrow can overshoot and oscillate.
 			if (dir.sqrMagnitude > 1.1f * 1.1f) {
-				// Translate works in local space, and the arrow is rotated, so this relies on the
-				// rotation only about Z matching the world direction.
-				transform.Translate (dir.normalized * AnimationSpeed * Time.deltaTime);
+				// dir is a world direction, so it is applied in world space, whatever the arrow's
+				// rotation.
+				transform.Translate (dir.normalized * AnimationSpeed * Time.deltaTime, Space.World);
 			} else {
 				goBack = !goBack;
 			}

@@ -38,8 +38,23 @@ namespace Tests
 			// The welcome, then money, fame and the medals, whose award menu is closed again.
 			Do("wait 8", "click TutorialPopUp", "click Money", "wait 5", "click Fame", "wait 5", "click Medals", "wait 1", "click AwardClose");
 
+			// The arrows over the plots point down at them and bob toward them; pointed again, they face the new goal.
+			Do("wait 2");
+			TutorialPointer arrow = (TutorialPointer)Object.FindObjectOfType(typeof(TutorialPointer));
+			Vector3 start = arrow.transform.position;
+			Faces(Vector3.down, arrow);
+			arrow.AnimationSpeed = 1f;
+			Do("wait 0.5");
+			arrow.AnimationSpeed = 0f;
+			Assert.Equal(start.x, arrow.transform.position.x, 3);
+			Assert.True(arrow.transform.position.y < start.y);
+			arrow.PointToLocation(start + Vector3.down * 9f, TutorialPointer.PointingLocation.WEST, -15f, 9f);
+			Faces(Vector3.right, arrow);
+			arrow.PointToLocation(GameObject.Find("Buyspace"), -15f, 9f);
+			Faces(Vector3.down, arrow);
+
 			// A plot, the registry, its Buy: the room stands, but its insert waits for the summary.
-			Do("wait 2", "click Buyspace", "wait 1", "click BuildingIcon", "wait 1.5", "click Buy");
+			Do("click Buyspace", "wait 1", "click BuildingIcon", "wait 1.5", "click Buy");
 			Assert.Equal(0, Registries());
 
 			// Ten ice packs, the menu closed, Play.
@@ -86,6 +101,11 @@ namespace Tests
 			Assert.NotEqual(StateType.TUTORIAL_BUILDING, Games.State.Current);
 			Assert.False(TutorialShown());
 			Assert.Equal(1, Registries());
+		}
+
+		static void Faces(Vector3 direction, TutorialPointer arrow)
+		{
+			Assert.True(Vector3.Distance(direction, arrow.transform.up) < 0.001f, arrow.transform.up.ToString());
 		}
 
 		[Fact]
