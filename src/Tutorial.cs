@@ -498,6 +498,7 @@ public class Tutorial : DranorelBehaviour {
 		
 		DeSpawnAllRetroLights();
 		DeSpawnAllTutorialPointer();
+		DestroyUIListener (go);
 
 		//turn off colliders to prevent other things
 		List <GameObject> buildingMenuList = _tutorialObjCache[_tutCurrentStep];
