@@ -80,14 +80,15 @@ public class MouseObject
 			return;
 		
 		float timer = TouchObject.Timer;
-		if (Input.GetMouseButtonDown(MouseButtonNo))
+		if (Input.GetMouseButton(MouseButtonNo))
 		{
 			
-			// Began holds from button-down until button-up; a press seen while Began is still set
-			// counts as movement.
-			if (Began == true){
+			// Began is set on the frame the button goes down; every later frame it stays held
+			// counts as movement, until button-up.
+			if (Began || Moving){
 				
 				// calculate deltaposition
+				_deltaPosition = Input.mousePosition - _prevPosition;
 				
 				Moving = true;
 				Began = false;

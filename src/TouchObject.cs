@@ -103,7 +103,8 @@ public class TouchObject
 			_startPosition = Object.position;
 			// On a fresh press this turns the last release time into the gap since that release: a
 			// release at 3.0 and a press at 3.5 give 0.5.
-			_lastDeltaLastTime = timer - _lastDeltaLastTime;
+			if(Object.phase == TouchPhase.Began)
+				_lastDeltaLastTime = timer - _lastDeltaLastTime;
 			_deltaTime = timer - _lastDeltaTime;
 			
 			Moving = false;

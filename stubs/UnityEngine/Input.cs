@@ -44,7 +44,7 @@ namespace UnityEngine
 			return down.Contains(name.ToLowerInvariant());
 		}
 
-		public static bool GetMouseButtonDown(int button)
+		public static bool GetMouseButton(int button)
 		{
 			return false;
 		}
