@@ -140,9 +140,9 @@ public class QuestMenu : DranorelBehaviour
     void AfterEnable(TweenState state)
     {
         counter++;
-        // Runs on every slide callback; after more than 20 calls the stamping starts even if the
-        // slide has not reported DONE.
-        if (counter > 20 || state == TweenState.DONE)
+        // Runs on every slide callback; the stamping starts once, at the 21st call or when the
+        // slide reports DONE, whichever comes first.
+        if (counter == 21 || (state == TweenState.DONE && counter < 21))
         {
             //stomping procedure
             if (Quests.IsCompleted)

@@ -149,9 +149,12 @@ namespace Tests
 			Assert.True(Quests.IsCompleted);
 			EndDay();
 
-			// At night the completed quest opens by itself; a click slides out the cheque, the next pays it.
-			Do("wait 3", "click SummaryMenu2", "wait 2");
+			// At night the completed quest opens by itself, its stamp dropping once even at 100 frames a second.
+			Do("wait 3", "click SummaryMenu2");
+			Engine.Run(2f, 0.01f);
 			Assert.NotNull(Find("QuestMenu"));
+			Assert.Equal(1f, Find("QuestStamp1").transform.localScale.x, 3);
+			// A click slides out the cheque, the next pays it.
 			Assert.Equal("Quest Completed!", Text("FeedText"));
 			float money = Configure.GetFloat("Character.Money");
 			float fame = Configure.GetFloat("Character.Fame");
