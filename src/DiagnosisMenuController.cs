@@ -167,13 +167,13 @@ public class DiagnosisMenuController : DranorelBehaviour {
 	}
 
 	/// <summary>
-	/// Draws three options without replacement and puts them in display order. This needs at least
-	/// three entries in Options, which GenerateOptions tries to supply. The slot where the ThisIsIt
-	/// disease lands is stored in _whereisdis for the click check.
+	/// Draws three options without replacement and puts them in display order. With fewer entries
+	/// in Options than GenerateOptions tries to supply, it fills only as many slots. The slot where
+	/// the ThisIsIt disease lands is stored in _whereisdis for the click check.
 	/// </summary>
 	void RandomizeDiseases() {
 		List<Diseases> rand = new List<Diseases>(3);
-		for(int i = 0; i < 3 ; i++) {
+		for(int i = 0; i < 3 && Options.Count > 0; i++) {
 			int index = UnityEngine.Random.Range(0, Options.Count);
 			Diseases dis = Options[index];
 			if(dis.ThisIsIt) {
@@ -239,6 +239,7 @@ public class DiagnosisMenuController : DranorelBehaviour {
 			// A symptom is readable when it needs no room (room_id 0), its room is working, or the
 			// tutorial is running. Otherwise it is locked and its feed names the room to build.
 			if((int)symptoms[i]["room_id"] == 0 || hasRoom || Games.State.Current == Games.State.Type.TUTORIAL_DIAGNOSE) {
+				symptomsList[i].IsLocked = false;
 				symptomsList[i].Name = symptoms[i]["name"] as string;
 				symptomsList[i].Feed = symptoms[i]["descriptions"] as string;
 			} else {

@@ -239,6 +239,11 @@ namespace Tests
 			// The right one lands on any of the three.
 			Assert.Equal(3, diseaseSlots.Count);
 			Assert.Equal(3, treatmentSlots.Count);
+
+			// A disease with no symptoms gives no options: the report closes and deals none.
+			menu._test_id = 0;
+			menu.Activate(true);
+			Assert.False(Apps.MenuActive);
 		}
 	}
 }
