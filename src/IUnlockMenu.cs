@@ -107,7 +107,7 @@ public class IUnlockMenu : MonoBehaviour
 
         while (this.PaperBaseTransform.transform.position.y > this.cameraBtmPos.y)
         {
-            this.transform.Translate(dir * 2 * Time.deltaTime);
+            this.transform.Translate(dir * 2 * Time.deltaTime, Space.World);
             this.transform.Rotate(Vector3.forward);
             yield return null;
         }

@@ -116,7 +116,15 @@ namespace Tests
 			Do("wait 3", "click LevelUpMenu", "wait 3");
 			Assert.Equal("Endoscopy Room", Text("UnlockRoomIconName"));
 			Assert.Equal("Antacid", Text("UnlockTreatmentIconName"));
-			Do("click UnlockRooms", "wait 2");
+			// A click drops the paper straight toward the bottom-left corner while it spins.
+			Transform paper = Find("UnlockRooms").transform;
+			Vector3 start = paper.position;
+			Vector3 corner = CameraCollection.Ui.ViewportToWorldPoint(Vector3.zero) - start;
+			Do("click UnlockRooms");
+			Vector3 moved = paper.position - start;
+			Assert.True(paper.gameObject.activeSelf);
+			Assert.Equal(corner.y / corner.x, moved.y / moved.x, 2);
+			Do("wait 2");
 			Assert.Null(Find("UnlockRooms"));
 			Do("click UnlockItems", "wait 2");
 			Assert.Equal(State.Type.LEVELING_POPUP, State.Current);
