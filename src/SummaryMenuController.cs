@@ -272,12 +272,15 @@ public class SummaryMenuController : DranorelBehaviour
 	
 	private void CreateTreatmentIcon(int roomId, int numOfItemsSpawn)
 	{
-		// Any non-working lab hides the whole bonus panel, even if an earlier lab already added
-		// icons; a later successful lab shows it again.
+		// A non-working lab hides the bonus panel only while no earlier lab has added icons; a later
+		// successful lab shows it again.
 		if(!CheckLabWorking(roomId))
 		{
 			UnityEngine.Debug.Log("Lab still not working");
-			BonusTreatmentBackGround.SetActive(false);
+			if(_bonusTreatmentGrid.Count == 0)
+			{
+				BonusTreatmentBackGround.SetActive(false);
+			}
 			return;
 		}
 		
@@ -302,7 +305,10 @@ public class SummaryMenuController : DranorelBehaviour
 		if(rq.Count <= 0)
 		{
 			UnityEngine.Debug.LogWarning("No Item(s) Found");
-			BonusTreatmentBackGround.SetActive(false);
+			if(_bonusTreatmentGrid.Count == 0)
+			{
+				BonusTreatmentBackGround.SetActive(false);
+			}
 			return;
 		} else
 		{
