@@ -145,7 +145,7 @@ public class AwardConditionObject
         {
             Tick.gameObject.SetActive(true);
         }
-        else if(enable == true && Tick.gameObject.activeSelf == false)
+        else if(enable == false && Tick.gameObject.activeSelf == true)
         {
             Tick.gameObject.SetActive(false);
         }

@@ -20,7 +20,7 @@ public class BuildingInformationButton : DranorelBehaviour
         // Only the buy button changes colour; other buttons go back to the room list.
         if (IsBuyButton)
         {
-            _butts.UpdateColor(Deactive, true);
+            _butts.UpdateColor(!Deactive, true);
         }
     }
 

@@ -223,8 +223,7 @@ public class BuildingMenuController : IFolderMenu
                     int roomId = (int) d[i]["id"];
 
                     // Only rooms not yet built are listed, up to
-                    // BMListIconCollection.MaxCollection; built rooms and any past the cap are all
-                    // counted as purchased.
+                    // BMListIconCollection.MaxCollection; only built rooms are counted as purchased.
                     if (!Rooms.IsIDExists(roomId) && icount < BMListIconCollection.MaxCollection)
                     {
                         icount++;
@@ -237,7 +236,7 @@ public class BuildingMenuController : IFolderMenu
                             _toberemoveid.Add(roomId);
                         }
                     }
-                    else
+                    else if (Rooms.IsIDExists(roomId))
                     {
                         cpcount++;
                     }

@@ -56,6 +56,7 @@ public class CheckBeforeDiagnoseMenu : DranorelBehaviour
 		if (frm != Games.State.Type.BUILDING_PHASE || to != Games.State.Type.DIAGNOSE_PHASE) 
 		{
 			MenuContainer.SetActive       (false);
+			_finishmenu = false;
 			return;
 		}
 		

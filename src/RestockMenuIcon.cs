@@ -215,6 +215,8 @@ public class RestockMenuIcon : Dranorel.DranorelBehaviour
 			
 			if(value)
 				Label.text = "Level " + _lvl;
+			else
+				Label.text = "x" + _qty;
 
 			if(Lock.activeSelf)
 			{

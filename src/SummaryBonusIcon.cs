@@ -52,8 +52,7 @@ public class SummaryBonusIcon : MonoBehaviour
 		{
 			Debug.Log ("Sprite name found");
 			ImageSprite.spriteName = givenName;
-			// The z scale is taken from the local position's z, not from the current z scale.
-			ImageSprite.transform.localScale = new Vector3(xScale, yScale, ImageSprite.transform.localPosition.z);
+			ImageSprite.transform.localScale = new Vector3(xScale, yScale, ImageSprite.transform.localScale.z);
 		} 
 		else 
 		{

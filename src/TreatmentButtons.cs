@@ -53,12 +53,12 @@ public class TreatmentButtons : MonoBehaviour {
 
     private void OnDestroy() {
         ButtonClick = null;
-        ReferClick = null;
 
         Dispatcher.Remove(Dranorel.Event.Input.OnClick, Treat1.Button.gameObject, _buttonClick);
         Dispatcher.Remove(Dranorel.Event.Input.OnClick, Treat2.Button.gameObject, _buttonClick);
         Dispatcher.Remove(Dranorel.Event.Input.OnClick, Treat3.Button.gameObject, _buttonClick);
         Dispatcher.Remove(Dranorel.Event.Input.OnClick, Treat4.Button.gameObject, ReferClick);
+        ReferClick = null;
     }
 
     public void Activate() {

@@ -87,7 +87,7 @@ namespace Statistic
         
         /// <summary>
         /// With a maximum of 0 the current value divides itself, so a nonzero value gives a full
-        /// bar and 0 gives 0/0, which is NaN.
+        /// bar and 0 an empty one.
         /// </summary>
         private float CalculatePercentage(float currValue, float maxValue) 
         {
@@ -97,7 +97,7 @@ namespace Statistic
                 maxValue = currValue;
             }
             
-            var result = currValue / maxValue;
+            var result = maxValue == 0 ? 0 : currValue / maxValue;
             return result;
         }
         
