@@ -116,7 +116,15 @@ namespace Tests
 			Do("wait 3", "click LevelUpMenu", "wait 3");
 			Assert.Equal("Endoscopy Room", Text("UnlockRoomIconName"));
 			Assert.Equal("Antacid", Text("UnlockTreatmentIconName"));
-			Do("click UnlockRooms", "wait 2");
+			// A click drops the paper straight toward the bottom-left corner while it spins.
+			Transform paper = Find("UnlockRooms").transform;
+			Vector3 start = paper.position;
+			Vector3 corner = CameraCollection.Ui.ViewportToWorldPoint(Vector3.zero) - start;
+			Do("click UnlockRooms");
+			Vector3 moved = paper.position - start;
+			Assert.True(paper.gameObject.activeSelf);
+			Assert.Equal(corner.y / corner.x, moved.y / moved.x, 2);
+			Do("wait 2");
 			Assert.Null(Find("UnlockRooms"));
 			Do("click UnlockItems", "wait 2");
 			Assert.Equal(State.Type.LEVELING_POPUP, State.Current);
@@ -149,9 +157,12 @@ namespace Tests
 			Assert.True(Quests.IsCompleted);
 			EndDay();
 
-			// At night the completed quest opens by itself; a click slides out the cheque, the next pays it.
-			Do("wait 3", "click SummaryMenu2", "wait 1");
+			// At night the completed quest opens by itself, its stamp dropping once even at 100 frames a second.
+			Do("wait 3", "click SummaryMenu2");
+			Engine.Run(1f, 0.01f);
 			Assert.NotNull(Find("QuestMenu"));
+			Assert.Equal(1f, Find("QuestStamp1").transform.localScale.x, 3);
+			// A click slides out the cheque, the next pays it.
 			Assert.Equal("Quest Completed!", Text("FeedText"));
 			float money = Configure.GetFloat("Character.Money");
 			float fame = Configure.GetFloat("Character.Fame");
