@@ -171,6 +171,10 @@ namespace Tests
 			Assert.Equal(1f, money.MultiplierBonus);
 			Assert.Equal(500f + 30f + 49.5f + 33f + 54.45f + 9f, money.Current, 2);
 			Assert.Equal("675", money.MoneyLabel.text);
+
+			// A bonus of 1 or more is a flat amount on top.
+			Configure.SetFloat("Bonus.Correct.Money", 5f);
+			Assert.Equal(50f, money.EarnFor(EarnType.CORRECT_TREATMENT, 30f), 3);
 		}
 
 		[Fact]

@@ -136,7 +136,6 @@ namespace Host
 			earner.VipMultiplierLabel = Make.Label(name + "VipBoost", button).At(0f, -40f);
 			earner.VipMultiplierLabel.gameObject.AddComponent<WidgetMotor>();
 			earner.VipMultiplierLabel.gameObject.SetActive(false);
-			earner.MultiplierBonus = 1f;
 			return earner;
 		}
 

@@ -15,7 +15,7 @@ namespace Dranorel
         public UISprite ShootingPoint;
         public abstract string EarnName { get; set; }
         private UIButton _button;
-        [HideInInspector] public float MultiplierBonus;
+        [HideInInspector] public float MultiplierBonus = 1f;
         public float MultiplierBonusIncrement = 0.1f;
         private int _combo_counter;
 
@@ -167,9 +167,9 @@ namespace Dranorel
 
         /// <summary>
         /// Reads a modifier from Configure. A key ending in "." has EarnName appended. A magnitude
-        /// below 1 is a ratio, so 0.2 on 50 gives 10. A magnitude of 1 or more is added, so 5 on 50
-        /// gives 55. When the key is missing or zero, _default is returned as a flat value, not a
-        /// ratio.
+        /// below 1 is a ratio, so 0.2 on 50 gives 10. A magnitude of 1 or more is a flat amount, so
+        /// 5 on 50 gives 5. When the key is missing or zero, _default is returned as a flat value,
+        /// not a ratio.
         /// </summary>
         private float _config(string key, float costing, float _default = 0)
         {
@@ -190,7 +190,7 @@ namespace Dranorel
                     }
                     else
                     {
-                        costing += value;
+                        costing = value;
                         return costing;
                     }
                 }
@@ -350,6 +350,7 @@ namespace Dranorel
             if (this.GlowSprite == null)
             {
                 Debug.Log("GlowSprite not found in " + this.gameObject.name);
+                return;
             }
             if (!this.GlowSprite.gameObject.activeSelf)
             {
