@@ -192,6 +192,37 @@ namespace Tests
 		}
 	}
 
+	public class GridTests
+	{
+		public GridTests()
+		{
+			Engine.Clear();
+		}
+
+		[Fact]
+		public void PushedObjectsAreFoundByTheirStackIndexAndTheLastPops()
+		{
+			GameObject icon = new GameObject("Icon");
+			foreach (WGrid.PushDirection arrangement in new[] { WGrid.PushDirection.HorizontalToVertical, WGrid.PushDirection.VerticalToHoriztal })
+			{
+				// Pushed before any GridSize, as AddToGrid allows.
+				WGrid grid = new WGrid { RowLength = 2, ColLength = 3, Pivot = WGrid.PushPivot.TopLeft, Arrangement = arrangement };
+				grid.SetContainer(new GameObject("List"));
+				List<GameObject> pushed = new List<GameObject>();
+				for (int i = 0; i < 6; i++)
+				{
+					pushed.Add(grid.PushGameObject(icon));
+				}
+				for (int i = 0; i < 6; i++)
+				{
+					Assert.Same(pushed[i], grid.GetStackObject(i));
+				}
+				Assert.Same(pushed[5], grid.PopGameObject());
+				Assert.Null(grid.GetStackObject(5));
+			}
+		}
+	}
+
 	public class ConvertorTests
 	{
 		[Fact]

@@ -189,7 +189,7 @@ namespace Dranorel {
 		/// cell reused after ResetPushStack gives back the old object.
 		/// </summary>
 		public GameObject CloneToGrid (Vector2 grid, GameObject obj) {
-			if (_gridSystem.ContainsKey(grid)) return _gridSystem[grid];
+			if (ContainsKey(grid)) return _gridSystem[grid];
 			return AddToGrid(grid, GameObject.Instantiate(obj) as GameObject);
 		}
 		public GameObject AddToGrid (float gridX, float gridY, GameObject obj) {
@@ -357,7 +357,7 @@ namespace Dranorel {
 				if (_currentPushX == ColLength-1) { _currentPushX = 0; _currentPushY ++; }
 				else _currentPushX ++;
 				// The cursor has already advanced when this throws.
-				if (_currentPushY > RowLength) throw new UnassignedReferenceException("Exceding Maximum Allowable Grid Stack");
+				if (_lastPushedStack.y >= RowLength) throw new UnassignedReferenceException("Exceding Maximum Allowable Grid Stack");
 			} else if (Arrangement == PushDirection.VerticalToHoriztal) {
 				if (Pivot == PushPivot.BottomLeft) {
 					x = _currentPushX;
@@ -368,7 +368,7 @@ namespace Dranorel {
 				}
 				if (_currentPushY == RowLength-1) { _currentPushY = 0; _currentPushX ++; }
 				else _currentPushY ++;
-				if (_currentPushX > ColLength) throw new UnassignedReferenceException("Exceding Maximum Allowable Grid Stack");
+				if (_lastPushedStack.x >= ColLength) throw new UnassignedReferenceException("Exceding Maximum Allowable Grid Stack");
 			}
 			Vector2 p = new Vector2(x, y);
 			return CloneToGrid(p, go);
@@ -387,9 +387,9 @@ namespace Dranorel {
 			int rex, rey, x, y;
 			int divider = 0;
 			if (Arrangement == PushDirection.HorizontalToVertical) {
-				x = stack % RowLength;
+				x = stack % ColLength;
 				if (stack != 0) {
-					divider = (int)((RowLength)/stack);
+					divider = (int)(stack/ColLength);
 				}
 				y = Mathf.RoundToInt(divider);
 				if (Pivot == PushPivot.BottomLeft) {
@@ -400,9 +400,9 @@ namespace Dranorel {
 					rey = 0-y;
 				}
 			} else {
-				x = stack % ColLength;
+				x = stack % RowLength;
 				if (stack != 0) {
-					divider = (int)((ColLength)/stack);
+					divider = (int)(stack/RowLength);
 				}
 				y = Mathf.RoundToInt(divider);
 				if (Pivot == PushPivot.BottomLeft) {
@@ -423,7 +423,7 @@ namespace Dranorel {
 		/// <returns>The <see cref="UnityEngine.GameObject"/>.</returns>
 		public GameObject PopGameObject() {
 			if (_currentPushY != _lastPushedStack.y || _currentPushX != _lastPushedStack.x) {
-				Vector2 stack = new Vector2(_currentPushX, _currentPushY);
+				Vector2 stack = Pivot == PushPivot.BottomLeft ? _lastPushedStack : new Vector2(_lastPushedStack.x, 0-_lastPushedStack.y);
 				GameObject go = ObjectAtGrid(stack);
 				if (go != null) {
 					_gridSystem.Remove(stack);
