@@ -279,5 +279,26 @@ namespace Tests
 			Assert.True(Games.State.IsAtNight);
 			Assert.True(Games.State.IsEndOfDay);
 		}
+
+		[Fact]
+		public void ARemovedObserverAndASecondPauseLeaveTheDayToRun()
+		{
+			new GameObject("GameState").AddComponent<Games.State>();
+			int observed = 0;
+			List<StateType> changes = new List<StateType>();
+			Callback observer = () => observed++;
+			Games.State.AddObserveState(StateType.PAUSE, observer);
+			Games.State.RemoveObserveState(StateType.PAUSE, observer);
+			Games.State.AddChangeState(changes.Add);
+
+			Games.State.Current = StateType.DIAGNOSE_PHASE;
+			Games.State.Current = StateType.PAUSE;
+			Assert.Equal(0, observed);
+			Assert.Equal(new[] { StateType.DIAGNOSE_PHASE, StateType.PAUSE }, changes);
+			// Paused twice, the resume still brings back the day's pace.
+			WTimer.Pause();
+			Games.State.Current = StateType.DIAGNOSE_PHASE;
+			Assert.Equal(1f, Time.timeScale);
+		}
 	}
 }

@@ -33,8 +33,8 @@ namespace Dranorel {
 		}
 		public static void Pause() {
 			if (_isTimerTicked) {
-				// Saved so Resume and resetTimeScale can restore the scale.
-				_timeScale = Time.timeScale;
+				// Saved so Resume and resetTimeScale can restore the scale; a second Pause keeps it.
+				if (Time.timeScale != 0) _timeScale = Time.timeScale;
 				Time.timeScale = 0;
 				TaskRunner.Instance.PauseManaged();
 			}

@@ -183,7 +183,7 @@ namespace Games
 	            // Listeners on the last two broadcasts run after the timer and response changes
 	            // above, so they can override them.
 	            Callback x;
-                if (_callbackList.TryGetValue(value, out x))
+                if (_callbackList.TryGetValue(value, out x) && x != null)
                 {
                     x();
                 }
