@@ -94,6 +94,16 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ASlotWhosePlayerFolderIsGoneListsAsNew()
+		{
+			NewGame("Alice");
+			Directory.Delete(Slot(1, "Alice"), true);
+			Relaunch();
+			Do("click Profile");
+			Assert.Equal(new[] { "New Profile", "New Profile", "New Profile" }, System.Array.ConvertAll(Rows(), r => r.profileNameLbl.text));
+		}
+
+		[Fact]
 		public void PlayContinuesTheCurrentProfile()
 		{
 			NewGame("Alice");

@@ -257,6 +257,10 @@ namespace Dranorel
 			if(Directory.Exists(path))
 			{
 				string[] directories = Directory.GetDirectories(path);
+				if(directories.Length == 0)
+				{
+					return name;
+				}
 				
 				//we could get onlu 1 directory for username
 				name = directories[0];
