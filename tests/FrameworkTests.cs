@@ -190,6 +190,21 @@ namespace Tests
 			Assert.Equal(new[] { "Log.TreatmentItemPurchase.Gauze", "Log.TreatmentItemPurchase.IcePack" }, found.Keys);
 			Assert.Equal(2, (int)found["Log.TreatmentItemPurchase.IcePack"]);
 		}
+
+		[Fact]
+		public void LogAndTmpKeepToTheirOwnKeys()
+		{
+			Configure.SetInt("Character.Level", 4);
+			Log.SetInt("DaysOpen.Days", 2);
+			Log.DeleteAll();
+			Assert.False(Configure.HasKey("Log.DaysOpen.Days"));
+			Assert.Equal(4, Configure.GetInt("Character.Level", 1));
+
+			// A float count is kept, as an int one is.
+			Assert.Equal(1.5f, (float)Tmp.Increase("Boost", 1.5f));
+			Assert.Equal(3f, (float)Tmp.Increase("Boost", 1.5f));
+			Assert.Equal(3f, Tmp.GetFloat("Boost"));
+		}
 	}
 
 	public class GridTests

@@ -117,10 +117,12 @@ namespace Dranorel {
 		}
 			
 		/// <summary>
-		/// Called without the prefix, unlike every other member here.
+		/// Deletes the prefixed log keys only.
 		/// </summary>
 		public static void DeleteAll() {
-			Dranorel.Configure.DeleteAll();
+			foreach (string key in Dranorel.Configure.FindKeys(prefix.TrimEnd('.'), Find.Condition.Is.EqualTo).Keys) {
+				Dranorel.Configure.DeleteKey(key);
+			}
 		}
 		
 		/// <summary>

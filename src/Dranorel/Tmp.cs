@@ -88,9 +88,9 @@ namespace Dranorel {
 		}
 			
 		/// <summary>
-		/// Ints are added through Configure. For floats the stored value plus val is returned, e.g.
-		/// 1.5 stored plus 2 gives 3.5. Other types come back unchanged, but the key is still
-		/// recorded.
+		/// Ints are added through Configure. For floats the stored value plus val is stored and
+		/// returned, e.g. 1.5 stored plus 2 gives 3.5. Other types come back unchanged, but the key
+		/// is still recorded.
 		/// </summary>
 		public static object Increase(string key, object val) {
 			string _key = prefix+key;
@@ -100,6 +100,7 @@ namespace Dranorel {
 			} else if (val is float) {
 				float _val = Dranorel.Configure.GetFloat(_key, 0f);
 				_val = _val+((float)val);
+				Dranorel.Configure.SetFloat(_key, _val);
 				val = _val;
 			}
 					
