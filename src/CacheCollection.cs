@@ -20,8 +20,7 @@ using System.Collections.Generic;
 public class CacheCollection : MonoBehaviour {
 	
 	/// <summary>
-	/// Keyed by config name; nothing here adds entries, so Write stores nothing and Read returns
-	/// null unless an entry exists.
+	/// Keyed by config name; Setup adds an entry with its own CacheData.
 	/// </summary>
 	static Dictionary<string, CacheData> _cache = new Dictionary<string, CacheData>();
 	public static Dictionary<string, int> Config = new Dictionary<string, int>();
@@ -66,6 +65,9 @@ public class CacheCollection : MonoBehaviour {
 		if (!Config.ContainsKey(config))
         {
             Config.Add(config, ttl);
+            CacheData data = new GameObject("Cache " + config).AddComponent<CacheData>();
+            data.ConfigName = config;
+            _cache.Add(config, data);
         }
         else
         {

@@ -45,6 +45,7 @@ public class CacheData : MonoBehaviour
 		if (_ttl == 0) {
 			_ttl = CacheCollection.Config[ConfigName];
 		}
+		_expiringList.Remove(key);
 
 		if (_keys.Contains(key)) {
 			_data[key] = value;

@@ -44,6 +44,7 @@ public class MenuIconCaching : Object
     //Remove icon object
     public static void Flush()
     {
+        if (Cache == null) return;
         Dictionary<string, GameObject>.Enumerator i = Cache.GetEnumerator();
         while(i.MoveNext()){
             Destroy(i.Current.Value);

@@ -238,6 +238,61 @@ namespace Tests
 		}
 	}
 
+	public class CacheTests
+	{
+		public CacheTests()
+		{
+			Engine.Clear();
+		}
+
+		[Fact]
+		public void ASetUpCacheKeepsWhatIsWrittenAndWhatIsSetAgainAfterARemove()
+		{
+			CacheCollection.Setup("drawer", 2);
+			CacheCollection.Write("player_name", "John", "drawer");
+			Assert.Equal("John", CacheCollection.Read("player_name", "drawer"));
+
+			CacheData data = new GameObject("Data").AddComponent<CacheData>();
+			data.ConfigName = "drawer";
+			data.Set("age", 12);
+			data.Remove("age");
+			data.Set("age", 13);
+			Assert.Equal(13, data.Get("age"));
+			Engine.Run(1.2f);
+			Assert.Equal(13, data.Get("age"));
+		}
+
+		[Fact]
+		public void TheIconCacheFlushesAgainAndRefills()
+		{
+			UnityEngine.Resources.Register("Icons/Rooms/TestIcon", () => new GameObject("TestIcon"));
+			MenuIconCaching.Flush();
+			MenuIconCaching.Flush();
+			Assert.NotNull(MenuIconCaching.AddIcon("Test"));
+		}
+
+		[Fact]
+		public void APrefabUnloadedToNoneIsLetGoAndLoadsAgain()
+		{
+			UnityEngine.Resources.Register("Tests/Unloaded", () => new GameObject("Unloaded"));
+			Assert.NotNull(Dranorel.Resources.Load("Tests/Unloaded"));
+			StringWriter log = new StringWriter();
+			TextWriter console = Console.Out;
+			Console.SetOut(log);
+			try
+			{
+				Dranorel.Resources.UnLoad("Tests/Unloaded");
+				Dranorel.Resources.Flush();
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			Assert.DoesNotContain("[error]", log.ToString());
+			Assert.NotNull(Dranorel.Resources.Load("Tests/Unloaded"));
+		}
+	}
+
 	public class ConvertorTests
 	{
 		[Fact]

@@ -28,8 +28,8 @@ namespace Dranorel
         #region members
 
         /// <summary>
-        /// The two dictionaries always gain keys together in Load, and no shown code removes any
-        /// key.
+        /// The two dictionaries gain keys together in Load; Flush drops a cached prefab and keeps its
+        /// count.
         /// </summary>
         static Dictionary<string, int> _loadCount = new Dictionary<string, int>();
         static Dictionary<string, GameObject> _cachedResources = new Dictionary<string, GameObject>();
@@ -59,8 +59,7 @@ namespace Dranorel
                 {
                     if (kvp.Value == 0)
                     {
-                        resource = _cachedResources[kvp.Key];
-                        UnityEngine.Object.Destroy(resource);
+                        _cachedResources.Remove(kvp.Key);
                         resource = null;
                     }
                 }
@@ -69,7 +68,7 @@ namespace Dranorel
             {
                 if (_cachedResources.TryGetValue(path, out resource))
                 {
-                    UnityEngine.Object.Destroy(resource);
+                    _cachedResources.Remove(path);
                     resource = null;
                 }
             }
@@ -95,7 +94,7 @@ namespace Dranorel
             if (go != null)
             {
                 _cachedResources.Add(path, go);
-                _loadCount.Add(path, 1);
+                _loadCount[path] = 1;
                 return go;
             }
             
@@ -116,8 +115,8 @@ namespace Dranorel
             if(no_of_loaded > 0){
                 no_of_loaded--;
             }
-            // Reaching zero destroys the cached object, but its dictionary entries remain and
-            // still hold the count.
+            // Reaching zero drops the cached prefab so the engine can unload it; its count stays at
+            // zero until the next Load.
             if(no_of_loaded == 0){
                 Flush(path);
             }
@@ -159,8 +158,7 @@ namespace Dranorel
                 {
                     if (kvp.Value == 0)
                     {
-                        resource = _cachedResources[kvp.Key];
-                        UnityEngine.Object.Destroy(resource);
+                        _cachedResources.Remove(kvp.Key);
                         resource = null;
                     }
                 }
@@ -169,7 +167,7 @@ namespace Dranorel
             {
                 if (_cachedResources.TryGetValue(path, out resource))
                 {
-                    UnityEngine.Object.Destroy(resource);
+                    _cachedResources.Remove(path);
                     resource = null;
                 }
             }
@@ -196,7 +194,7 @@ namespace Dranorel
             if (go != null)
             {
                 _cachedResources.Add(path, go);
-                _loadCount.Add(path, 1);
+                _loadCount[path] = 1;
                 return go;
             }
             
