@@ -221,12 +221,15 @@ public class Model
      */
     public string Condition
     {
-        // With no condition set, this falls back to matching id to ID.
+        // With no condition set, this falls back to matching id to ID, read anew each time.
         get
         {
             if (this._condition == null)
             {
                 this.SetConditions("id", this.ID);
+                string byId = this._condition.ToString();
+                this._condition = null;
+                return byId;
             }
             if (!string.IsNullOrEmpty(this._condition.ToString()))
             {
@@ -285,58 +288,53 @@ public class Model
         {
             condition = this.Condition;
         }
-        // QueryString is built once and then reused. Later calls with other columns, conditions,
-        // sort or limit run the first query again.
-        if (this.QueryString == null)
+        // QueryString is built anew on each call, from that call's columns, condition, sort and limit.
+        this.QueryString = new StringBuilder("SELECT ");
+
+
+        // When no columns are passed, the configured Column is used, or else all table
+        // columns.
+        if (cols.Length <= 0)
         {
-
-            this.QueryString = new StringBuilder("SELECT ");
-
-
-            // When no columns are passed, the configured Column is used, or else all table
-            // columns.
-            if (cols.Length <= 0)
+            if (this.Column != null && this.Column.Length > 0)
             {
-                if (this.Column != null && this.Column.Length > 0)
-                {
-                    cols = this.Column;
-                }
-                else
-                {
-                    cols = this._columns.ToArray();
-                }
+                cols = this.Column;
             }
-
-
-            for (int i = 0; i < cols.Length; i++)
+            else
             {
-                this.QueryString.Append(cols[i]);
-                if (i + 1 != cols.Length)
-                {
-                    this.QueryString.Append(",");
-                }
+                cols = this._columns.ToArray();
             }
+        }
 
 
-            this.QueryString.Append(" FROM ").Append(this.TableName).Append(" WHERE ");
-
-            if (condition.Length == 0)
+        for (int i = 0; i < cols.Length; i++)
+        {
+            this.QueryString.Append(cols[i]);
+            if (i + 1 != cols.Length)
             {
-                this.QueryString.Append(" 1=1");
-                condition = this.Condition;
-                Debug.LogWarning(this.Condition.Length);
-
+                this.QueryString.Append(",");
             }
-            this.QueryString.Append(condition);
+        }
 
-            // Sort is prefixed with the table name, so it must be a column name plus its
-            // direction.
-            this.QueryString.Append(" ORDER BY ").Append(this.TableName).Append(".").Append(sort).Append(" ");
 
-            if (limit > 0)
-            {
-                this.QueryString.Append("LIMIT ").Append(limit);
-            }
+        this.QueryString.Append(" FROM ").Append(this.TableName).Append(" WHERE ");
+
+        if (condition.Length == 0)
+        {
+            this.QueryString.Append(" 1=1");
+            condition = this.Condition;
+            Debug.LogWarning(this.Condition.Length);
+
+        }
+        this.QueryString.Append(condition);
+
+        // Sort is prefixed with the table name, so it must be a column name plus its
+        // direction.
+        this.QueryString.Append(" ORDER BY ").Append(this.TableName).Append(".").Append(sort).Append(" ");
+
+        if (limit > 0)
+        {
+            this.QueryString.Append("LIMIT ").Append(limit);
         }
         return this.Query(QueryString.ToString());
     }

@@ -293,6 +293,20 @@ namespace Tests
 		}
 	}
 
+	public class ModelTests
+	{
+		[Fact]
+		public void EachFindQueriesWithItsOwnIdAndArguments()
+		{
+			Model model = new Model("treatments");
+			model.ID = 1;
+			Assert.Equal("Ice Pack", model.FindOnce()["name"]);
+			model.ID = 2;
+			Assert.Equal("Painkillers", model.FindOnce()["name"]);
+			Assert.Equal("Cough Syrup", model.FindOnce("treatments.id=3")["name"]);
+		}
+	}
+
 	public class ConvertorTests
 	{
 		[Fact]
