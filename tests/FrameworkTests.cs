@@ -190,6 +190,121 @@ namespace Tests
 			Assert.Equal(new[] { "Log.TreatmentItemPurchase.Gauze", "Log.TreatmentItemPurchase.IcePack" }, found.Keys);
 			Assert.Equal(2, (int)found["Log.TreatmentItemPurchase.IcePack"]);
 		}
+
+		[Fact]
+		public void LogAndTmpKeepToTheirOwnKeys()
+		{
+			Configure.SetInt("Character.Level", 4);
+			Log.SetInt("DaysOpen.Days", 2);
+			Log.DeleteAll();
+			Assert.False(Configure.HasKey("Log.DaysOpen.Days"));
+			Assert.Equal(4, Configure.GetInt("Character.Level", 1));
+
+			// A float count is kept, as an int one is.
+			Assert.Equal(1.5f, (float)Tmp.Increase("Boost", 1.5f));
+			Assert.Equal(3f, (float)Tmp.Increase("Boost", 1.5f));
+			Assert.Equal(3f, Tmp.GetFloat("Boost"));
+		}
+	}
+
+	public class GridTests
+	{
+		public GridTests()
+		{
+			Engine.Clear();
+		}
+
+		[Fact]
+		public void PushedObjectsAreFoundByTheirStackIndexAndTheLastPops()
+		{
+			GameObject icon = new GameObject("Icon");
+			foreach (WGrid.PushDirection arrangement in new[] { WGrid.PushDirection.HorizontalToVertical, WGrid.PushDirection.VerticalToHoriztal })
+			{
+				// Pushed before any GridSize, as AddToGrid allows.
+				WGrid grid = new WGrid { RowLength = 2, ColLength = 3, Pivot = WGrid.PushPivot.TopLeft, Arrangement = arrangement };
+				grid.SetContainer(new GameObject("List"));
+				List<GameObject> pushed = new List<GameObject>();
+				for (int i = 0; i < 6; i++)
+				{
+					pushed.Add(grid.PushGameObject(icon));
+				}
+				for (int i = 0; i < 6; i++)
+				{
+					Assert.Same(pushed[i], grid.GetStackObject(i));
+				}
+				Assert.Same(pushed[5], grid.PopGameObject());
+				Assert.Null(grid.GetStackObject(5));
+			}
+		}
+	}
+
+	public class CacheTests
+	{
+		public CacheTests()
+		{
+			Engine.Clear();
+		}
+
+		[Fact]
+		public void ASetUpCacheKeepsWhatIsWrittenAndWhatIsSetAgainAfterARemove()
+		{
+			CacheCollection.Setup("drawer", 2);
+			CacheCollection.Write("player_name", "John", "drawer");
+			Assert.Equal("John", CacheCollection.Read("player_name", "drawer"));
+
+			CacheData data = new GameObject("Data").AddComponent<CacheData>();
+			data.ConfigName = "drawer";
+			data.Set("age", 12);
+			data.Remove("age");
+			data.Set("age", 13);
+			Assert.Equal(13, data.Get("age"));
+			Engine.Run(1.2f);
+			Assert.Equal(13, data.Get("age"));
+		}
+
+		[Fact]
+		public void TheIconCacheFlushesAgainAndRefills()
+		{
+			UnityEngine.Resources.Register("Icons/Rooms/TestIcon", () => new GameObject("TestIcon"));
+			MenuIconCaching.Flush();
+			MenuIconCaching.Flush();
+			Assert.NotNull(MenuIconCaching.AddIcon("Test"));
+		}
+
+		[Fact]
+		public void APrefabUnloadedToNoneIsLetGoAndLoadsAgain()
+		{
+			UnityEngine.Resources.Register("Tests/Unloaded", () => new GameObject("Unloaded"));
+			Assert.NotNull(Dranorel.Resources.Load("Tests/Unloaded"));
+			StringWriter log = new StringWriter();
+			TextWriter console = Console.Out;
+			Console.SetOut(log);
+			try
+			{
+				Dranorel.Resources.UnLoad("Tests/Unloaded");
+				Dranorel.Resources.Flush();
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			Assert.DoesNotContain("[error]", log.ToString());
+			Assert.NotNull(Dranorel.Resources.Load("Tests/Unloaded"));
+		}
+	}
+
+	public class ModelTests
+	{
+		[Fact]
+		public void EachFindQueriesWithItsOwnIdAndArguments()
+		{
+			Model model = new Model("treatments");
+			model.ID = 1;
+			Assert.Equal("Ice Pack", model.FindOnce()["name"]);
+			model.ID = 2;
+			Assert.Equal("Painkillers", model.FindOnce()["name"]);
+			Assert.Equal("Cough Syrup", model.FindOnce("treatments.id=3")["name"]);
+		}
 	}
 
 	public class ConvertorTests
