@@ -289,52 +289,55 @@ public class Model
             condition = this.Condition;
         }
         // QueryString is built anew on each call, from that call's columns, condition, sort and limit.
-        this.QueryString = new StringBuilder("SELECT ");
-
-
-        // When no columns are passed, the configured Column is used, or else all table
-        // columns.
-        if (cols.Length <= 0)
         {
-            if (this.Column != null && this.Column.Length > 0)
+
+            this.QueryString = new StringBuilder("SELECT ");
+
+
+            // When no columns are passed, the configured Column is used, or else all table
+            // columns.
+            if (cols.Length <= 0)
             {
-                cols = this.Column;
+                if (this.Column != null && this.Column.Length > 0)
+                {
+                    cols = this.Column;
+                }
+                else
+                {
+                    cols = this._columns.ToArray();
+                }
             }
-            else
+
+
+            for (int i = 0; i < cols.Length; i++)
             {
-                cols = this._columns.ToArray();
+                this.QueryString.Append(cols[i]);
+                if (i + 1 != cols.Length)
+                {
+                    this.QueryString.Append(",");
+                }
             }
-        }
 
 
-        for (int i = 0; i < cols.Length; i++)
-        {
-            this.QueryString.Append(cols[i]);
-            if (i + 1 != cols.Length)
+            this.QueryString.Append(" FROM ").Append(this.TableName).Append(" WHERE ");
+
+            if (condition.Length == 0)
             {
-                this.QueryString.Append(",");
+                this.QueryString.Append(" 1=1");
+                condition = this.Condition;
+                Debug.LogWarning(this.Condition.Length);
+
             }
-        }
+            this.QueryString.Append(condition);
 
+            // Sort is prefixed with the table name, so it must be a column name plus its
+            // direction.
+            this.QueryString.Append(" ORDER BY ").Append(this.TableName).Append(".").Append(sort).Append(" ");
 
-        this.QueryString.Append(" FROM ").Append(this.TableName).Append(" WHERE ");
-
-        if (condition.Length == 0)
-        {
-            this.QueryString.Append(" 1=1");
-            condition = this.Condition;
-            Debug.LogWarning(this.Condition.Length);
-
-        }
-        this.QueryString.Append(condition);
-
-        // Sort is prefixed with the table name, so it must be a column name plus its
-        // direction.
-        this.QueryString.Append(" ORDER BY ").Append(this.TableName).Append(".").Append(sort).Append(" ");
-
-        if (limit > 0)
-        {
-            this.QueryString.Append("LIMIT ").Append(limit);
+            if (limit > 0)
+            {
+                this.QueryString.Append("LIMIT ").Append(limit);
+            }
         }
         return this.Query(QueryString.ToString());
     }
