@@ -437,11 +437,12 @@ public class Patient : IPeople
     public override void UpdateOnTick(int no_of_tick_so_far)
     {
         // The timer runs only while the patient is waiting; it is frozen during diagnosis, arrival
-        // and leaving.
+        // and leaving, judged or timed out.
         if (CurrentState != State.DIAGNOSE &&
             CurrentState != State.SPAWN &&
             CurrentState != State.RETURN &&
-            CurrentState != State.EXIT)
+            CurrentState != State.EXIT &&
+            !_cannotBeTreated)
         {
             currTimeToLive--;
 

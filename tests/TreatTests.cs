@@ -120,6 +120,17 @@ namespace Tests
 			Assert.Equal("Money Combo x1 (+10%)", Text("MoneyComboLabel"));
 			Assert.Equal(1, Log.GetInt("TreatmentItemUseCorrect.Painkillers", 0));
 			Assert.Equal("icon_face_happy", Face(first));
+			// On its way out of the office its wait has stopped: ticks do not turn it angry.
+			for (int i = 0; i < 50 && first.CurrentState == Patient.State.DIAGNOSE; i++)
+			{
+				Do("wait 0.1");
+			}
+			Assert.Equal(Patient.State.GO_TO_DOOR, first.CurrentState);
+			for (int i = 0; i < 30; i++)
+			{
+				first.UpdateOnTick(i);
+			}
+			Assert.Equal("icon_face_happy", Face(first));
 
 			Patient second = SeeNextPatient();
 			DiagnoseRight();
