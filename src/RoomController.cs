@@ -211,8 +211,8 @@ public class RoomController : MonoBehaviour
     #endregion
     #region Roomstate
     /// <summary>
-    /// Transition rules: no repeat of the current state, no return to None, and a Constructing room
-    /// may only become Working.
+    /// Transition rules: no repeat of the current state, no return to None, a Constructing room may
+    /// only become Working, and a Working room stays Working.
     /// </summary>
     public State Status
     {
@@ -229,7 +229,8 @@ public class RoomController : MonoBehaviour
         {
             if (_stats == value || value == RoomController.State.None
                 || (_stats == RoomController.State.Buying && value == RoomController.State.None)
-                || (_stats == RoomController.State.Constructing && value != RoomController.State.Working))
+                || (_stats == RoomController.State.Constructing && value != RoomController.State.Working)
+                || _stats == RoomController.State.Working)
             {
                 Debug.LogWarning("Room Creation Denied For " + gameObject.name);
                 return;
@@ -431,15 +432,15 @@ public class RoomController : MonoBehaviour
     }
 
     /// <summary>
-    /// TTL is assigned before RoomID, so a room that finishes inside the TTL setter runs its state
-    /// change and ability check while RoomID still holds its old value.
+    /// RoomID is assigned before TTL, so the state change inside the TTL setter records this room's
+    /// id in the built list.
     /// </summary>
     public void NewRoom(int id, string room_name, int ttl, Vector2 grid)
     {
         Grid = grid;
         RoomName = room_name;
-        TTL = ttl;
         RoomID = id;
+        TTL = ttl;
         Status = State.Constructing;
     }
 
@@ -652,6 +653,12 @@ public class RoomDoor : DranorelBehaviour
     {
         base.Awake();
         Games.State.AddChangeState(GameStateChangeBetween);
+    }
+
+    protected override void OnDestroy()
+    {
+        Games.State.RemoveChangeState(GameStateChangeBetween);
+        base.OnDestroy();
     }
 
     protected override void Start()
