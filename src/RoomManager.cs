@@ -379,10 +379,10 @@ public sealed class RoomManager : DranorelBehaviour
         }
         else if (State.Current == State.Type.ROOM_BUILD_CHECK)
         {
-            StartRoomWorkingAnimation();//move camera
             // Clicks stay disabled for the whole camera sequence; the coroutine re-enables them at
             // the end.
             Dranorel.Event.NamedDispatcher.Broadcast(ApplicationEvent.ResponsiveDisable, GameEvent.RequireListener);//disable buttons for no camera click feed displays
+            StartRoomWorkingAnimation();//move camera
         }
     }
 
