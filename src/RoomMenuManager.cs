@@ -47,8 +47,7 @@ public class RoomMenuManager : IMenu
             return;
         }
 
-        // The flag is set before loading, so a missing prefab returns with it still set and later
-        // calls return early.
+        // The flag is set before loading and cleared again if the prefab is missing.
         Apps.MenuActive = true;
         string prefabName = _newScreenType[abilityId];
         prefabName = prefabName.Camelize();
@@ -57,6 +56,7 @@ public class RoomMenuManager : IMenu
 
         if (menuPrefab == null)
         {
+            Apps.MenuActive = false;
             return;
         }
 
