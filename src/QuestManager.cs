@@ -47,7 +47,6 @@ public class QuestManager : DranorelBehaviour
 	{
 		Dranorel.Event.NamedDispatcher<int>.AddListener(Dranorel.Event.Name.LeveledUp, LeveledUp);
 		Dranorel.Event.NamedDispatcher<string, object>.AddListener(Dranorel.Event.Name.NewLogUpdate, NewLogUpdate);
-		// Quests handlers are never removed in OnDestroy, so they outlive this object.
 		Quests.OnComplete += OnComplete;
 
         Quests.AfterOnComplete += TurnInQuest;
@@ -68,6 +67,8 @@ public class QuestManager : DranorelBehaviour
 	{
 		Dranorel.Event.NamedDispatcher<int>.RemoveListener(Dranorel.Event.Name.LeveledUp, LeveledUp);
 		Dranorel.Event.NamedDispatcher<string, object>.RemoveListener(Dranorel.Event.Name.NewLogUpdate, NewLogUpdate);
+		Quests.OnComplete -= OnComplete;
+		Quests.AfterOnComplete -= TurnInQuest;
 		
         QuestManager.Deactivate = null;
 		// HasCheckout is static, so it is reset here or it would carry over into the next scene.
