@@ -80,7 +80,7 @@ public class DranorelScreen : DranorelBehaviour
 		float mfy = MaxFromRoom.y;
 		bool isStatic = true;
 		Vector2 pos = Grid.PositionFromStart(rc.Grid);
-		if (mfx < (pos.x + 20)) {
+		if (mfx < pos.x) {
 			mfx = pos.x;
 			BackgroundDynamicImage.Increase();
 			isStatic = false;

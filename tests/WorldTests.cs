@@ -190,6 +190,13 @@ namespace Tests
 			Assert.True(far.x > right);
 			Assert.Equal(far, (Vector2)Main);
 			Assert.Equal(far.y, CameraCollection.Background.transform.position.y, 3);
+			// Rooms lower in the same column widen nothing: the limit and the street stay.
+			BackgroundMarker[] sets = GameObject.Find("BackgroundDynamicImage").GetComponentsInChildren<BackgroundMarker>();
+			room.Grid = new Vector2(3f, 1f);
+			DranorelScreen.ReloadNewRoomBuild(room);
+			DranorelScreen.ReloadNewRoomBuild(room);
+			Assert.Equal(far.x, DranorelScreen.MaxFromRoom.x);
+			Assert.Equal(sets, GameObject.Find("BackgroundDynamicImage").GetComponentsInChildren<BackgroundMarker>());
 
 			CameraController.MoveCamera(DIRECTION.LEFT, 1000f);
 			CameraController.MoveCamera(DIRECTION.UP, 1000f);
