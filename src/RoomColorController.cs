@@ -42,11 +42,13 @@ public class RoomColorController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Colours are written every fixed step, so values set elsewhere on these sprites are
-	/// overwritten.
+	/// Once a colour set is parsed, colours are written every fixed step, so values set elsewhere on
+	/// these sprites are overwritten.
 	/// </summary>
 	void FixedUpdate()
 	{
+		if(_colorID < 0)
+			return;
 		RC.LowerRoom.color = LowerRoomColour;
 		RC.UpperRoom.color = UpperRoomColour;
 		RC.CenterRoom.color = CenterRoomColour;

@@ -23,7 +23,7 @@ namespace Tests
 			{
 				new object[] { "Registry", 2, 0, 0, 0, 1, 0, "The registry keeps every patient record.", 1, "icn_eff_symptom_2731x1536" },
 				new object[] { "Blood Test Room", 3, 0, 2, 0, 3, 0, "Blood samples are tested here.", 1, "icn_eff_symptom_2731x1536" },
-				new object[] { "Radiology Room", 4, 0, 0, 0, 4, 0, "Scans are taken here.", 1, "icn_eff_symptom_2731x1536" },
+				new object[] { "Radiology Room", 4, 0, 0, 0, 4, 0, "Scans are taken here.", 10, "icn_eff_symptom_2731x1536" },
 				new object[] { "Endoscopy Room", 5, 0, 0, 0, 5, 0, "A tiny camera looks inside the stomach.", 1, "icn_eff_symptom_2731x1536" },
 				new object[] { "Laboratory", 6, 0, 0, 0, 10, 2, "The lab brews fresh treatments.", 1, "icn_eff_lab_2731x1536" },
 				new object[] { "Triage Room", 0, 1, 2, 1, 2, 0, "Nurses check every patient here first.", 2, "icn_eff_symptom_2731x1536" },
@@ -45,6 +45,10 @@ namespace Tests
 			Assert.Equal("Triage Room", triage.RoomName);
 			Assert.Equal(new Vector2(0f, 1f), triage.Grid);
 			Assert.Equal(RoomController.State.Constructing, triage.Status);
+			// A colour id with no colour set keeps the starting tint.
+			RoomController radiology = Rooms.WorkingRooms.First(r => r.RoomName == "Radiology Room");
+			Assert.Equal(new Color(0.5882f, 0.9137f, 1), radiology.CenterRoom.color);
+			Assert.Equal(new Color(0.5882f, 0.9137f, 1), radiology.LowerRoom.color);
 			// Plots to buy beside the rooms, and the spawner found.
 			Assert.NotNull(GameObject.Find("RoomCollection/(7.0, 0.0)/Buyspace"));
 			Assert.NotNull(Apps.Game._spawner);
