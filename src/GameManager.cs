@@ -373,9 +373,9 @@ public class GameManager : DranorelBehaviour
 		while(maxPatient > 0)
 		{
 			randomTime = Random.Range(minDelay, maxDelayInterval);
-			// The countdown starts at maxPatient and spawnVipAt is at most that, so the first pass
-			// always spawns the VIP when the flag is set.
-			if(vipFlag && maxPatient >= spawnVipAt)
+			// The VIP comes once the countdown is down to spawnVipAt, after up to half the day's
+			// patients.
+			if(vipFlag && maxPatient <= spawnVipAt)
 			{
 				SpawnPeopleObject(_spawner.transform.position, VipPrefab, -1.0f);
 				Configure.SetBool("Vip.SpawnFlag", false);

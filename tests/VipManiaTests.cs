@@ -75,15 +75,16 @@ namespace Tests
 		}
 
 		[Fact]
-		public void VipComesFirstAndItsBoostsRaiseEarningsTillTheDayEnds()
+		public void VipComesEarlyAndItsBoostsRaiseEarningsTillTheDayEnds()
 		{
 			ContinueWithRoom("VIP Suite", 20, 5);
 			Assert.True(Configure.GetBool("Vip.SpawnFlag"));
 
+			// Patients wait the whole day, so one that came before the VIP is still there after it.
+			Configure.SetFloat("Bonus.Patient.Time", 60f);
 			// A level-1 hospital sees only Ankle Sprain (money 20), which an Ice Pack treats: two are bought tonight.
 			Do("click Restock", "click RestockBuy", "click RestockBuy", "click RestockMenuClose", "wait 1", "click PlayButton");
-			WaitUntil(delegate { return Shown("Vip(Clone)") || Shown("Patient(Clone)"); });
-			Assert.False(Shown("Patient(Clone)"));
+			WaitUntil(delegate { return Shown("Vip(Clone)"); });
 			Vip vip = GameObject.Find("Vip(Clone)").GetComponent<Vip>();
 			float[] boost = Vips[vip.Name];
 
