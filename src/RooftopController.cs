@@ -114,7 +114,7 @@ public class RooftopController : MonoBehaviour
 			_RoofTopProps.SetActive(true);
 			UpdateFence();
 		}
-		else if(HaveRooftopProps)
+		else if(HaveRooftopProps && _RoofTopProps != null)
 		{
 			_RoofTopProps.SetActive(true);
 			UpdateFence();
