@@ -44,7 +44,7 @@ public class RoomBuyButtonController : DranorelBehaviour {
 	{
 		base.Update();
 		
-		var exists = FolderMenuManager.Exists(FolderMenuManager.Types.Rooms) || FolderMenuManager.Exists(FolderMenuManager.Types.Rooms);
+		var exists = FolderMenuManager.Exists(FolderMenuManager.Types.Rooms) || FolderMenuManager.Exists(FolderMenuManager.Types.RoomCategory);
 		NewSprite.gameObject.SetActive(exists);
 		
 		if(_isEnabled)
@@ -79,6 +79,7 @@ public class RoomBuyButtonController : DranorelBehaviour {
 		if(Button != null)
 			Button.isEnabled = false;
 		_isEnabled = false;
+		_moved = false;
 	}
 
 	public void EnableRoomButton()
