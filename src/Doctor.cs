@@ -43,6 +43,7 @@ public class Doctor : IPeople
     {
         base.Reset();
         _currentState = StartState;
+        _currWonderInstance = WonderInstance;
         DefaultAnimationSettings();
     }
 
@@ -53,6 +54,7 @@ public class Doctor : IPeople
         // setting.
         this.MyGender = (Gender)Dranorel.Configure.GetInt("Character.Gender");
         _currentState = StartState;
+        _currWonderInstance = WonderInstance;
         _lineOfSight.Set(transform.right.x * this.SightRange, transform.position.y, transform.position.z);
         DefaultAnimationSettings();
 

@@ -45,8 +45,8 @@ public class NonPlayablePeople: IVisualPeople
     public State StartState = State.SPAWN;
     public float WonderRange = 3f;
     /// <summary>
-    /// Number of IDLE to WONDER rounds before heading to the door; the counter starts at zero, so
-    /// the first wander goes straight to the door.
+    /// Number of IDLE to WONDER rounds before heading to the door, in the first room as in the
+    /// next.
     /// </summary>
     public int WonderInstance = 3;
 
@@ -62,6 +62,7 @@ public class NonPlayablePeople: IVisualPeople
         // The position argument is ignored; the override places the character in a random room at
         // its current depth.
         SpawnAtLocation(Vector3.zero);
+        _currWonderInstance = WonderInstance;
 
         // The sight point uses the sight range on X ahead of the character and is tested against
         // the room bounds while wandering.
