@@ -41,8 +41,7 @@ public class DynamicSkinManager : MonoBehaviour
     {
         for (int i = 0; i < _skinCache.Count; ++i)
         {
-            // Contains also matches "FemalePatient", so female patient skins end up in the male
-            // list as well.
+            // Contains is case-sensitive, so "FemalePatient" does not match here.
             if (_skinCache[i].Name.Contains("MalePatient"))
             {
                 NormalMaleSkinId.Add(i);
@@ -65,7 +64,7 @@ public class DynamicSkinManager : MonoBehaviour
     {
         for (int i = 0; i < _skinCache.Count; ++i)
         {
-            // Contains likewise matches "UniqueFemale" here.
+            // Nor does "UniqueFemale" here.
             if (_skinCache[i].Name.Contains("UniqueMale"))
             {
                 UniqueMaleSkinId.Add(i);
