@@ -276,19 +276,11 @@ namespace Tests
 		{
 			UnityEngine.Resources.Register("Tests/Unloaded", () => new GameObject("Unloaded"));
 			Assert.NotNull(Dranorel.Resources.Load("Tests/Unloaded"));
-			StringWriter log = new StringWriter();
-			TextWriter console = Console.Out;
-			Console.SetOut(log);
-			try
+			Assert.DoesNotContain("[error]", PlayTest.Printed(() =>
 			{
 				Dranorel.Resources.UnLoad("Tests/Unloaded");
 				Dranorel.Resources.Flush();
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
-			Assert.DoesNotContain("[error]", log.ToString());
+			}));
 			Assert.NotNull(Dranorel.Resources.Load("Tests/Unloaded"));
 		}
 	}

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Dranorel;
 using Games;
 using Host;
@@ -36,18 +34,7 @@ namespace Tests
 			Assert.False(Screen.fullScreen);
 			Assert.Equal(0, PlayerPrefs.GetInt("shouldGoFullScreen"));
 
-			TextWriter console = Console.Out;
-			StringWriter printed = new StringWriter();
-			Console.SetOut(printed);
-			try
-			{
-				Do("click Dranorel");
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
-			Assert.Contains("[url] http://", printed.ToString());
+			Assert.Contains("[url] http://", Printed(() => Do("click Dranorel")));
 
 			Do("click Close");
 			Assert.False(Shown("OptionMenu"));

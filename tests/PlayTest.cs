@@ -155,6 +155,25 @@ namespace Tests
 		}
 
 		/// <summary>
+		/// What the action prints.
+		/// </summary>
+		public static string Printed(Action action)
+		{
+			TextWriter console = Console.Out;
+			StringWriter printed = new StringWriter();
+			Console.SetOut(printed);
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			return printed.ToString();
+		}
+
+		/// <summary>
 		/// Whether an active object of that name is in the scene.
 		/// </summary>
 		protected static bool Shown(string name)
