@@ -97,12 +97,12 @@ namespace Dranorel
         /// </summary>
         protected virtual float CalculateBonusMultiplier(float costing)
         {
-            float Sum = costing * this.MultiplierBonus;
-            if (Sum > SummaryData.HighestPaidTreated)
+            float payout = costing * this.MultiplierBonus;
+            if (payout > SummaryData.HighestPaidTreated)
             {
-                SummaryData.HighestPaidTreated = Sum;
+                SummaryData.HighestPaidTreated = payout;
             }
-            return Sum;
+            return payout;
         }
 
         public virtual void DisableButton()
@@ -184,14 +184,11 @@ namespace Dranorel
                 {
                     if (Mathf.Abs(value) < 1)
                     {
-                        costing = value * costing;
-
-                        return costing;
+                        return value * costing;
                     }
                     else
                     {
-                        costing = value;
-                        return costing;
+                        return value;
                     }
                 }
             }
@@ -220,11 +217,10 @@ namespace Dranorel
 
                 case EarnType.CORRECT_DISEASE:
                     Debug.Log("[IEARN_FACTORY] Correct_Disease");
-                    float correctAnwser = costing;
 
                     // The boost is added first, and the total is then scaled by the combo
                     // multiplier.
-                    costing = correctAnwser + this._config("Vip.Boost.", correctAnwser);
+                    costing += this._config("Vip.Boost.", costing);
                     costing = CalculateBonusMultiplier(costing);
                     break;
 
