@@ -228,8 +228,7 @@ namespace Dranorel {
 			float y = v.y * Cell.y;
             x = x * Ratio;
             y = y * Ratio;
-            Vector2 buff = new Vector2(x, y);
-			return buff;
+			return new Vector2(x, y);
 		}
 
 		public void Flush () {
@@ -266,8 +265,8 @@ namespace Dranorel {
 		/// </summary>
 		public Vector2 GridAtGlobalPosition(Vector3 position) {
 			Vector2 grid = Vector2.zero;
-			grid.x = (int)Math.Truncate((double)((position.x - WorldStart.x) / (Cell.x*Ratio * (float)(Grid.x + Offset.x))));
-			grid.y = (int)Math.Truncate((double)((position.y - WorldStart.y) / (Cell.y*Ratio * (float)(Grid.y + Offset.y))));
+			grid.x = (int)Math.Truncate((double)((position.x - WorldStart.x) / (Cell.x*Ratio * (Grid.x + Offset.x))));
+			grid.y = (int)Math.Truncate((double)((position.y - WorldStart.y) / (Cell.y*Ratio * (Grid.y + Offset.y))));
 			return grid;
 		}
 		/// <summary>
@@ -276,8 +275,8 @@ namespace Dranorel {
 		/// </summary>
 		public Vector2 GridAtPosition(Vector3 position) {
 			Vector2 grid = Vector2.zero;
-			grid.x = (int)Math.Truncate((double)((position.x - WorldStart.x) / (Cell.x * (float)(Grid.x + Offset.x))));
-			grid.y = (int)Mathf.Round((position.y - WorldStart.y) / (Cell.y * (float)(Grid.y + Offset.y)));
+			grid.x = (int)Math.Truncate((double)((position.x - WorldStart.x) / (Cell.x * (Grid.x + Offset.x))));
+			grid.y = (int)Mathf.Round((position.y - WorldStart.y) / (Cell.y * (Grid.y + Offset.y)));
 			return grid;
 		}
 		public bool ExistsAtGridY(int y) {
@@ -389,7 +388,7 @@ namespace Dranorel {
 			if (Arrangement == PushDirection.HorizontalToVertical) {
 				x = stack % ColLength;
 				if (stack != 0) {
-					divider = (int)(stack/ColLength);
+					divider = stack/ColLength;
 				}
 				y = Mathf.RoundToInt(divider);
 				if (Pivot == PushPivot.BottomLeft) {
@@ -402,7 +401,7 @@ namespace Dranorel {
 			} else {
 				x = stack % RowLength;
 				if (stack != 0) {
-					divider = (int)(stack/RowLength);
+					divider = stack/RowLength;
 				}
 				y = Mathf.RoundToInt(divider);
 				if (Pivot == PushPivot.BottomLeft) {
@@ -445,8 +444,8 @@ namespace Dranorel {
 		public Vector2 PositionFromStart(Vector2 grix) {
 			// Uses Cell but not Ratio, so this matches PivotForGrid only when Ratio is 1.
 			Vector2 ret = GridFromStart(grix);
-			ret.x = WorldStart.x + (float)ret.x*Cell.x;
-			ret.y = WorldStart.y + (float)ret.y*Cell.y;
+			ret.x = WorldStart.x + ret.x*Cell.x;
+			ret.y = WorldStart.y + ret.y*Cell.y;
 			return ret;
 		}
 		/// <summary>
