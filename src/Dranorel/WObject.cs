@@ -7,7 +7,7 @@ namespace Dranorel
     public class WObject
     {
 
-        object _objection;
+        object _value;
         Type _type;
 
         public WObject()
@@ -36,7 +36,7 @@ namespace Dranorel
 
         public object GetValue()
         {
-            return _objection;
+            return _value;
         }
 
         /// <summary>
@@ -44,25 +44,25 @@ namespace Dranorel
         /// </summary>
         public void SetValue(string value)
         {
-            _objection = Convertor.ToObject(value);
+            _value = Convertor.ToObject(value);
             _type = Type.String;
         }
 
         public void SetValue(int value)
         {
-            _objection = Convertor.ToObject(value);
+            _value = Convertor.ToObject(value);
             _type = Type.Integer;
         }
 
         public void SetValue(float value)
         {
-            _objection = Convertor.ToObject(value);
+            _value = Convertor.ToObject(value);
             _type = Type.Float;
         }
 
         public void SetValue(bool value)
         {
-            _objection = Convertor.ToObject(value);
+            _value = Convertor.ToObject(value);
             _type = Type.Boolean;
         }
 
@@ -76,7 +76,7 @@ namespace Dranorel
         /// </summary>
         public string ToString()
         {
-            return _objection.ToString();
+            return _value.ToString();
         }
 
         /// <summary>
