@@ -19,17 +19,17 @@ namespace Dranorel
 			get {
 				if (Configure.HasKey("DB.Game")) return Configure.GetString("DB.Game");
 				string[] gamedbs = Directory.GetFiles(Apps.Paths.Private, "*.db");
-				ulong lgint = 0;
+				ulong largest = 0;
 				foreach (string gamedb in gamedbs) {
 					string gvalue = Path.GetFileName(gamedb).ReplaceSuffix(".db", string.Empty);
 					if (gvalue.Length <= 14) {
 						ulong check = Convert.ToUInt64(gvalue);
-						if (check > lgint) lgint = check;
+						if (check > largest) largest = check;
 					}
 				}		
-				string gnval = lgint+".db";
-			Configure.SetString ("DB.Game", gnval);
-				return gnval;
+				string dbName = largest+".db";
+			Configure.SetString ("DB.Game", dbName);
+				return dbName;
 			}
 		}
 
@@ -61,8 +61,8 @@ namespace Dranorel
 									// Each value is rebuilt by Convertor from its type name and
 									// string form. A result with two columns of the same name
 									// makes rowValue.Add throw ArgumentException.
-									object dtype = Convertor.getTypeValue((datareader[fname]).GetType().ToString(), (datareader[fname]).ToString());
-									rowValue.Add(fname, dtype);
+									object value = Convertor.getTypeValue((datareader[fname]).GetType().ToString(), (datareader[fname]).ToString());
+									rowValue.Add(fname, value);
 								}
 								table.Add(rowValue);
 							}
@@ -82,21 +82,21 @@ namespace Dranorel
             string source = Apps.Paths.Private;
             string target = Apps.Paths.Public;
             string skelton = "Skeleton/users.sqlite";
-            string fsource = Path.Combine(target, Configure.GetString("DB.Player"));
-            string fdest = Path.Combine(source, skelton);
-            if (File.Exists(fdest) && !File.Exists(fsource))
+            string playerDb = Path.Combine(target, Configure.GetString("DB.Player"));
+            string skeletonDb = Path.Combine(source, skelton);
+            if (File.Exists(skeletonDb) && !File.Exists(playerDb))
             {
                 try
                 {
-                    File.Copy(fdest, fsource, true);
+                    File.Copy(skeletonDb, playerDb, true);
                 }
                 catch
                 {
-                    throw new SystemException("ERROR: the file failed to be copied to public path " + fsource + " from source " + fdest);
+                    throw new SystemException("ERROR: the file failed to be copied to public path " + playerDb + " from source " + skeletonDb);
                 }
             }
             SqliteConnectionStringBuilder cnbuilder = new SqliteConnectionStringBuilder();
-            cnbuilder.DataSource = fsource;
+            cnbuilder.DataSource = playerDb;
             cnbuilder.ReadOnly = false;
 
             using (SqliteConnection connection = new SqliteConnection(cnbuilder.ToString()))
@@ -120,8 +120,8 @@ namespace Dranorel
                                     for (int i = datareader.VisibleFieldCount, j = 0; j < i; j++)
                                     {
                                         string fname = datareader.GetName(j);
-                                        object dtype = Convertor.getTypeValue(datareader[fname].GetType().ToString(), datareader[fname].ToString());
-                                        rowValue.Add(fname, dtype);
+                                        object value = Convertor.getTypeValue(datareader[fname].GetType().ToString(), datareader[fname].ToString());
+                                        rowValue.Add(fname, value);
                                     }
                                     table.Add(rowValue);
                                 }
