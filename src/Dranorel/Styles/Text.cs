@@ -13,8 +13,8 @@ namespace Dranorel.Styles {
 		
 		private UILabel _label;
 		
-		private void _fetch_font(string _out) {
-			GameObject _font = (GameObject) Resources.Load("Fonts/"+_out);
+		private void _fetch_font(string _fontName) {
+			GameObject _font = Resources.Load("Fonts/"+_fontName);
 			if (_font != null) {
 				UIFont _fontObj = _font.GetComponent<UIFont>();
 				
@@ -28,10 +28,10 @@ namespace Dranorel.Styles {
 					Font = _fontObj;
 					_label.MakePixelPerfect();	
 				} else {
-					Debug.LogError("No font "+_out+ " named "+Named+" found.");
+					Debug.LogError("No font "+_fontName+ " named "+Named+" found.");
 				}
 			} else {
-				Debug.LogError("Font object resources Fonts/"+_out+" not found");
+				Debug.LogError("Font object resources Fonts/"+_fontName+" not found");
 			}
 		}
 		
@@ -56,15 +56,15 @@ namespace Dranorel.Styles {
 				// A Coloring entry takes precedence over the "Style.Label.<Named>.Color" setting.
 				// The hex colour is parsed from character 0.
 				if (Coloring.TryGetValue(Named,out _color)) {
-					Color _cold = NGUITools.ParseColor(_color,0);
-					if (_label.color != _cold) {
-						_label.color = _cold;
+					Color _parsedColor = NGUITools.ParseColor(_color,0);
+					if (_label.color != _parsedColor) {
+						_label.color = _parsedColor;
 					}	
 				} else {
 					if (Dranorel.Configure.HasKey("Style.Label."+Named+".Color")) {
-						Color _cold = NGUITools.ParseColor(Dranorel.Configure.GetString("Style.Label."+Named+".Color"),0);
-						if (_label.color != _cold) {
-							_label.color = _cold;
+						Color _parsedColor = NGUITools.ParseColor(Dranorel.Configure.GetString("Style.Label."+Named+".Color"),0);
+						if (_label.color != _parsedColor) {
+							_label.color = _parsedColor;
 						}	
 					}
 					
