@@ -182,10 +182,10 @@ namespace Games
 	            // cleanup, then GameStateChangeBetween(Last, value) and GameStateChanged.
 	            // Listeners on the last two broadcasts run after the timer and response changes
 	            // above, so they can override them.
-	            Callback x;
-                if (_callbackList.TryGetValue(value, out x) && x != null)
+	            Callback observers;
+                if (_callbackList.TryGetValue(value, out observers) && observers != null)
                 {
-                    x();
+                    observers();
                 }
 
                 if (ChangeCallback != null)
