@@ -323,8 +323,7 @@ namespace Dranorel
 		
 		public static void SaveUsedProfilePath(ProfileType type)
 		{
-			int saveInt = (int)type;
-			PlayerPrefs.SetInt("PreviousPlayerProfile", saveInt);
+			PlayerPrefs.SetInt("PreviousPlayerProfile", (int)type);
 			// Saved at once so the choice survives an unclean exit.
 			PlayerPrefs.Save();
 		}
