@@ -127,16 +127,16 @@ public class DranorelBehaviour : MonoBehaviour {
 	/// name. Returns null if the root is reached without a match.
 	/// </summary>
 	public GameObject FindParent(string parentName) {
-		bool found = true;
+		bool searching = true;
 		
 		GameObject parent = transform.parent.gameObject;
-		while(found) {
+		while(searching) {
 			if(parent.name == parentName) {
-				found = false;
+				searching = false;
 			}
 			else if(transform.root.gameObject == parent) {
 				parent = null;
-				found = false;
+				searching = false;
 			}
 			else {
 				parent = parent.transform.parent.gameObject;	
