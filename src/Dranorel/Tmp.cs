@@ -22,7 +22,7 @@ namespace Dranorel {
 		/// <summary>
 		/// This only records the key for DeleteAll; nothing is broadcast.
 		/// </summary>
-		private static void EventDispatch(string key, object value) {
+		private static void RememberKey(string key, object value) {
 			if (!_cachedKey.Contains(key)) {
 				_cachedKey.Add (key);
 			}
@@ -39,7 +39,7 @@ namespace Dranorel {
 			
 		public static void Set(string key, object val) {
 			Dranorel.Configure.Set(prefix+key,val);
-			EventDispatch(key,val);
+			RememberKey(key,val);
 		}
 			
 		public static object Get(string key, object defval=null) {
@@ -48,22 +48,22 @@ namespace Dranorel {
 			
 		public static void SetString(string key, string val) {
 			Dranorel.Configure.SetString(prefix+key,val);
-			EventDispatch(key,val);
+			RememberKey(key,val);
 		}
 			
 		public static void SetInt(string key, int val) {
 			Dranorel.Configure.SetInt(prefix+key,val);
-			EventDispatch(key,val);
+			RememberKey(key,val);
 		}
 			
 		public static void SetFloat(string key, float val) {
 			Dranorel.Configure.SetFloat(prefix+key,val);
-			EventDispatch(key,val);
+			RememberKey(key,val);
 		}
 
 		public static void SetBool(string key, bool val) {
 			Dranorel.Configure.SetBool(prefix+key,val);
-			EventDispatch(key,val);
+			RememberKey(key,val);
 		}
 			
 		public static string GetString(string key) {
@@ -83,7 +83,7 @@ namespace Dranorel {
 		
 		public static int Increase(string key) {	
 			int val = Dranorel.Configure.Increase(prefix+key);
-			EventDispatch(key,val);
+			RememberKey(key,val);
 			return (val);
 		}
 			
@@ -104,7 +104,7 @@ namespace Dranorel {
 				val = _val;
 			}
 					
-			EventDispatch(key,val);
+			RememberKey(key,val);
 			return(val);
 		}
 			
