@@ -11,7 +11,7 @@ public class WImage : MonoBehaviour {
         {
             // The size and format given here are placeholders; LoadImage replaces them with the
             // PNG's own.
-            aTexture = new Texture2D((int)Camera.main.pixelWidth, (int)Camera.main.pixelHeight, TextureFormat.ARGB4444, false, true);
+            aTexture = new Texture2D(Camera.main.pixelWidth, Camera.main.pixelHeight, TextureFormat.ARGB4444, false, true);
             aTexture.LoadImage(File.ReadAllBytes(source));
             _rect = new Rect(0, 0, Camera.main.pixelWidth, Camera.main.pixelHeight);
         }
