@@ -6,7 +6,7 @@ using Dranorel;
 public class Quests : ModelBehaviour {
 
 	private static Dictionary<string, object> _current;
-	private static Quest.Status _isCompleted = Quest.Status.Incomplete;
+	private static Quest.Status _status = Quest.Status.Incomplete;
 	public static Callback OnComplete;
 	public static Callback AfterOnComplete;
 	private static int _currentId;
@@ -19,7 +19,7 @@ public class Quests : ModelBehaviour {
 		AfterOnComplete = null;
 		_currentId = 0;
 		TURNMEIN = false;
-		_isCompleted = Quest.Status.Incomplete;
+		_status = Quest.Status.Incomplete;
 	}
 
 	public static Dictionary<string, object> Current {
@@ -32,33 +32,33 @@ public class Quests : ModelBehaviour {
 			try
 			{
 
-				string q = value["req_key"] as string;
+				string reqKey = value["req_key"] as string;
 				// Setting the same quest again returns without touching the target or the
 				// completion state; finally still reassigns _current.
-				if(observekeystring == q && CurrentID == (int)value["id"])
+				if(observekeystring == reqKey && CurrentID == (int)value["id"])
 				{
 					Debug.Log("[QUEST] The current quest already logged");
 					return;
 				}
 
-				if(!string.IsNullOrEmpty(q)){
-					Configure.Set("Quest.Observe.Key", q);
+				if(!string.IsNullOrEmpty(reqKey)){
+					Configure.Set("Quest.Observe.Key", reqKey);
 				} else {
 					Configure.DeleteKey("Quest.Observe.Key");
 				}
 
-				object e = value["req_value"];
+				object reqValue = value["req_value"];
 				
-				if(e is string)
+				if(reqValue is string)
 				{
 					Debug.Log("[QUEST] The current quest is a string!!!");
-					Configure.SetString("Quest.Observe.Value", e.ToString());
-				} else if(e is float){
-					Configure.SetFloat("Quest.Observe.Value", Log.GetFloat(q) + (float)e);
-				} else if(e is int){
-					Configure.SetInt("Quest.Observe.Value", Log.GetInt(q) + (int)e);
-				} else if(e is bool){
-					Configure.SetBool("Quest.Observe.Value", (bool)e);
+					Configure.SetString("Quest.Observe.Value", reqValue.ToString());
+				} else if(reqValue is float){
+					Configure.SetFloat("Quest.Observe.Value", Log.GetFloat(reqKey) + (float)reqValue);
+				} else if(reqValue is int){
+					Configure.SetInt("Quest.Observe.Value", Log.GetInt(reqKey) + (int)reqValue);
+				} else if(reqValue is bool){
+					Configure.SetBool("Quest.Observe.Value", (bool)reqValue);
 				}
 				
 			} catch {
@@ -116,13 +116,13 @@ public class Quests : ModelBehaviour {
 	
 	public static Quest.Status Status {
 		get {
-			return _isCompleted;
+			return _status;
 		}
 		set {
 			// Assigning the same status again is ignored, so OnComplete fires only on a change to
 			// Complete.
-			if(value == _isCompleted) return;
-			_isCompleted = value;
+			if(value == _status) return;
+			_status = value;
 			if(value == Quest.Status.Complete && OnComplete != null) {
 				OnComplete();
 			}
@@ -151,7 +151,7 @@ public class Quests : ModelBehaviour {
 	}
 
 	public static bool IsCompleted {
-		get { return _isCompleted == Quest.Status.Complete; }
+		get { return _status == Quest.Status.Complete; }
 		set {
 			if(value) {
 				Status = Quest.Status.Complete;
@@ -164,8 +164,7 @@ public class Quests : ModelBehaviour {
 	
 	public static object observevalueobject {
 		get { 
-			object q = Configure.Get("Quest.Observe.Value");
-			return q;
+			return Configure.Get("Quest.Observe.Value");
 		}
 	}
 	
