@@ -139,32 +139,32 @@ public class Rooms : ModelBehaviour {
 		}
 	}
 
-	public static void RemoveConstructRooms(RoomController go) {
-		RemoveBuyingRooms(go);
+	public static void RemoveConstructRooms(RoomController rc) {
+		RemoveBuyingRooms(rc);
 
-		// go.RoomID is read even on the right of ||, so a null go throws.
-		if(go != null || ConstructRooms.Contains(go))
+		// rc.RoomID is read even on the right of ||, so a null rc throws.
+		if(rc != null || ConstructRooms.Contains(rc))
 		{
-			ConstructRooms.Remove(go);
-			if(ConstructRoomID.Contains(go.RoomID))
+			ConstructRooms.Remove(rc);
+			if(ConstructRoomID.Contains(rc.RoomID))
 			{
-				ConstructRoomID.Remove(go.RoomID);
+				ConstructRoomID.Remove(rc.RoomID);
 			}
 
 		}
 	}
 	
-	public static void AddConstructRooms(RoomController gameObj)
+	public static void AddConstructRooms(RoomController rc)
 	{
-		RemoveBuyingRooms(gameObj);
+		RemoveBuyingRooms(rc);
 
-		if(gameObj != null)
+		if(rc != null)
 		{
-			ConstructRooms.Add(gameObj);
+			ConstructRooms.Add(rc);
 
-			if(!ConstructRoomID.Contains(gameObj.RoomID))
+			if(!ConstructRoomID.Contains(rc.RoomID))
 			{
-				ConstructRoomID.Add(gameObj.RoomID);
+				ConstructRoomID.Add(rc.RoomID);
 			}
 		} else 
 		{
