@@ -133,11 +133,11 @@ public class Model
         {
             table = this.TableName;
         }
-        bool isOr = true;
+        bool hasEarlier = true;
         if (this._condition == null)
         {
             this._condition = new StringBuilder();
-            isOr = false;
+            hasEarlier = false;
         }
         string op;
         string type;
@@ -208,7 +208,7 @@ public class Model
         {
             value = @"""" + ((string)value).Replace(@"""", @"""""") + @"""";
         }
-        if (isOr)
+        if (hasEarlier)
         {
             this._condition.Append(op);
         }
