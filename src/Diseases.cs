@@ -8,7 +8,7 @@ public class Diseases : ModelBehaviour
 	/// The first instance is the template that SetDiseases clones; it must exist before any new id
 	/// is set.
 	/// </summary>
-	private static Diseases Clone;
+	private static Diseases _template;
 	public int ID;
 	public string Name;
 	public float Fame = 0;
@@ -19,8 +19,8 @@ public class Diseases : ModelBehaviour
 	private static Dictionary<int, Diseases> _listing = new Dictionary<int, Diseases>();
 	protected override void Awake() {
 		base.Awake ();
-		if(Clone == null){
-			Clone = this;
+		if(_template == null){
+			_template = this;
 		}
 	}
 
@@ -45,7 +45,7 @@ public class Diseases : ModelBehaviour
 			return obj;
 		}
 
-		GameObject go = NGUITools.AddChild(Clone.transform.parent.gameObject, Clone.gameObject);
+		GameObject go = NGUITools.AddChild(_template.transform.parent.gameObject, _template.gameObject);
 		obj = go.GetComponent<Diseases>();
 		obj.SetDisease (id, name);
 		obj.name = name;
