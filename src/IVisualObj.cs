@@ -21,9 +21,9 @@ public class IVisualObj : DranorelBehaviour
     {
         // The camera's zoom range is added to its orthographic size, so the width covers the most
         // zoomed-out view.
-        var orthoRatio = Apps.Cam.controller.MAXSCALE - Apps.Cam.controller.MINSCALE;
+        var zoomRange = Apps.Cam.controller.MAXSCALE - Apps.Cam.controller.MINSCALE;
         
-        _targetCamHeight = 2.0f * (_targetCamera.orthographicSize + orthoRatio);
+        _targetCamHeight = 2.0f * (_targetCamera.orthographicSize + zoomRange);
 
         _targetCamWidth = _targetCamHeight * _targetCamera.aspect;
     }
