@@ -37,8 +37,7 @@ public class DBSpriteChecker : MonoBehaviour {
 			var sb = new StringBuilder();
 			
 			for (counter = 0; counter < data.Count; counter++) {
-				var index = counter;
-				var name = data[index]["name"] as string;
+				var name = data[counter]["name"] as string;
 				
 				var newSpriteName = PrefixName;
 				// Any other Inflector value uses the prefix alone as the name.

@@ -22,8 +22,7 @@ public class ModelCollection : MonoBehaviour
 	
 	private static Model CreateModel(TableName modelName)
 	{
-		var name = modelName.ToString();
-		Model model = new Model(name);
+		Model model = new Model(modelName.ToString());
 		_modelDictionary.Add(modelName, model);
 	    return model;
 	}
