@@ -15,11 +15,11 @@ public class RoomAbility : MonoBehaviour { // this one is to be used as a single
 	/// <summary>
 	/// The first data set for an id wins; later ones are ignored.
 	/// </summary>
-	public static void Set(int id, Dictionary<string, object> _data)
+	public static void Set(int id, Dictionary<string, object> ability)
 	{
 		if(data.ContainsKey(id))
 			return;
-		data.Add(id, _data);
+		data.Add(id, ability);
 	}
 	
 	public static Dictionary<string, object> Get(int ability_id)
