@@ -66,7 +66,7 @@ public class Tutorial : DranorelBehaviour {
 		RetroLightPrefab = Dranorel.Resources.Load ("Prefabs/RetroLight");
 		TutorialPointerPrefab = Dranorel.Resources.Load("Prefabs/TutorialPointer");
 		TutorialHighlightPrefab = Dranorel.Resources.Load ("Prefabs/TutorialHighlightBox");
-		GameObject tutorialPopUpPrefab = (GameObject)Dranorel.Resources.Load("Prefabs/Menus/TutorialPopUp");
+		GameObject tutorialPopUpPrefab = Dranorel.Resources.Load("Prefabs/Menus/TutorialPopUp");
 		GameObject tutorialPopUpObj = NGUITools.AddChild (Apps.Panel.UICenter.gameObject, tutorialPopUpPrefab);
 		// The z of -6 places the pop-up in front of the other UI centre widgets.
 		tutorialPopUpObj.transform.localPosition = new Vector3 (tutorialPopUpObj.transform.localPosition.x, tutorialPopUpObj.transform.localPosition.y, -6f);
@@ -928,10 +928,9 @@ public class Tutorial : DranorelBehaviour {
 		_tutorialObjCache.Add(TutStep.SUMMARY_MENU, summaryMenu);
 
 		//=========/Summary Section
-		string finalCommand = RegistryQueryCache;
 		// The cached registry query runs before the tutorial flag is set, and Flush at the end
 		// persists the flag.
-		WSql.ExecUser(finalCommand);
+		WSql.ExecUser(RegistryQueryCache);
 		Configure.SetBool ("Tutorial.Key", true);
 
 		_tutorialPopUp.ActivatePopUp();
