@@ -302,8 +302,8 @@ public class Tutorial : DranorelBehaviour {
 			SpawnTutorialPointer(moneyPosition, TutorialPointer.PointingLocation.SOUTH_EAST, -15f, 7f);
 		}
 
-		string fameDialog = "Diagnose and treat your patients to earn more [" + _tutorialPopUp.HighLightColor + "]cash[-].";
-		_tutorialPopUp.InsertDialog (fameDialog, TutorialPopUp.POP_UP_LOCATION.CENTER, false);
+		string cashDialog = "Diagnose and treat your patients to earn more [" + _tutorialPopUp.HighLightColor + "]cash[-].";
+		_tutorialPopUp.InsertDialog (cashDialog, TutorialPopUp.POP_UP_LOCATION.CENTER, false);
 	}
 
 	void OnClickMoneyBar(GameObject go) {
