@@ -76,8 +76,8 @@ public class AwardCutSceneManager : CutSceneManager {
         // building phase.
         if (medalRank >= 5) // we at the last award level
         {
-            GameObject goEndingCutSceneManager = Dranorel.Resources.Load("Prefabs/Cutscenes/EndingCutSceneMgr") as GameObject;
-            GameObject GoEndingCutSceneManager = (GameObject)Instantiate(goEndingCutSceneManager, Vector3.zero, Quaternion.identity);
+            GameObject endingCutSceneMgrPrefab = Dranorel.Resources.Load("Prefabs/Cutscenes/EndingCutSceneMgr");
+            GameObject GoEndingCutSceneManager = (GameObject)Instantiate(endingCutSceneMgrPrefab, Vector3.zero, Quaternion.identity);
             EndingCutSceneManager endingCutSceneMgrScript = GoEndingCutSceneManager.GetComponent<EndingCutSceneManager>();
 
             endingCutSceneMgrScript.InstantiateLocation = Apps.Panel.UICenter.gameObject;
