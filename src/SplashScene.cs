@@ -152,7 +152,7 @@ public sealed class SplashScene : MonoBehaviour
 			
 			// For modes wider than 2048, fullscreen is switched off and on again after
 			// SetResolution.
-			if(resolutions.Length > 0 && resolutions[(int)resolutions.Length - 1].width > 2048)
+			if(resolutions.Length > 0 && resolutions[resolutions.Length - 1].width > 2048)
 			{
 				Screen.fullScreen = false; 
 				Screen.fullScreen = true; 
