@@ -133,32 +133,32 @@ public class CameraController : DranorelBehaviour {
 			
 		// Every direction subtracts the amount, so LEFT and RIGHT both slide toward negative x,
 		// and UP and DOWN toward negative y.
-		float velocity_zoom		= (velocity*time);
+		float slide_distance		= (velocity*time);
 		
 		
 		switch(dir)
 		{
 		case(DIRECTION.LEFT):
-			main_amount.x		-= velocity_zoom;
-			background_amount.x	-= velocity_zoom;
+			main_amount.x		-= slide_distance;
+			background_amount.x	-= slide_distance;
 			main_amount.y		= 0f;
 			background_amount.y	= 0f;
 			break;
 		case(DIRECTION.RIGHT):
-			main_amount.x		-= velocity_zoom;
-			background_amount.x	-= velocity_zoom;
+			main_amount.x		-= slide_distance;
+			background_amount.x	-= slide_distance;
 			main_amount.y		= 0f;
 			background_amount.y	= 0f;
 			break;
 		case(DIRECTION.UP):
-			main_amount.y		-= velocity_zoom;
-			background_amount.y	-= velocity_zoom;
+			main_amount.y		-= slide_distance;
+			background_amount.y	-= slide_distance;
 			background_amount.x	=	0f;
 			main_amount.x		=	0f;
 			break;
 		case(DIRECTION.DOWN):
-			main_amount.y		-= velocity_zoom;
-			background_amount.y	-= velocity_zoom;
+			main_amount.y		-= slide_distance;
+			background_amount.y	-= slide_distance;
 			background_amount.x	=	0f;
 			main_amount.x		=	0f;
 			break;
