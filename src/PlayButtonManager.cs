@@ -9,21 +9,21 @@ public class PlayButtonManager : DranorelBehaviour
 	public UISprite GameStateSprite;
 
     private float _currentFillValue;
-    private UIButton _btnCollider;
+    private UIButton _button;
 
     public bool ForceTutorial;
 
     protected override void Awake()
     {
         base.Awake();
-        _btnCollider = GetComponentInChildren<UIButton>();
+        _button = GetComponentInChildren<UIButton>();
         Games.State.AddChangeState(GameStateChanged);
 
         Event.NamedDispatcher.AddListener(Event.Name.ResponsiveDisable, DisableButton);
         Event.NamedDispatcher.AddListener(Event.Name.ResponsiveEnable, EnableButton);
 
         // This needs the child UIButton found just above; without one this line throws.
-        Event.Dispatcher.Listen(Event.Input.OnClick, _btnCollider.gameObject, OnClick, true);
+        Event.Dispatcher.Listen(Event.Input.OnClick, _button.gameObject, OnClick, true);
     }
 
     protected override void Start()
@@ -41,7 +41,7 @@ public class PlayButtonManager : DranorelBehaviour
         Event.NamedDispatcher.RemoveListener(Event.Name.ResponsiveDisable, DisableButton);
         Event.NamedDispatcher.RemoveListener(Event.Name.ResponsiveEnable, EnableButton);
 
-        Event.Dispatcher.Remove(Event.Input.OnClick, _btnCollider.gameObject, OnClick);
+        Event.Dispatcher.Remove(Event.Input.OnClick, _button.gameObject, OnClick);
 
         Games.State.RemoveChangeState(GameStateChanged);
         base.OnDestroy();
