@@ -114,16 +114,12 @@ public class Ambulance : IVisualObj
     Vector3 GetLeftGoal()
     {
         // One body width past the border, so the ambulance is fully off-screen at the goal.
-        var leftGoal = _leftEndBorder + Vector3.left * collider.bounds.size.x;
-
-        return leftGoal;
+        return _leftEndBorder + Vector3.left * collider.bounds.size.x;
     }
 
     Vector3 GetRightGoal()
     {
-        var rightGoal = _rightEndBorder + Vector3.right * collider.bounds.size.x;
-
-        return rightGoal;
+        return _rightEndBorder + Vector3.right * collider.bounds.size.x;
     }
 
     /// <summary>

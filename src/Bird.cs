@@ -71,19 +71,15 @@ public class Bird : IVisualObj
         var yAxisCenter = (vpLeft.y + vpRight.y) * 0.5f;
 
         // Also lifted to the camera's vertical centre, unlike the right goal.
-        var leftGoal = _leftEndBorder + 
+        return _leftEndBorder + 
             Vector3.left * 
             collider.bounds.size.x + 
             Vector3.up * yAxisCenter;
-
-        return leftGoal;
     }
 
     Vector3 GetRightGoal()
     {
-        var rightGoal = _rightEndBorder + Vector3.right * collider.bounds.size.x;
-
-        return rightGoal;
+        return _rightEndBorder + Vector3.right * collider.bounds.size.x;
     }
 
     System.Collections.IEnumerator AnimateFlying()

@@ -133,18 +133,14 @@ public class RandomVehicle : IVisualObj
 
     Vector3 GetLeftGoal()
     {
-        var leftGoal = _leftEndBorder + 
+        return _leftEndBorder + 
             Vector3.left * 
             collider.bounds.size.x;
-
-        return leftGoal;
     }
 
     Vector3 GetRightGoal()
     {
-        var rightGoal = _rightEndBorder + Vector3.right * collider.bounds.size.x;
-
-        return rightGoal;
+        return _rightEndBorder + Vector3.right * collider.bounds.size.x;
     }
 
     public void GameStateChanged(State.Type state)
