@@ -96,7 +96,7 @@ public class RoomController : MonoBehaviour
         set;
     }
 
-    private State _stats = State.None;
+    private State _status = State.None;
     
     /// <summary>
     /// Unregisters the same callbacks Awake registered so destroyed rooms stop receiving
@@ -162,14 +162,14 @@ public class RoomController : MonoBehaviour
            if (UnityEngine.Input.touches[0].phase == TouchPhase.Moved)
            {
                 _moved = true;
-                _doButts(false);
+                _setButtons(false);
            }
            if (_moved)
            {
                 if (UnityEngine.Input.touches[0].phase == TouchPhase.Canceled || UnityEngine.Input.touches[0].phase == TouchPhase.Ended)
                 {
                     _moved = false;
-                    _doButts(true);
+                    _setButtons(true);
                 }
            }
         }
@@ -218,19 +218,19 @@ public class RoomController : MonoBehaviour
     {
         get
         {
-            if (this._stats == State.None)
+            if (this._status == State.None)
             {
                 this.Status = State.Buying;
             }
 
-            return _stats;
+            return _status;
         }
         set
         {
-            if (_stats == value || value == RoomController.State.None
-                || (_stats == RoomController.State.Buying && value == RoomController.State.None)
-                || (_stats == RoomController.State.Constructing && value != RoomController.State.Working)
-                || _stats == RoomController.State.Working)
+            if (_status == value || value == RoomController.State.None
+                || (_status == RoomController.State.Buying && value == RoomController.State.None)
+                || (_status == RoomController.State.Constructing && value != RoomController.State.Working)
+                || _status == RoomController.State.Working)
             {
                 Debug.LogWarning("Room Creation Denied For " + gameObject.name);
                 return;
@@ -309,7 +309,7 @@ public class RoomController : MonoBehaviour
             gameObject.SetActive(active);
             // The state is stored only after the children are switched and the room is added to
             // its list.
-            _stats = value;
+            _status = value;
             UpdateRoomCache();
         }
     }
@@ -317,10 +317,10 @@ public class RoomController : MonoBehaviour
     #region on room click feed display
     //callback
 
-    private void _doButts(bool acts)
+    private void _setButtons(bool enable)
     {
         // Feeds are allowed only when re-enabled at night; disabling always blocks them.
-        if (acts)
+        if (enable)
         {
             if (Games.State.IsAtNight)
             {
@@ -338,25 +338,25 @@ public class RoomController : MonoBehaviour
 
         if (Constructspace != null)
         {
-            Constructspace.GetComponent<Collider>().enabled = acts;
+            Constructspace.GetComponent<Collider>().enabled = enable;
         }
 
         if (Workingspace != null)
         {
-            Workingspace.GetComponent<Collider>().enabled = acts;
+            Workingspace.GetComponent<Collider>().enabled = enable;
         }
 
     }
 
     private void _enableButtons()
     {
-        _doButts(true);
+        _setButtons(true);
         _isEnabled = true;
     }
 
     private void _disableButtons()
     {
-        _doButts(false);
+        _setButtons(false);
         _isEnabled = false;
     }
 
@@ -365,13 +365,13 @@ public class RoomController : MonoBehaviour
     /// </summary>
     public void FeedDisplayOnConstruction(GameObject go)
     {
-        string XXX = string.Empty;
+        string plural = string.Empty;
         if (this.TTL != 1)
         {
-            XXX = "s";
+            plural = "s";
         }
 
-        string msg = string.Format("Under Construction {0} day{1} remaining.", this.TTL, XXX);
+        string msg = string.Format("Under Construction {0} day{1} remaining.", this.TTL, plural);
 
         Dranorel.Apps.Feed.DisplayFeed(msg, Feeder.Type.INFORMATION);
     }
@@ -403,7 +403,7 @@ public class RoomController : MonoBehaviour
         get { return _ttl; }
         set
         {
-            if (_stats == State.Working)
+            if (_status == State.Working)
             {
                 return;
             }
@@ -467,8 +467,7 @@ public class RoomController : MonoBehaviour
 
     public Vector3 GetRoomPos()
     {
-	    Vector3 pos = transform.position;
-	    return pos;
+	    return transform.position;
     }
 
     private Vector3? _minRoomPos = null;
