@@ -44,8 +44,8 @@ public class AwardManager : MonoBehaviour
     {
         // The level the player reaches if this check passes; past the last entry there is nothing
         // left to earn, so it returns false.
-        int temp = _playerCurrentAward + 1;
-        if (temp > AwardGoalList.Length)
+        int nextAward = _playerCurrentAward + 1;
+        if (nextAward > AwardGoalList.Length)
         {
             return false;
         }
@@ -95,22 +95,22 @@ public class AwardManager : MonoBehaviour
         // All goals must pass; a level with an empty LogGoalList passes at once (0 == 0).
         if (isGoalReachedTally == goalTally)
         {
-            GameObject temp2 = NGUITools.AddChild(CutSceneSpawnLocation, currGoal.AwardCutSceneMgrPrefab.gameObject);
+            GameObject cutSceneObject = NGUITools.AddChild(CutSceneSpawnLocation, currGoal.AwardCutSceneMgrPrefab.gameObject);
 
             // SFX
             SfxManager.PlaySfx(SfxManager.SfxName.sfx_bg_cheer, false);
             
             // The cut scene manager is pointed at its own instance so the scenes it creates sit
             // under it.
-            temp2.GetComponent<AwardCutSceneManager>().InstantiateLocation = temp2.gameObject;
-            temp2.GetComponent<AwardCutSceneManager>().InstantiateCutScenes();
+            cutSceneObject.GetComponent<AwardCutSceneManager>().InstantiateLocation = cutSceneObject;
+            cutSceneObject.GetComponent<AwardCutSceneManager>().InstantiateCutScenes();
             
             //Increase award level in log
-            Log.Set("Award.Level", temp);
+            Log.Set("Award.Level", nextAward);
 		    // Flushed right away so the new level is saved even if the session ends during the cut
 		    // scene.
 		    Configure.Flush();
-            // Reread from the log rather than set from temp, so the cached level matches what was
+            // Reread from the log rather than set from nextAward, so the cached level matches what was
             // stored.
             _playerCurrentAward = Log.GetInt("Award.Level");
             
@@ -123,7 +123,7 @@ public class AwardManager : MonoBehaviour
             float sessionPlaytime = Time.time - sessionStartTimeStamp;
             float totalPlaytime = sessionPlaytime + UnityEngine.PlayerPrefs.GetFloat("totalAccumulatedPlayTime");
             Dictionary<string,string> tempDictionary = new Dictionary<string, string>();
-            tempDictionary.Add(temp.ToString(),totalPlaytime.ToString());
+            tempDictionary.Add(nextAward.ToString(),totalPlaytime.ToString());
 
             #endregion
             
