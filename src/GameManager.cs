@@ -333,7 +333,7 @@ public class GameManager : DranorelBehaviour
 		}
 
 		tempPatient = SpawnPeopleObject(_spawner.transform.position, PatientPrefab, -1);
-		GameObject temp = apps.GetTutorial.SpawnRetroLight(tempPatient, tempPatient.collider.bounds.center, Quaternion.identity, "People");
+		apps.GetTutorial.SpawnRetroLight(tempPatient, tempPatient.collider.bounds.center, Quaternion.identity, "People");
 		apps.GetTutorial.TutorialPatientSetup(tempPatient);
 		
 		//wait until the 2nd patient done diagnosing
@@ -456,7 +456,7 @@ public class GameManager : DranorelBehaviour
 		
 		// Integer division: one nurse per MinNumRoomNPC working rooms, so 15 rooms with 7 per
 		// nurse gives 2.
-		int maxNumSpawn = (int)(Rooms.WorkingRooms.Count / MinNumRoomNPC);
+		int maxNumSpawn = Rooms.WorkingRooms.Count / MinNumRoomNPC;
 		int numToSpawn = maxNumSpawn - _currentNpp;
 		
 		if(numToSpawn <= 0)
