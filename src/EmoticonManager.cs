@@ -87,8 +87,7 @@ public class EmoticonManager : MonoBehaviour
             return;
         }
 
-        int prevTick = 0 + numTick;
-        if (currentTick <= prevTick)
+        if (currentTick <= numTick)
         {
             // Fill is the share of ticks left: 3 of 12 gives 0.25.
             float fillAmount = (float)currentTick / (float)numTick;
