@@ -116,8 +116,7 @@ public class IPeople : Dranorel.DranorelBehaviour
     {
         // Random.Range with ints excludes the upper bound, so ids run from 1 to maxId.
         int id = Random.Range(1, maxId + 1);
-        string result = animationPrefix + id;
-        return result;
+        return animationPrefix + id;
     }
 
     protected virtual bool ReachMaxMinRoom(Vector3 lineOfSight)
@@ -222,12 +221,12 @@ public class IPeople : Dranorel.DranorelBehaviour
     protected Vector3 GetRandomRoom(RoomController currRoomController, float zPos)
     {
         int ctr = 0;
-        RoomController crs = currRoomController;
+        RoomController room = currRoomController;
         // Picks again until it differs from the current room; after 1000 tries it gives up and
         // returns the origin.
-        while (currRoomController == crs)
+        while (currRoomController == room)
         {
-            crs = Rooms.RandomWorkingRoom; 
+            room = Rooms.RandomWorkingRoom; 
             ++ctr;
             if (ctr > 1000)
             {
@@ -236,15 +235,14 @@ public class IPeople : Dranorel.DranorelBehaviour
             }
         }
 
-        return crs.GetRoomDoor(zPos);
+        return room.GetRoomDoor(zPos);
     }
 
     protected Vector3 GetRandomRoom(float zPos)
     {
-        RoomController rcs = null;
-        rcs = Rooms.RandomWorkingRoom;
+        RoomController room = Rooms.RandomWorkingRoom;
 
-        return rcs.GetRoomDoor(zPos);
+        return room.GetRoomDoor(zPos);
     }
 
     protected IEnumerator FadeOutNumerator(float timeInterval, float alpha)
