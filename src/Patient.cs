@@ -246,9 +246,9 @@ public class Patient : IPeople
             Debug.LogError("WHY U NULL!");
         }
 
-        int rand = 0;
+        int skinId = 0;
 
-        Spine.Skin getSkin = null;
+        Spine.Skin skin = null;
 
         if (CharType == CharacterType.Normal)
         {
@@ -257,12 +257,12 @@ public class Patient : IPeople
                 // The chosen list must be non-empty, since Random.Range(0, 0) returns 0 and
                 // indexing an empty list throws.
                 int randomIndex = Random.Range(0, DynamicSkinManager.NormalMaleSkinId.Count);
-                rand = DynamicSkinManager.NormalMaleSkinId[randomIndex];
+                skinId = DynamicSkinManager.NormalMaleSkinId[randomIndex];
             }
             else
             {
                 int randomIndex = Random.Range(0, DynamicSkinManager.NormalFemaleSkinId.Count);
-                rand = DynamicSkinManager.NormalFemaleSkinId[randomIndex];
+                skinId = DynamicSkinManager.NormalFemaleSkinId[randomIndex];
             }
         }
         else
@@ -270,22 +270,22 @@ public class Patient : IPeople
             if (MyGender == Gender.Male)
             {
                 int randomIndex = Random.Range(0, DynamicSkinManager.UniqueMaleSkinId.Count);
-                rand = DynamicSkinManager.UniqueMaleSkinId[randomIndex];
+                skinId = DynamicSkinManager.UniqueMaleSkinId[randomIndex];
             }
             else
             {
                 int randomIndex = Random.Range(0, DynamicSkinManager.UniqueFemaleSkinId.Count);
-                rand = DynamicSkinManager.UniqueFemaleSkinId[randomIndex];
+                skinId = DynamicSkinManager.UniqueFemaleSkinId[randomIndex];
             }
         }
 
         // The id is used as an index into the skeleton skins, so the manager ids must match the
         // skin order.
-        getSkin = SkeleAnimation.skeleton.Data.Skins[rand];
+        skin = SkeleAnimation.skeleton.Data.Skins[skinId];
 
-        _skinName = SkeleAnimation.skeleton.Data.Skins[rand].Name;
+        _skinName = SkeleAnimation.skeleton.Data.Skins[skinId].Name;
         
-        SkeleAnimation.skeleton.SetSkin(getSkin);
+        SkeleAnimation.skeleton.SetSkin(skin);
         
         SkeleAnimation.skeleton.SetSlotsToSetupPose();
     }
