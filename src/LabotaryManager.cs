@@ -20,9 +20,9 @@ public class LabotaryData
 		// The level bounds are ints formatted straight into the SQL text, so the string holds only
 		// digits from those values.
 		string sql = string.Format (@"SELECT treatments.id, treatments.name FROM treatments WHERE treatments.level_id BETWEEN {0} and {1}",TreatmentLevelMin,TreatmentLevelMax);
-		List<Dictionary<string, object>> dbs = WSql.Exec (sql); 
+		List<Dictionary<string, object>> treatmentRows = WSql.Exec (sql); 
 
-		if (dbs.Count <= 0) return;
+		if (treatmentRows.Count <= 0) return;
 	}
 }
 
@@ -49,20 +49,20 @@ public class LabotaryManager : MonoBehaviour
 	private void GetAllLabotaryRoomId ()
 	{
 		string sql = string.Format (@"SELECT rooms.id FROM rooms WHERE rooms.room_ability_id = {0}",RoomAbilityId);
-		List<Dictionary<string, object>> dbsdRoom = WSql.Exec (sql); 
+		List<Dictionary<string, object>> roomRows = WSql.Exec (sql); 
 		
-		if (dbsdRoom.Count <= 0) 
+		if (roomRows.Count <= 0) 
 		{
 			Debug.LogError ("No such room with room ability id: " + RoomAbilityId); 
 			return;
 		}
 
-		for (int i = 0; i < dbsdRoom.Count; i++)
+		for (int i = 0; i < roomRows.Count; i++)
 		{
 			// The cast assumes the SQLite wrapper returns the id column as a boxed int. If it came
 			// back as another numeric type, this unboxing would throw.
-			LabotaryRoomId.Add ((int)dbsdRoom[i]["id"]);
-			LinkRoomIdToLabotaryData ((int)dbsdRoom[i]["id"], i);
+			LabotaryRoomId.Add ((int)roomRows[i]["id"]);
+			LinkRoomIdToLabotaryData ((int)roomRows[i]["id"], i);
 		}
 	}
 
