@@ -127,18 +127,18 @@ public class Doctor : IPeople
         PlayAnimation(PatientAnimation.NormalIdle, true, 1.0f);
 
         // NOTE: Teleportation Magic! we want the doctor to get to the room fast, pls increase the dist to add room
-        float randomDist = 4f;
+        float sideDist = 4f;
         Vector3 newPos = new Vector3();
         // Tries the patient's left side first and switches to the right only if that point lies at
         // or beyond the room's edge.
-        newPos = patientTarget.transform.position + (Vector3.left * randomDist); // move to the left first
+        newPos = patientTarget.transform.position + (Vector3.left * sideDist); // move to the left first
 
         // The room is taken from the patient before the bounds check, since the check reads
         // _currentRoom.
         _currentRoom = patient.CurrentRoom;
         if (ReachMaxMinRoom(newPos) == true)
         {
-            newPos = patientTarget.transform.position + (Vector3.right * randomDist);
+            newPos = patientTarget.transform.position + (Vector3.right * sideDist);
         }
         this.transform.position = newPos;
         // Sets local z to -1 so the doctor draws in front.
