@@ -115,11 +115,11 @@ public class FameManager : IEarnFactory {
 			// At the cap the bar shows full, with the range between levels 48 and 49 by id
 			// descending.
 			string query = string.Format("SELECT levels.fame FROM levels WHERE levels.id IN ({0},{1}) ORDER BY levels.id DESC LIMIT 2", _currentLevel-1, _currentLevel-2);
-			List<Dictionary<string, object>> rowi = WSql.Exec (query);
+			List<Dictionary<string, object>> capRows = WSql.Exec (query);
 
-			if(rowi.Count > 0) {
-				_maxFameToNextLv = (int) rowi[0]["fame"];
-				_maxCurrentFame = (int) rowi[1]["fame"];
+			if(capRows.Count > 0) {
+				_maxFameToNextLv = (int) capRows[0]["fame"];
+				_maxCurrentFame = (int) capRows[1]["fame"];
 				Current = _maxFameToNextLv;
 			} else {
 				Debug.LogError("Query to check for max level not found!");
