@@ -48,11 +48,11 @@ public class ManiaView : MonoBehaviour
 	/// <summary>
 	/// Spins the light until it is deactivated; SirenLight turning the siren off ends the loop.
 	/// </summary>
-	IEnumerator AnimationRotateLight(GameObject gameObject)
+	IEnumerator AnimationRotateLight(GameObject lightObject)
 	{	
-		while(gameObject.activeSelf)
+		while(lightObject.activeSelf)
 		{
-			gameObject.transform.Rotate(RotateAngle * Time.deltaTime, Space.World);
+			lightObject.transform.Rotate(RotateAngle * Time.deltaTime, Space.World);
 			yield return null;
 		}
 	}
