@@ -62,11 +62,10 @@ public class IFolderMenu : DranorelBehaviour
     {
         this.gameObject.transform.localPosition = new Vector3(this.localPositionOffStage, this.gameObject.transform.localPosition.y, this.gameObject.transform.localPosition.z);
         this._count_slide = this.CounterValue;
-        Callback<TweenState> _lambda_ = new Callback<TweenState>(_ondisable);
 
         this.exited_slider = false;
 
-        Tween.Slide(this.gameObject, iTween.Hash("x", this.localPositionOffStage, "islocal", true, "wigucallback", _lambda_));
+        Tween.Slide(this.gameObject, iTween.Hash("x", this.localPositionOffStage, "islocal", true, "wigucallback", new Callback<TweenState>(_ondisable)));
     }
 
     private void _ondisable(TweenState state)

@@ -26,7 +26,6 @@ public class IRoomMenuButton : ISideBarButtonFactory {
 
     private void Update()
     {
-		bool _true_ = true;
 
         // Once a room is active it stays so, except while the game state is not responsive.
         if (!this.Active)
@@ -40,7 +39,7 @@ public class IRoomMenuButton : ISideBarButtonFactory {
         }
 		
 		
-        Button.UpdateColor(this.Active == _true_, false);
+        Button.UpdateColor(this.Active, false);
 
     }
 	
