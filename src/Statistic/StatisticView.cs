@@ -62,10 +62,8 @@ namespace Statistic
         /// </summary>
         public void RatioBarSprite(UISprite targetSprite, int operandA, int operandB) 
         {
-            var op1 = (float)operandA;
-            var op2 = (float)operandB;
             targetSprite.fillDirection = UISprite.FillDirection.Horizontal;
-            targetSprite.fillAmount = CalculateRatio(op1, op2);
+            targetSprite.fillAmount = CalculateRatio(operandA, operandB);
         }
         
         // Used to display permanent boost percentage
@@ -79,10 +77,8 @@ namespace Statistic
         
         public void PieChartSprite(UISprite targetSprite, int operandA, int operandB) 
         {
-            var op1 = (float)operandA;
-            var op2 = (float)operandB;
             targetSprite.fillDirection = UISprite.FillDirection.Radial360;
-            targetSprite.fillAmount = CalculateRatio(op1, op2);
+            targetSprite.fillAmount = CalculateRatio(operandA, operandB);
         }
         
         /// <summary>
@@ -97,8 +93,7 @@ namespace Statistic
                 maxValue = currValue;
             }
             
-            var result = maxValue == 0 ? 0 : currValue / maxValue;
-            return result;
+            return maxValue == 0 ? 0 : currValue / maxValue;
         }
         
         
@@ -115,8 +110,7 @@ namespace Statistic
                 return 0.5f;
             }
             
-            var result =  operandA / (operandA + operandB);
-            return result;    
+            return operandA / (operandA + operandB);
         }
         
     }
