@@ -193,7 +193,7 @@ public class FolderMenuManager : DranorelBehaviour
 		List<ObserveList> tmpList = new List<ObserveList>();
 
 		for(int i=0; i < ObserveKey.Length; i++){
-			List<object> ItemList = Configure.Prefs[(object)ObserveKey[i]]as List<object>;
+			List<object> ItemList = Configure.Prefs[ObserveKey[i]]as List<object>;
 				
 			ObserveList obsvelist = new ObserveList();
 			
@@ -202,8 +202,7 @@ public class FolderMenuManager : DranorelBehaviour
 				if(ItemList.Count > 0)
 				{
 					foreach(object id in ItemList){
-						int _id = Convertor.ToInt(id);
-						obsvelist.Adds(_id);
+						obsvelist.Adds(Convertor.ToInt(id));
 					}
 					// has items then this exists
 					_exists.Add(i, true);

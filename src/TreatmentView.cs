@@ -324,9 +324,7 @@ public class TreatmentView : MonoBehaviour {
 			missing
 		);
 			
-		List<Dictionary<string, object>> tempList = WSql.Exec(q);
-		
-		return tempList;
+		return WSql.Exec(q);
 	}
 	
 	
