@@ -63,18 +63,17 @@ public class BuildingMenuInformation : DranorelBehaviour
 		set {
 			// Example: a value of 200 with a buying bonus of 0.25 stores and shows 150; with no
 			// bonus configured the factor is 1 and the cost is unchanged.
-			float target = value;
 			
 			// Applies the configured buying bonus to the displayed cost.
-			float OneVal = target * (1-(Configure.GetFloat("Bonus.Buying.Money", 0.0F)));
+			float discountedCost = value * (1-(Configure.GetFloat("Bonus.Buying.Money", 0.0F)));
 			
 			// Affordability is checked against current money only when Cost is assigned, so a
 			// later change in money does not update the button until Cost is set again.
-			_isntActive = (OneVal > Dranorel.Apps.Money.Current)? true : false;
+			_isntActive = (discountedCost > Dranorel.Apps.Money.Current)? true : false;
 			BuyButton.Deactive = _isntActive;
-			CostLabel.text =  OneVal.ToString();
+			CostLabel.text =  discountedCost.ToString();
 			// The stored cost is the discounted value, and BuyClicked deducts exactly this amount.
-			_cost = OneVal;
+			_cost = discountedCost;
 		}
 	}
 	
