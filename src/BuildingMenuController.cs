@@ -35,7 +35,7 @@ public class BuildingMenuController : IFolderMenu
     public UISprite TitleImage;
 
     private List<string> _propsListCache;
-    private GameObject _tmpButton;
+    private GameObject _selectedTab;
 
     /// <summary>
     /// Ids of rooms and categories shown this session; they are committed to FolderMenuManager when
@@ -265,7 +265,7 @@ public class BuildingMenuController : IFolderMenu
         AdministrativeTabButton.UpdateColor(false, true);
         VipTabButton.UpdateColor(false, true);
         Render (View.List, 2);
-        _tmpButton = go;
+        _selectedTab = go;
     }
 
     private void AdministrativeTabButtonOnClick(GameObject go)
@@ -279,7 +279,7 @@ public class BuildingMenuController : IFolderMenu
         AdministrativeTabButton.UpdateColor(true, true);
         VipTabButton.UpdateColor(false, true);
         Render (View.List, 1);
-        _tmpButton = go;
+        _selectedTab = go;
     }
 
     private void VipTabButtonOnClick(GameObject go)
@@ -295,7 +295,7 @@ public class BuildingMenuController : IFolderMenu
         Render (View.List, 3);
         // Unlike the other tabs this stores the VIP button itself rather than the sender; both are
         // the same object when fired by the listener.
-        _tmpButton = VipTabButton.gameObject;
+        _selectedTab = VipTabButton.gameObject;
     }
 
     private void HoveredTabs(GameObject go, bool isOver)
@@ -305,7 +305,7 @@ public class BuildingMenuController : IFolderMenu
             if (go == AdministrativeTabButton.gameObject || go == VipTabButton.gameObject || go == DiagnosisTabButton.gameObject)
             {
                 // After hover ends a tab keeps its highlight only if it is the selected one.
-                go.GetComponent<UIButton>().UpdateColor(go == _tmpButton, true);
+                go.GetComponent<UIButton>().UpdateColor(go == _selectedTab, true);
             }
         }
     }
@@ -351,7 +351,7 @@ public class BuildingMenuController : IFolderMenu
     {
         if (!isPressed)
         {
-            go.GetComponent<UIButton>().UpdateColor(go == _tmpButton, true);
+            go.GetComponent<UIButton>().UpdateColor(go == _selectedTab, true);
         }
     }
 
