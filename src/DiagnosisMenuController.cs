@@ -263,7 +263,7 @@ public class DiagnosisMenuController : DranorelBehaviour {
 	/// </summary>
 	void GenerateOptions() {
 		Options.Clear();
-		StringBuilder symptoms_id = new StringBuilder(string.Empty);
+		StringBuilder exceptions = new StringBuilder(string.Empty);
 		StringBuilder sql = new StringBuilder("SELECT symptoms.room_id, ");
 		int correctDiseaseCategory = 0;
 		string diseaseName = string.Empty;
@@ -278,7 +278,7 @@ public class DiagnosisMenuController : DranorelBehaviour {
 			correctDiseaseId = UnityEngine.Random.Range(0, (int)ccol[0]["count(*)"]);
 		}
 
-		string limit = " ORDER BY RANDOM()";
+		string randomOrder = " ORDER BY RANDOM()";
 		string rawsql = "SELECT diseases.id, diseases.name FROM diseases WHERE ";
 		sql.Append("symptoms.name, symptoms.descriptions,");
 		sql.Append("diseases.id, diseases.fame,");
@@ -325,21 +325,21 @@ public class DiagnosisMenuController : DranorelBehaviour {
 		
 		// Exclusion list that grows as options are accepted, e.g. " diseases.id <> 5 AND
 		// diseases.id <> 8". This keeps later stages from offering a duplicate.
-		symptoms_id.AppendFormat(" diseases.id <> {0}", correctDiseaseId);
+		exceptions.AppendFormat(" diseases.id <> {0}", correctDiseaseId);
 
 		//get other item that same category
 		sql.Length = 0;
 		sql.Append(rawsql);
-		sql.Append(symptoms_id);
+		sql.Append(exceptions);
 		sql.AppendFormat(" AND diseases.disease_category_id={0}", correctDiseaseCategory);
-		sql.Append(limit);
+		sql.Append(randomOrder);
 		
 		List<Dictionary<string, object>> other_disease = WSql.Exec(sql.ToString());
 		
 		for(int i=0; i<other_disease.Count; i++) {
 			int disid = (int)other_disease[i]["id"];
 			if(PushDisease(disid, other_disease[i]["name"] as string)) {
-				symptoms_id.AppendFormat(" AND diseases.id <> {0}", disid);
+				exceptions.AppendFormat(" AND diseases.id <> {0}", disid);
 			}
 		}
 		
@@ -350,10 +350,10 @@ public class DiagnosisMenuController : DranorelBehaviour {
 		//get other item that not same category
 		sql.Length = 0;
 		sql.Append(rawsql);
-		sql.Append(symptoms_id);
+		sql.Append(exceptions);
 		sql.AppendFormat(" AND diseases.disease_category_id <> {0}", correctDiseaseCategory);
 		sql.AppendFormat(" AND diseases.level_id <= {0}", FameManager.Level);
-		sql.Append(limit);
+		sql.Append(randomOrder);
 
 		List<Dictionary<string, object>> other_disease2 = WSql.Exec(sql.ToString());
 
@@ -361,7 +361,7 @@ public class DiagnosisMenuController : DranorelBehaviour {
 		for(int i=0; i<d2count; i++) {
 			int disid = (int)other_disease2[i]["id"];
 			if(PushDisease(disid, other_disease2[i]["name"] as string)) {
-				symptoms_id.AppendFormat(" AND diseases.id<>{0}", disid);
+				exceptions.AppendFormat(" AND diseases.id<>{0}", disid);
 			}
 		}
 		
@@ -372,9 +372,9 @@ public class DiagnosisMenuController : DranorelBehaviour {
 		//other disease level not match
 		sql.Length = 0;
 		sql.Append(rawsql);
-		sql.Append(symptoms_id);
+		sql.Append(exceptions);
 		sql.AppendFormat(" AND diseases.disease_category_id <> {0}", correctDiseaseCategory);
-		sql.Append(limit);
+		sql.Append(randomOrder);
 		
 		List<Dictionary<string, object>> other_disease3 = WSql.Exec(sql.ToString());
 
@@ -393,8 +393,8 @@ public class DiagnosisMenuController : DranorelBehaviour {
 	/// integer conversion.
 	/// </summary>
 	void SymptomsLabelOnClick(GameObject go) {
-		string lalala = go.name.ToLower();
-		int index = (int)Convertor.GetTypeValue(Dranorel.Type.Integer, lalala.Replace("l",""));
+		string labelName = go.name.ToLower();
+		int index = (int)Convertor.GetTypeValue(Dranorel.Type.Integer, labelName.Replace("l",""));
 		Apps.Feed.DisplayFeed(symptomsList[index].Feed, Feeder.Type.MISC);
 	}
 
@@ -567,8 +567,8 @@ public class DiagnosisMenuController : DranorelBehaviour {
 				Symptoms s;
 				UILabel label = symptoms.GetLabel(i);
 				if(symptomsList.Count <= i) {
-					GameObject asa = NGUITools.AddChild(symptoms.gameObject, symptomsObject.gameObject);
-					s = asa.GetComponent<Symptoms>();
+					GameObject slot = NGUITools.AddChild(symptoms.gameObject, symptomsObject.gameObject);
+					s = slot.GetComponent<Symptoms>();
 					symptomsList.Add(s);
 
 					//mouse events
