@@ -143,10 +143,10 @@ public class OptionMenuController : DranorelBehaviour {
 			NamedDispatcher.Broadcast (Name.MenuDeactivated);
 		}
 
-		var shit = Inpot.text;
+		var code = Inpot.text;
 		// Each code flips its flags, so entering it twice restores them, while ICHEATED stays true
 		// once set.
-		switch(shit.ToLower())
+		switch(code.ToLower())
 		{
 		case "showmethebug":
 			Apps.DEBUG = !Apps.DEBUG;
