@@ -389,8 +389,8 @@ public class SummaryMenuController : DranorelBehaviour
 		TapToContinue.SetActive(false);
 		BubbleParticle.SetActive(false);
 
-		Vector3 doubleDestination = SummaryMenu.transform.position;
-		Vector3 fromLeft = BonusTreatmentBackGround.transform.position;
+		Vector3 summaryMenuGoal = SummaryMenu.transform.position;
+		Vector3 beakerMenuGoal = BonusTreatmentBackGround.transform.position;
 
 		// Parks the summary panel just off the left edge by half its width; its saved position
 		// becomes the slide target.
@@ -407,7 +407,7 @@ public class SummaryMenuController : DranorelBehaviour
 		}
 
 
-		StartCoroutine(AnimateSummaryMenu(doubleDestination, fromLeft));
+		StartCoroutine(AnimateSummaryMenu(summaryMenuGoal, beakerMenuGoal));
 	}
 
 	/// <summary>
