@@ -108,11 +108,11 @@ public class RestockMenuController : IFolderMenu
 		    bool needLvL = currentCharLevel < d_level;
 		    string description = data[i]["descriptions"] as string;
         
-			GameObject tmp = Grid.PushGameObject (_icon);
-			RestockMenuIcon treatmentMenuIcon = tmp.GetComponent<RestockMenuIcon>();
+			GameObject iconObject = Grid.PushGameObject (_icon);
+			RestockMenuIcon treatmentMenuIcon = iconObject.GetComponent<RestockMenuIcon>();
 			treatmentMenuIcon.SetProps (d_name, d_id, d_level, d_cost, needLvL, description);
 
-            tmp.SetActive(true);
+            iconObject.SetActive(true);
         }
 
         // Opening the menu clears the "new items" marks and saves the level, which hides the
