@@ -71,11 +71,11 @@ public class BMListIconCollection : DranorelBehaviour
 		_icon = Dranorel.Resources.Load("Icons/BuildingMenuIcon");
 		
 		//spawn the data into scrollview to be scrollable from start.
-		var apak = new Dictionary<ScrollView.Config, object>();
+		var panelConfig = new Dictionary<ScrollView.Config, object>();
 		// These are NGUI clipping values for the panel and set the visible scroll area.
-		apak.Add(ScrollView.Config.ClippingRange, new Vector4(596.75F, -137.7F, 1513.7F, 813.6F));
+		panelConfig.Add(ScrollView.Config.ClippingRange, new Vector4(596.75F, -137.7F, 1513.7F, 813.6F));
 		
-		ScrollView.SetupPanel(GridContainer, apak);
+		ScrollView.SetupPanel(GridContainer, panelConfig);
 		
 	}
 	
@@ -194,9 +194,9 @@ public class BMListIconCollection : DranorelBehaviour
 			icon.NewSptrite.gameObject.SetActive(false);
 			
 		icon.RoomId = roomID;
-        GameObject cheaper = icon.SetProps(roomName, locked, lvl);
-		if (cheaper.activeSelf == true)
-			return cheaper;
+        GameObject iconObject = icon.SetProps(roomName, locked, lvl);
+		if (iconObject.activeSelf == true)
+			return iconObject;
 		else
 		{
 			go = _grid.PopGameObject();
@@ -206,11 +206,11 @@ public class BMListIconCollection : DranorelBehaviour
 	}
 	
 	// Same method bu accepts a vector instead of two ints.
-	public GameObject SetVector(Vector2 viki, string roomName, int roomID, bool locked = false, int lvl = 1)
+	public GameObject SetVector(Vector2 cell, string roomName, int roomID, bool locked = false, int lvl = 1)
 	{
 		// Places the icon at a given grid cell instead of pushing it to the next free cell, and
 		// returns the object from SetProps whether it is active or not.
-		GameObject go = _grid.CloneToGrid(viki, _icon);
+		GameObject go = _grid.CloneToGrid(cell, _icon);
 		
 		BuildingMenuIconContainer icon = go.GetComponent<BuildingMenuIconContainer>();
 		icon.RoomId = roomID;
