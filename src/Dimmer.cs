@@ -6,8 +6,8 @@ using Dranorel;
 /// </summary>
 public class Dimmer {
     #region members
-	GameObject DimmerObject1;
-	GameObject DimmerObject2;
+	GameObject FullscreenDimmer;
+	GameObject BackgroundDimmer;
     GameObject pausedTextGO;
     
     Type _type;
@@ -22,7 +22,7 @@ public class Dimmer {
 	/// </summary>
 	public Dimmer(){
 
-        if(DimmerObject2 == null){
+        if(BackgroundDimmer == null){
             Camera cam = CameraCollection.Main;
             
             float width  = cam.pixelWidth;
@@ -32,24 +32,24 @@ public class Dimmer {
             _color = NGUITools.ParseColor(Configure.GetString("Menu.Dimmer.Color", "333333"), 0);
             _color.a = Configure.GetFloat("Menu.Dimmer.Alpha", 0.5f); 
 
-            DimmerObject2 = new GameObject("Dimmer");
-            DimmerObject2.transform.position = new Vector3(0f, 0f, 0f);
+            BackgroundDimmer = new GameObject("Dimmer");
+            BackgroundDimmer.transform.position = new Vector3(0f, 0f, 0f);
             // The width and height are truncated to whole pixels.
-            DimmerObject2.transform.localScale = new Vector3((float)(int)width, (float)(int)height, 0f);
-            DimmerObject2.AddComponent<GUITexture>();
-            DimmerObject2.layer = Dranorel.Apps.Panel.Main.gameObject.layer;
+            BackgroundDimmer.transform.localScale = new Vector3((float)(int)width, (float)(int)height, 0f);
+            BackgroundDimmer.AddComponent<GUITexture>();
+            BackgroundDimmer.layer = Dranorel.Apps.Panel.Main.gameObject.layer;
 
             Texture2D texture = new Texture2D(1, 1);
             texture.SetPixels(new Color[] {DimmerColor});
             texture.SetPixel((int)width, (int)height, DimmerColor);
             texture.Apply();
-            DimmerObject2.guiTexture.texture = texture;
+            BackgroundDimmer.guiTexture.texture = texture;
         }
 
-        if(DimmerObject1 == null){
+        if(FullscreenDimmer == null){
             // A fullscreen cover sits on UICenterRight, pushed back to z -5.
-            DimmerObject1 = NGUITools.AddChild(Dranorel.Apps.Panel.UICenterRight.gameObject, global::Dranorel.Resources.Load("Prefabs/Environment/Dimmer"));
-            DimmerObject1.transform.localPosition = new Vector3(0f, 0f, -5f);;
+            FullscreenDimmer = NGUITools.AddChild(Dranorel.Apps.Panel.UICenterRight.gameObject, global::Dranorel.Resources.Load("Prefabs/Environment/Dimmer"));
+            FullscreenDimmer.transform.localPosition = new Vector3(0f, 0f, -5f);
         }
 
         GameObject pausedTextTemplate = new GameObject("PausedTextLabel");
@@ -59,9 +59,9 @@ public class Dimmer {
         GameObject fontGO = global::Dranorel.Resources.Load("Fonts/AlphaFridgeMagnets");
         // If the font fails to load, the label is left without text or a position.
         if(fontGO!=null){
-            UIFont to = fontGO.GetComponent<UIFont>();
+            UIFont font = fontGO.GetComponent<UIFont>();
             UILabel pausedTextLabel = pausedTextGO.GetComponent<UILabel>();
-            pausedTextLabel.font = to;
+            pausedTextLabel.font = font;
             pausedTextLabel.text = "Paused";
             pausedTextGO.transform.localScale = new Vector3(64, 64, 0f);
             pausedTextGO.transform.position = CameraCollection.Ui.ViewportToWorldPoint(new Vector2(0.5f, 0.5f));
@@ -88,7 +88,7 @@ public class Dimmer {
             Configure.SetFloat("Menu.Dimmer.Alpha", value.a);
             Configure.SetString("Menu.Dimmer.Color", NGUITools.EncodeColor(value)); 
 			_color = value;
-            Texture2D texture = (Texture2D)DimmerObject2.guiTexture.texture;
+            Texture2D texture = (Texture2D)BackgroundDimmer.guiTexture.texture;
             texture.SetPixels(new Color[] {value});
             texture.Apply();
 		}}
@@ -99,11 +99,11 @@ public class Dimmer {
     /// <summary>
     /// Scale the cover object to a size.
     /// </summary>
-    /// <param name="dms">Dms.</param>
-    public void SetDimmerSize(Vector3 dms){
+    /// <param name="size">Size.</param>
+    public void SetDimmerSize(Vector3 size){
         // Scaling also hides the cover.
-        DimmerObject1.transform.localScale =dms;
-        DimmerObject1.SetActive(false);
+        FullscreenDimmer.transform.localScale =size;
+        FullscreenDimmer.SetActive(false);
     }
 
 
@@ -113,8 +113,8 @@ public class Dimmer {
     /// </summary>
     public void Deactivate()
     {
-        DimmerObject1.SetActive(false);
-        DimmerObject2.SetActive(false);
+        FullscreenDimmer.SetActive(false);
+        BackgroundDimmer.SetActive(false);
         pausedTextGO.SetActive(false);
     }
 
@@ -130,10 +130,10 @@ public class Dimmer {
             _type = value;
             switch(value){
             case Type.BACKGROUND:
-                DimmerObject2.SetActive(true);
+                BackgroundDimmer.SetActive(true);
                 break; 
             case Type.FULLSCREEN:
-                DimmerObject1.SetActive(true);
+                FullscreenDimmer.SetActive(true);
                 pausedTextGO.SetActive(true);
                 break;
             }
