@@ -130,7 +130,7 @@ public class FeederManager : DranorelBehaviour
         DescriptionTypeLabel.color = color;
 		// Stops the running coroutine before the new string is stored, so the stop choice uses the
 		// old string's length.
-		invokeFeeder();
+		stopFeeder();
 
 		_display_string = information;
 		if (_checkifsmallstring)
@@ -153,7 +153,7 @@ public class FeederManager : DranorelBehaviour
 		}
 	}
 	
-	private void invokeFeeder()
+	private void stopFeeder()
 	{
 		_stop = true;
 		Timer = 0;
@@ -232,7 +232,7 @@ public class FeederManager : DranorelBehaviour
             yield return new WaitForSeconds(Interval);
         }
 
-        invokeFeeder();
+        stopFeeder();
         ClearFeed();
     }
 
@@ -294,7 +294,7 @@ public class FeederManager : DranorelBehaviour
             yield return new WaitForSeconds(Interval);
         }
 
-        invokeFeeder();
+        stopFeeder();
         ClearFeed();
 	}
 	#endregion
