@@ -27,23 +27,22 @@ public class FeederRandomMotor : MonoBehaviour
 	// Add the random quotes into a List of strings
 	private void InitQuotes()
 	{
-		string underline = string.Empty;
+		string quote = string.Empty;
 
         // Reads the player name once at Awake; a later rename does not update this quote.
-        underline = "Dr. " + Configure.GetString("DB.Player") + "'s hospital";
-        _randomQuotes.Add(underline);
+        quote = "Dr. " + Configure.GetString("DB.Player") + "'s hospital";
+        _randomQuotes.Add(quote);
 
-		underline = "Earn 5 medals to save your hospital";
-		_randomQuotes.Add(underline);
+		quote = "Earn 5 medals to save your hospital";
+		_randomQuotes.Add(quote);
 	}
 
 	// Randomly select a quote from the List of strings
 	private string GetRandomQuote()
 	{
 		int index = Random.Range(0, _randomQuotes.Count);
-		string sentence = _randomQuotes[index];
 
-		return sentence;
+		return _randomQuotes[index];
 	}
 
 	// Logic for Feeding software
