@@ -16,13 +16,13 @@ public class ISideBarButtonFactory : MonoBehaviour
     /// 1240 is the resting sidebar position. Below it, the button moves by each step of change.
     /// </summary>
     private float _cur = 1240;
-    private bool nfo;
+    private bool noButtonBehaviour;
 
     protected virtual void Awake()
     {
-        this.nfo = this.GetComponent<ButtonBehaviour>() == null;
+        this.noButtonBehaviour = this.GetComponent<ButtonBehaviour>() == null;
 
-        if (this.nfo)
+        if (this.noButtonBehaviour)
         {
             if (this.Button == null)
             {
@@ -46,7 +46,7 @@ public class ISideBarButtonFactory : MonoBehaviour
 
     protected virtual void OnDestroy()
     {
-        if (this.nfo)
+        if (this.noButtonBehaviour)
         {
 
             Dranorel.Event.NamedDispatcher.RemoveListener(Dranorel.Event.Name.ResponsiveDisable, this.DeactivateButton);
@@ -62,7 +62,7 @@ public class ISideBarButtonFactory : MonoBehaviour
 
     protected virtual void OnEnable()
     {
-        if (this.nfo)
+        if (this.noButtonBehaviour)
         {
             this.EnableButton();
         }
