@@ -72,18 +72,18 @@ public class IconsListScrollButton : MonoBehaviour {
 			Debug.Log("TOUCH POSITION" + Input.touches[0].position);
 		}
 		for (int i=0; i<BColl.Length; i++) {
-			var BPos = BColl[i];
+			var button = BColl[i];
 			// Entries without a tween target or a UISprite can never be hit.
-			if (BPos == null){
+			if (button == null){
 				continue;
 			}
 
-			var BTr = BPos.tweenTarget;
-			if (BTr == null) {
+			var target = button.tweenTarget;
+			if (target == null) {
 				continue;
 			}
 
-			var go = BTr.gameObject;
+			var go = target.gameObject;
 			if (go == null) {
 				continue;
 			}
@@ -93,13 +93,13 @@ public class IconsListScrollButton : MonoBehaviour {
 				continue;
 			}
 
-			var temp = NGUIMath.CalculateWidgetCorners(widget);
+			var corners = NGUIMath.CalculateWidgetCorners(widget);
 
-			var topLeftX     = temp[0].x;
-			var topLeftY     = temp[0].y;
+			var topLeftX     = corners[0].x;
+			var topLeftY     = corners[0].y;
 			
-			var bottomRightX = temp[2].x;
-			var bottomRightY = temp[2].y;
+			var bottomRightX = corners[2].x;
+			var bottomRightY = corners[2].y;
 		
 			
 			var dragX = pos.x;
