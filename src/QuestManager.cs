@@ -113,9 +113,8 @@ public class QuestManager : DranorelBehaviour
         {
 			button.SetNotificationImage();
 			Quests.TURNMEIN = true;
-			// Casting IsCompleted to the Feeder type gives 1 for a completed quest and 0
-			// otherwise.
-			Apps.Feed.DisplayFeed(feeder_display, (Feeder.Type)(Quests.IsCompleted == true ? 1 : 0));
+			// A completed quest shows as a quest feed, any other as information.
+			Apps.Feed.DisplayFeed(feeder_display, Quests.IsCompleted ? Feeder.Type.QUEST : Feeder.Type.INFORMATION);
 			Apps.Menu.Activate(MenuType.Quest);
         }
     }
