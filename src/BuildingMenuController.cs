@@ -192,13 +192,13 @@ public class BuildingMenuController : IFolderMenu
                 SfxManager.PlaySfx(SfxManager.SfxName.sfx_global_button, false);
 
                 _current_category = id;
-                var qq =
+                var query =
                  string.Format(@"SELECT Room.id,Room.name,Room.cost,Room.level_id as level,Room.descriptions,RoomCategory.name as category, Room.feed FROM rooms AS Room 
                                 LEFT JOIN room_categories AS RoomCategory 
                                 ON (Room.room_category_id = RoomCategory.id) 
                                 WHERE RoomCategory.id={0} AND 1=1 ORDER BY level", id);
 
-                var d = WSql.Exec (qq);
+                var d = WSql.Exec (query);
                 int count = d.Count;
                 // Reads the first row with no count check, so a category with no rooms throws
                 // here.

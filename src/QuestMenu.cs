@@ -111,7 +111,7 @@ public class QuestMenu : DranorelBehaviour
     /// <summary>
     /// Final step of the stamp chain: clicks are accepted only once the second stamp has landed.
     /// </summary>
-    void _stompper(TweenState state)
+    void _secondStampLanded(TweenState state)
     {
         if (state == TweenState.DONE)
         {
@@ -119,7 +119,7 @@ public class QuestMenu : DranorelBehaviour
         }
     }
 
-    void rompperstommper(TweenState state)
+    void _firstStampLanded(TweenState state)
     {
         if (state == TweenState.DONE)
         {
@@ -131,7 +131,7 @@ public class QuestMenu : DranorelBehaviour
                 SfxManager.PlaySfx(SfxManager.SfxName.sfx_global_tag_stamp);
                 soundCounter++;
             }
-            Tween.Stamping(CompletedStamp2, 0.2f, _stompper);
+            Tween.Stamping(CompletedStamp2, 0.2f, _secondStampLanded);
 
         }
 
@@ -155,7 +155,7 @@ public class QuestMenu : DranorelBehaviour
                 var go = CompletedStamp1;
                 // Scaling from ten times the normal size makes the first stamp appear to drop onto
                 // the page before the second one runs.
-                iTween.ScaleFrom(go, (iTween.Hash("time", 0.2f, "scale", go.transform.localScale.x * 10, "DranorelCallback", (Callback<TweenState>)rompperstommper)));
+                iTween.ScaleFrom(go, (iTween.Hash("time", 0.2f, "scale", go.transform.localScale.x * 10, "DranorelCallback", (Callback<TweenState>)_firstStampLanded)));
 
 
             }
