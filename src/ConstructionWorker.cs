@@ -178,9 +178,7 @@ public class ConstructionWorker : IVisualPeople
 
     protected virtual string FeederFeedBack()
     {
-        string feedback = "I'm a construction worker!";
-        
-        return feedback;
+        return "I'm a construction worker!";
     }
 
     protected override void FeedBackOnClick()
