@@ -26,7 +26,6 @@ public class IRoomMenuButton : ISideBarButtonFactory {
 
     private void Update()
     {
-
         // Once a room is active it stays so, except while the game state is not responsive.
         if (!this.Active)
         {
